@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NetworkResponse
+{
+    public bool Success;
+    public string Data;
+    public byte[] RawData;
+}

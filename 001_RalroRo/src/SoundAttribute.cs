@@ -1,0 +1,9 @@
+/*
+ * Empty property attribute with no data; it works only as a marker.
+ */
+using UnityEngine;
+
+public class SoundAttribute : PropertyAttribute
+{
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty class with no members.
+/// </summary>
+public class AndroidLogger
+{
+
+}

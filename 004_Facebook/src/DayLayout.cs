@@ -1,0 +1,11 @@
+using RalroRo.Attributes;
+using System;
+using Random = System.Random;
+
+public class DayLayout : MultiHorizontalLayoutGroup
+{
+    public void OnClose()
+    {
+        RalroRoSingleton<MainMenuControl>.Instance.CloseStory();
+    }
+}

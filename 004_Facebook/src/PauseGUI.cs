@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RalroRo.Attributes.RalroRoSingleton(LoadFromPrefab = true, PrefabName = "GUI/Menu/PauseGUI")]
+public class PauseGUI : FadeableGUI<PauseGUI>
+{
+    public HorizontalLayoutGroup Horizontal;
+    public GameObject Smith;
+
+    protected override int Layer { get { return 5; } }
+
+    protected override bool show(System.Action onHide = null)
+    {
+        bool r = base.show(onHide);
+        if (r && !TinyData.IsFirstTutorialCompleted)
+        {
+            Horizontal.spacing = 30;
+            Smith.SetActive(false);
+        }
+        return r;
+    }
+
+    public void OnMenuButton()
+    {
+        GameControl.Menu();
+    }
+
+    public void OnOptionsButton()
+    {
+        OptionsGUI.Show();
+    }
+
+    public void OnRestartButton()
+    {
+        GameControl.Restart();
+    }
+
+    public void OnCloseButton()
+    {
+        GamePauseGUI.Instance.OnPauseButtonPressed();
+    }
+    
+    public void OnSmithButton()
+    {
+        GameControl.Smith();
+    }
+}

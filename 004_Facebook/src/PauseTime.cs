@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PauseTime : MonoBehaviour
+{
+    public void Pause()
+    {
+        GameControl.SetTimeScale(0);
+    }
+}

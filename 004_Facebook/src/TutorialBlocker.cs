@@ -1,0 +1,17 @@
+using ActionManagment;
+using RalroRo;
+
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using VideoDeviza;
+
+public class TutorialBlocker : BaseBehaviour {
+    public int BlockedTillTutorialID;
+
+    public void OnEnable() {
+        if (!TinyData.IsTutorialCompleted(BlockedTillTutorialID)) {
+            gameObject.SetActive(false);
+        }
+    }
+}
