@@ -1,4 +1,3 @@
-using RalroRo.Utils;
 using UnityEngine;
 /// <summary>
 /// The settings class passes its own type as the type argument of ProxySettingsBase.

@@ -1,5 +1,5 @@
 using System.IO;
-using Pathfinding.Ionic.Zlib;
+using Ionic.Zlib;
 public static class CompressionExtension 
 {
     public static byte[] Compress(this byte[] bytes)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using RalroRo.Attributes;
-using RalroRo.Utils.Automation;
 using UnityEngine;
 
 

@@ -98,10 +98,11 @@ public struct ActionTween : ITweenValue
     }
 
     // CUSTOM ACTION TWEENING
-    public static void Start(MonoBehaviour mono, ref ActionTweenRunner tweenRunner, Action<float> action, float duration = 1f, Action onfinish = null, bool unscaled = true)
+    public static void Start(MonoBehaviour mono, ref ActionTweenRunner tweenRunner, Action<float> action, float duration = 1f, Action onfinish = null, bool unscaled = true, bool continuous = false)
     {
         if (tweenRunner == null)
             tweenRunner = ActionTweenRunner.Get();
+        tweenRunner.continuous |= continuous;
 
         var tween = new ActionTween();
         tween.duration = duration;

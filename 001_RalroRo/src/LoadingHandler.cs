@@ -57,7 +57,8 @@ public static class LoadingHandler
     
     /// <summary>
     /// Lazy lookup, tried once: after the first attempt the flag stays set, so a later get returns
-    /// null rather than searching again. Setting a value also marks the lookup as done.
+    /// what that attempt found (null if nothing) rather than searching again. Setting a value also
+    /// marks the lookup as done.
     /// </summary>
     public static IPreloadSingleton[] IPreloadSingletons
     {
@@ -77,6 +78,7 @@ public static class LoadingHandler
                     var func = resolved.GetField(GeneratedFieldName, BindingFlags.Public |
                                                                      BindingFlags.Static |
                                                                      BindingFlags.FlattenHierarchy);
+                    s_IPreloadSingletons = (IPreloadSingleton[])func.GetValue(null);
                 }
             }
 
@@ -90,6 +92,8 @@ public static class LoadingHandler
     }
 
     public static ILoadingGUI Interface;
+
+    public static bool IsLoading { get { return GameManager.isLoadingLevel; } }
 
     /// <summary>
     /// Loads the "Loading" scene on its own, finds the first root object with an ILoadingGUI,

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ralroro;
 
 //No Singleton so that we can use the same script in parallel on different layers
 public class Parallax : RalroRoBehaviour

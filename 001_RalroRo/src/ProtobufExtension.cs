@@ -95,6 +95,11 @@ public class ProtobufSerializer : BasicSingleton<ProtobufSerializer>, ISerialize
 		);
     }
 
+    void ISerializer.Save(Type t, Object o, string fileName)
+    {
+        Save(t, o, fileName);
+    }
+
     public bool Save(Type t, byte[] serializedData, string fileName)
     {
 		return FileHelper

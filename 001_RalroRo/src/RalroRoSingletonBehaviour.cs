@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System.Linq;
-using ralroro;
 
 /// <summary>
 /// A special supercharged MonoBehaviour that has an easy access to touch status

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using ralroro;
 
 //Tie this to our Resolver so that we can modify what we 'reference' easily
 //Since we could be using different resources/addressables concepts in our apps

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using UnityEngine;
 
-using ralroro;
 
 // RalroRoWebClient : With extended functionalities to enable async calls , GZIP compression
 

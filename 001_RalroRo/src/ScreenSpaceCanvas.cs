@@ -41,7 +41,7 @@ public class ScreenSpaceCanvas : RalroRoSingleton<ScreenSpaceCanvas>
         }
     }
 
-    public static Canvas Get(int layer, bool width)
+    public static Canvas Get(int layer, bool width = false)
     {
         Init();
         // Walked backwards so RemoveAt does not skip entries; drops canvases destroyed with their

@@ -5,7 +5,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using RalroRo.Attributes;
-using RalroRo.SceneManagement;
 
 [RalroRoSingleton(LoadFromPrefab = true, DontDestroyOnLoad = true,PrefabName = "EventSystems/EventSystem")]
 public class SharedEventSystem : RalroRoSingleton<SharedEventSystem>

@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using UnityEngine.EventSystems;
-using RalroRo.SceneManagement;
 
 public class SharedInputModule : StandaloneInputModule
 {

@@ -2,7 +2,6 @@
  * During its own RalroRoAwake, after the base version runs, calls RalroRoAwake by hand on every
  * behaviour in InactiveSingletons.
  */
-using RalroRo.Util;
 using UnityEngine;
 public class SingletonReferenceAssigner : BaseBehaviour, IEditorSetup
 {

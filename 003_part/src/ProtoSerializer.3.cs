@@ -68,7 +68,7 @@ public sealed partial class ProtoSerializer : TypeModel
                     switch (number)
                     {
                         case 0:
-                            platform = AndroidPlatformEnum.GooglePlay;
+                            platform = AndroidPlatformEnum.Google;
                             break;
                         case 1:
                             platform = AndroidPlatformEnum.Amazon;

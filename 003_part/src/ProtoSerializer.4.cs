@@ -11,27 +11,27 @@ public sealed partial class ProtoSerializer : TypeModel
         if (!object.ReferenceEquals(a.GetType(), typeof(SpecialArrow))) TypeModel.ThrowUnexpectedSubtype(typeof(SpecialArrow), a.GetType());
         int num = a.InternalType;
         if (num != 0) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             ProtoWriter.WriteInt32(num, b);
         }
         num = a.Quantity;
         if (num != 0) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
             ProtoWriter.WriteInt32(num, b);
         }
         bool flag = a.Seen;
         if (flag) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, b);
             ProtoWriter.WriteBoolean(flag, b);
         }
         long num2 = a.EndTick;
         if (num2 != 0) {
-            ProtoWriter.WriteFieldHeader(1001, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1001, WireType.Variant, b);
             ProtoWriter.WriteInt64(num2, b);
         }
         num2 = a.Duration;
         if (num2 != 0) {
-            ProtoWriter.WriteFieldHeader(1002, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1002, WireType.Variant, b);
             ProtoWriter.WriteInt64(num2, b);
         }
     }
@@ -107,27 +107,27 @@ public sealed partial class ProtoSerializer : TypeModel
         if (!object.ReferenceEquals(a.GetType(), typeof(LevelReward))) TypeModel.ThrowUnexpectedSubtype(typeof(LevelReward), a.GetType());
         int num = a.Gold;
         if (num != 0) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             ProtoWriter.WriteInt32(num, b);
         }
         num = a.Premium;
         if (num != 0) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
             ProtoWriter.WriteInt32(num, b);
         }
         num = a.XP;
         if (num != 0) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, b);
             ProtoWriter.WriteInt32(num, b);
         }
         num = a.RewardTypeInternal;
         if (num != 0) {
-            ProtoWriter.WriteFieldHeader(101, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(101, WireType.Variant, b);
             ProtoWriter.WriteInt32(num, b);
         }
         num = a.RewardSourceTypeInternal;
         if (num != 0) {
-            ProtoWriter.WriteFieldHeader(102, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(102, WireType.Variant, b);
             ProtoWriter.WriteInt32(num, b);
         }
     }
@@ -235,7 +235,7 @@ public sealed partial class ProtoSerializer : TypeModel
         }
         CurrencyType priceType = a.PriceType;
         if (priceType != 0) {
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, b);
             if (priceType >= 0 && (int)priceType <= 14) ProtoWriter.WriteInt32((int)priceType, b);
             else ProtoWriter.ThrowEnumException(b, priceType);
         }
@@ -246,7 +246,7 @@ public sealed partial class ProtoSerializer : TypeModel
         }
         CurrencyType rewardType = a.RewardType;
         if (rewardType != 0) {
-            ProtoWriter.WriteFieldHeader(7, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(7, WireType.Variant, b);
             if (rewardType >= 0 && (int)rewardType <= 14) ProtoWriter.WriteInt32((int)rewardType, b);
             else ProtoWriter.ThrowEnumException(b, rewardType);
         }
@@ -410,17 +410,17 @@ public sealed partial class ProtoSerializer : TypeModel
         }
         bool rewardBasedOnLevel = a.RewardBasedOnLevel;
         if (rewardBasedOnLevel) {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, b);
             ProtoWriter.WriteBoolean(rewardBasedOnLevel, b);
         }
         int baseAmount = a.BaseAmount;
         if (baseAmount != 0) {
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, b);
             ProtoWriter.WriteInt32(baseAmount, b);
         }
         int amountPerLevel = a.AmountPerLevel;
         if (amountPerLevel != 0) {
-            ProtoWriter.WriteFieldHeader(6, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(6, WireType.Variant, b);
             ProtoWriter.WriteInt32(amountPerLevel, b);
         }
     }
@@ -520,7 +520,7 @@ public sealed partial class ProtoSerializer : TypeModel
         if (!object.ReferenceEquals(a.GetType(), typeof(CompletedLevel))) TypeModel.ThrowUnexpectedSubtype(typeof(CompletedLevel), a.GetType());
         int starCount = a.StarCount;
         if (starCount != 0) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             ProtoWriter.WriteInt32(starCount, b);
         }
         List<LevelStat> levelStats = a.LevelStats;
@@ -594,7 +594,7 @@ public sealed partial class ProtoSerializer : TypeModel
         if (!object.ReferenceEquals(a.GetType(), typeof(DailyMission))) TypeModel.ThrowUnexpectedSubtype(typeof(DailyMission), a.GetType());
         long day = a.Day;
         if (day != 0) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             ProtoWriter.WriteInt64(day, b);
         }
         Mission[] missions = a.Missions;

@@ -1,12 +1,11 @@
 using UnityEngine;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using ValsaVo.IronJaw.CommonTypes3;
 using System.Collections.Generic;
 using System;
 
 
-public sealed class ProtoSerializer : TypeModel {
+public sealed partial class ProtoSerializer : TypeModel {
     private static global::LevelStat Read(global::LevelStat obj, ProtoBuf.ProtoReader reader) {
         int fieldNumber;
         while ((fieldNumber = reader.ReadFieldHeader()) > 0)

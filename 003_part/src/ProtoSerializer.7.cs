@@ -672,7 +672,7 @@ public sealed partial class ProtoSerializer : TypeModel
             case TinySettings.ChestRestrictionTypeEnum.None:
                 ProtoWriter.WriteInt32(0, dest);
                 break;
-            case TinySettings.ChestRestrictionTypeEnum.Manual:
+            case TinySettings.ChestRestrictionTypeEnum.PerSetting:
                 ProtoWriter.WriteInt32(1, dest);
                 break;
             default:

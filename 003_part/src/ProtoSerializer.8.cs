@@ -256,10 +256,10 @@ public sealed partial class ProtoSerializer : TypeModel
           switch (restriction)
           {
             case 0:
-              restrictionType = TinySettings.ChestRestrictionTypeEnum.LVL;
+              restrictionType = TinySettings.ChestRestrictionTypeEnum.None;
               break;
             case 1:
-              restrictionType = TinySettings.ChestRestrictionTypeEnum.TUTORIAL;
+              restrictionType = TinySettings.ChestRestrictionTypeEnum.PerSetting;
               break;
             default:
               reader.ThrowEnumException(typeof (TinySettings.ChestRestrictionTypeEnum), restriction);
@@ -622,13 +622,13 @@ public sealed partial class ProtoSerializer : TypeModel
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     switch (value)
     {
-    case IAPStoreEntryProductType.ENTITLMENT:
+    case IAPStoreEntryProductType.Consumable:
       ProtoWriter.WriteInt32(0, writer);
       break;
-    case IAPStoreEntryProductType.CONSUMABLE:
+    case IAPStoreEntryProductType.NonConsumable:
       ProtoWriter.WriteInt32(1, writer);
       break;
-    case IAPStoreEntryProductType.CURRENCY:
+    case IAPStoreEntryProductType.Subscription:
       ProtoWriter.WriteInt32(2, writer);
       break;
     default:
@@ -644,13 +644,13 @@ public sealed partial class ProtoSerializer : TypeModel
     switch (number)
     {
       case 0:
-        storeEntryProductType = IAPStoreEntryProductType.ENTITLMENT;
+        storeEntryProductType = IAPStoreEntryProductType.Consumable;
         break;
       case 1:
-        storeEntryProductType = IAPStoreEntryProductType.CONSUMABLE;
+        storeEntryProductType = IAPStoreEntryProductType.NonConsumable;
         break;
       case 2:
-        storeEntryProductType = IAPStoreEntryProductType.CURRENCY;
+        storeEntryProductType = IAPStoreEntryProductType.Subscription;
         break;
       default:
         reader.ThrowEnumException(typeof (IAPStoreEntryProductType), number);
@@ -664,10 +664,10 @@ public sealed partial class ProtoSerializer : TypeModel
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     switch (value)
     {
-    case AndroidPlatformEnum.GOOGLEPLAY:
+    case AndroidPlatformEnum.Google:
       ProtoWriter.WriteInt32(0, writer);
       break;
-    case AndroidPlatformEnum.AMAZON_APP_STORE:
+    case AndroidPlatformEnum.Amazon:
       ProtoWriter.WriteInt32(1, writer);
       break;
     default:
@@ -683,10 +683,10 @@ public sealed partial class ProtoSerializer : TypeModel
     switch (number)
     {
       case 0:
-        androidPlatformEnum = AndroidPlatformEnum.GOOGLEPLAY;
+        androidPlatformEnum = AndroidPlatformEnum.Google;
         break;
       case 1:
-        androidPlatformEnum = AndroidPlatformEnum.AMAZON_APP_STORE;
+        androidPlatformEnum = AndroidPlatformEnum.Amazon;
         break;
       default:
         reader.ThrowEnumException(typeof (AndroidPlatformEnum), number);
@@ -700,49 +700,49 @@ public sealed partial class ProtoSerializer : TypeModel
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     switch (value)
     {
-    case CurrencyType.GLOBAL:
+    case CurrencyType.RealMoney:
       ProtoWriter.WriteInt32(0, writer);
       break;
-    case CurrencyType.GOLD:
+    case CurrencyType.Gold:
       ProtoWriter.WriteInt32(1, writer);
       break;
-    case CurrencyType.GEM:
+    case CurrencyType.Gem:
       ProtoWriter.WriteInt32(2, writer);
       break;
-    case CurrencyType.XP:
+    case CurrencyType.Advert:
       ProtoWriter.WriteInt32(3, writer);
       break;
-    case CurrencyType.BOW_STAT_STRENGTH:
+    case CurrencyType.Quantity:
       ProtoWriter.WriteInt32(4, writer);
       break;
-    case CurrencyType.BOW_STAT_DURABILITY:
+    case CurrencyType.Refill:
       ProtoWriter.WriteInt32(5, writer);
       break;
-    case CurrencyType.BOW_STAT_SPEED:
+    case CurrencyType.Unlock:
       ProtoWriter.WriteInt32(6, writer);
       break;
-    case CurrencyType.ARROW_STAT_TRAINING:
+    case CurrencyType.XP:
       ProtoWriter.WriteInt32(7, writer);
       break;
-    case CurrencyType.ARROW_STAT_ADDITIONAL:
+    case CurrencyType.SpeedUp:
       ProtoWriter.WriteInt32(8, writer);
       break;
-    case CurrencyType.ARROW_STAT_LUCK:
+    case CurrencyType.Storage:
       ProtoWriter.WriteInt32(9, writer);
       break;
-    case CurrencyType.SPECIAL_ABILITY_TIME:
+    case CurrencyType.RandomArrow:
       ProtoWriter.WriteInt32(10, writer);
       break;
-    case CurrencyType.SPECIAL_ABILITY_DESTRUCTION:
+    case CurrencyType.HPRefill:
       ProtoWriter.WriteInt32(11, writer);
       break;
-    case CurrencyType.SPECIAL_ABILITY_POWER:
+    case CurrencyType.TowerCDRefill:
       ProtoWriter.WriteInt32(12, writer);
       break;
-    case CurrencyType.SPECIAL_ABILITY_AMMO:
+    case CurrencyType.NonTowerCDRefill:
       ProtoWriter.WriteInt32(13, writer);
       break;
-    case CurrencyType.REFILL:
+    case CurrencyType.IngameArrowRefill:
       ProtoWriter.WriteInt32(14, writer);
       break;
     default:
@@ -758,49 +758,49 @@ public sealed partial class ProtoSerializer : TypeModel
     switch (number)
     {
       case 0:
-        currencyType = CurrencyType.GLOBAL;
+        currencyType = CurrencyType.RealMoney;
         break;
       case 1:
-        currencyType = CurrencyType.GOLD;
+        currencyType = CurrencyType.Gold;
         break;
       case 2:
-        currencyType = CurrencyType.GEM;
+        currencyType = CurrencyType.Gem;
         break;
       case 3:
-        currencyType = CurrencyType.XP;
+        currencyType = CurrencyType.Advert;
         break;
       case 4:
-        currencyType = CurrencyType.BOW_STAT_STRENGTH;
+        currencyType = CurrencyType.Quantity;
         break;
       case 5:
-        currencyType = CurrencyType.BOW_STAT_DURABILITY;
+        currencyType = CurrencyType.Refill;
         break;
       case 6:
-        currencyType = CurrencyType.BOW_STAT_SPEED;
+        currencyType = CurrencyType.Unlock;
         break;
       case 7:
-        currencyType = CurrencyType.ARROW_STAT_TRAINING;
+        currencyType = CurrencyType.XP;
         break;
       case 8:
-        currencyType = CurrencyType.ARROW_STAT_ADDITIONAL;
+        currencyType = CurrencyType.SpeedUp;
         break;
       case 9:
-        currencyType = CurrencyType.ARROW_STAT_LUCK;
+        currencyType = CurrencyType.Storage;
         break;
       case 10:
-        currencyType = CurrencyType.SPECIAL_ABILITY_TIME;
+        currencyType = CurrencyType.RandomArrow;
         break;
       case 11:
-        currencyType = CurrencyType.SPECIAL_ABILITY_DESTRUCTION;
+        currencyType = CurrencyType.HPRefill;
         break;
       case 12:
-        currencyType = CurrencyType.SPECIAL_ABILITY_POWER;
+        currencyType = CurrencyType.TowerCDRefill;
         break;
       case 13:
-        currencyType = CurrencyType.SPECIAL_ABILITY_AMMO;
+        currencyType = CurrencyType.NonTowerCDRefill;
         break;
       case 14:
-        currencyType = CurrencyType.REFILL;
+        currencyType = CurrencyType.IngameArrowRefill;
         break;
       default:
         reader.ThrowEnumException(typeof (CurrencyType), number);
@@ -847,10 +847,10 @@ public sealed partial class ProtoSerializer : TypeModel
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     switch (value)
     {
-    case TinySettings.ChestRestrictionTypeEnum.LVL:
+    case TinySettings.ChestRestrictionTypeEnum.None:
       ProtoWriter.WriteInt32(0, writer);
       break;
-    case TinySettings.ChestRestrictionTypeEnum.TUTORIAL:
+    case TinySettings.ChestRestrictionTypeEnum.PerSetting:
       ProtoWriter.WriteInt32(1, writer);
       break;
     default:
@@ -866,10 +866,10 @@ public sealed partial class ProtoSerializer : TypeModel
     switch (number)
     {
       case 0:
-        restrictionTypeEnum = TinySettings.ChestRestrictionTypeEnum.LVL;
+        restrictionTypeEnum = TinySettings.ChestRestrictionTypeEnum.None;
         break;
       case 1:
-        restrictionTypeEnum = TinySettings.ChestRestrictionTypeEnum.TUTORIAL;
+        restrictionTypeEnum = TinySettings.ChestRestrictionTypeEnum.PerSetting;
         break;
       default:
         reader.ThrowEnumException(typeof (TinySettings.ChestRestrictionTypeEnum), number);

@@ -6,61 +6,61 @@ using System.Collections.Generic;
 #pragma warning disable 618, 612, 414
 public  sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
 	#region Serializer implementation
-	protected internal override object Deserialize(int key, object value, ProtoBuf.ProtoReader source) {
+	protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader source) {
 		switch(key) {
 		default: return null;
-		case 0: return Read((RalroRo.RalroRoBaseRef) value, source);
-		case 1: return Read((RalroRo.RalroRoSpriteRef) value, source);
-		case 2: return Read((RalroRo.GameCenterLeaderboardEntry) value, source);
-		case 3: return Read((DatingTasprSnake.RewardItem) value, source);
-		case 4: return Read((DatingTasprSnake.LevelStat) value, source);
-		case 5: return Read((DatingTasprSnake.SpeedUpStat) value, source);
-		case 6: return Read((RalroRo.AdTapsyProxySettings) value, source);
-		case 7: return Read((RalroRo.CombreProxySettings) value, source);
-		case 8: return Read((RalroRo.ChartboostProxySettings) value, source);
-		case 9: return Read((RalroRo.GoogleAnalyticsProxySettings) value, source);
-		case 10: return Read((RalroRo.IQUProxySettings) value, source);
-		case 11: return Read((RalroRo.ParseProxySettings) value, source);
-		case 12: return Read((RalroRo.EditorFileReference) value, source);
-		case 13: return Read((RalroRo.IAPStoreProduct) value, source);
-		case 14: return Read((RalroRo.IAPStoreProxySettings) value, source);
-		case 15: return Read((RalroRo.RalroRoBundleObject) value, source);
-		case 16: return Read((RalroRo.CrashLogProxySettings) value, source);
-		case 17: return Read((RalroRo.FacebookProxySettings) value, source);
-		case 18: return Read((RalroRo.GameCenterProxySettings) value, source);
-		case 19: return Read((RalroRo.PlatformDependentEntry) value, source);
-		case 20: return Read((DatingTasprSnake.LanguageKey) value, source);
-		case 21: return Read((RalroRo.WebSocketEntry) value, source);
-		case 22: return Read((RalroRo.WebSocketProxySettings) value, source);
+		case 0: return Read((RalroRoBaseRef) value, source);
+		case 1: return Read((RalroRoSpriteRef) value, source);
+		case 2: return Read((GameCenterLeaderboardEntry) value, source);
+		case 3: return Read((RewardItem) value, source);
+		case 4: return Read((LevelStat) value, source);
+		case 5: return Read((SpeedUpStat) value, source);
+		case 6: return Read((AdTapsyProxySettings) value, source);
+		case 7: return Read((CombreProxySettings) value, source);
+		case 8: return Read((ChartboostProxySettings) value, source);
+		case 9: return Read((GoogleAnalyticsProxySettings) value, source);
+		case 10: return Read((IQUProxySettings) value, source);
+		case 11: return Read((ParseProxySettings) value, source);
+		case 12: return Read((EditorFileReference) value, source);
+		case 13: return Read((IAPStoreProduct) value, source);
+		case 14: return Read((IAPStoreProxySettings) value, source);
+		case 15: return Read((RalroRoBundleObject) value, source);
+		case 16: return Read((CrashLogProxySettings) value, source);
+		case 17: return Read((FacebookProxySettings) value, source);
+		case 18: return Read((GameCenterProxySettings) value, source);
+		case 19: return Read((PlatformDependentEntry) value, source);
+		case 20: return Read((LanguageKey) value, source);
+		case 21: return Read((WebSocketEntry) value, source);
+		case 22: return Read((WebSocketProxySettings) value, source);
 		case 23: return Read((RalroRo.ComponentSettings) value, source);
-		case 24: return Read((RalroRo.TestFairyProxySettings) value, source);
-		case 25: return Read((RalroRo.RateHelper) value, source);
-		case 26: return Read((DatingTasprSnake.Bow) value, source);
-		case 27: return Read((DatingTasprSnake.SpecialArrow) value, source);
-		case 28: return Read((DatingTasprSnake.LevelReward) value, source);
-		case 29: return Read((DatingTasprSnake.Item) value, source);
-		case 30: return Read((DatingTasprSnake.CompletedLevel) value, source);
-		case 31: return Read((DatingTasprSnake.DailyMission) value, source);
-		case 32: return Read((DatingTasprSnake.Mission) value, source);
-		case 33: return Read((DatingTasprSnake.ArrowStat) value, source);
-		case 34: return Read((DatingTasprSnake.SpecialAbilityStat) value, source);
-		case 35: return Read((DatingTasprSnake.RefillStat) value, source);
-		case 36: return Read((DatingTasprSnake.ArrowItemStat) value, source);
-		case 37: return Read((DatingTasprSnake.Session) value, source);
-		case 38: return Read((RalroRo.BaseStat) value, source);
-		case 39: return Read((DatingTasprSnake.TinyData) value, source);
-		case 40: return Read((DatingTasprSnake.TinySettings) value, source);
+		case 24: return Read((TestFairyProxySettings) value, source);
+		case 25: return Read((RateHelper) value, source);
+		case 26: return Read((Bow) value, source);
+		case 27: return Read((SpecialArrow) value, source);
+		case 28: return Read((LevelReward) value, source);
+		case 29: return Read((Item) value, source);
+		case 30: return Read((CompletedLevel) value, source);
+		case 31: return Read((DailyMission) value, source);
+		case 32: return Read((Mission) value, source);
+		case 33: return Read((ArrowStat) value, source);
+		case 34: return Read((SpecialAbilityStat) value, source);
+		case 35: return Read((RefillStat) value, source);
+		case 36: return Read((ArrowItemStat) value, source);
+		case 37: return Read((Session) value, source);
+		case 38: return Read((BaseStat) value, source);
+		case 39: return Read((TinyData) value, source);
+		case 40: return Read((TinySettings) value, source);
 		case 41: return (value == null ? (object)Read(default(UnityEngine.Vector2), source) : (object)Read((UnityEngine.Vector2) value, source));
 		case 42: return (value == null ? (object)Read(default(UnityEngine.Vector3), source) : (object)Read((UnityEngine.Vector3) value, source));
 		case 43: return (value == null ? (object)Read(default(UnityEngine.Vector4), source) : (object)Read((UnityEngine.Vector4) value, source));
 		case 44: return (value == null ? (object)Read(default(UnityEngine.Quaternion), source) : (object)Read((UnityEngine.Quaternion) value, source));
 		case 45: return (value == null ? (object)Read(default(UnityEngine.Rect), source) : (object)Read((UnityEngine.Rect) value, source));
 		case 46: return (value == null ? (object)Read(default(UnityEngine.Color), source) : (object)Read((UnityEngine.Color) value, source));
-		case 47: return (value == null ? (object)Read(default(RalroRo.IAPStoreEntryProductType), source) : (object)Read((RalroRo.IAPStoreEntryProductType) value, source));
-		case 48: return (value == null ? (object)Read(default(RalroRo.AndroidPlatformEnum), source) : (object)Read((RalroRo.AndroidPlatformEnum) value, source));
-		case 49: return (value == null ? (object)Read(default(DatingTasprSnake.CurrencyType), source) : (object)Read((DatingTasprSnake.CurrencyType) value, source));
+		case 47: return (value == null ? (object)Read(default(IAPStoreEntryProductType), source) : (object)Read((IAPStoreEntryProductType) value, source));
+		case 48: return (value == null ? (object)Read(default(AndroidPlatformEnum), source) : (object)Read((AndroidPlatformEnum) value, source));
+		case 49: return (value == null ? (object)Read(default(CurrencyType), source) : (object)Read((CurrencyType) value, source));
 		case 50: return (value == null ? (object)Read(default(System.Collections.Generic.KeyValuePair<System.Int32,System.Int32>), source) : (object)Read((System.Collections.Generic.KeyValuePair<System.Int32,System.Int32>) value, source));
-		case 51: return (value == null ? (object)Read(default(DatingTasprSnake.TinySettings.ChestRestrictionTypeEnum), source) : (object)Read((DatingTasprSnake.TinySettings.ChestRestrictionTypeEnum) value, source));
+		case 51: return (value == null ? (object)Read(default(TinySettings.ChestRestrictionTypeEnum), source) : (object)Read((TinySettings.ChestRestrictionTypeEnum) value, source));
 
 		}
 	}
@@ -83,19 +83,19 @@ public  sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
 		return (value == null ? (object)Read(default(UnityEngine.Color), source) : (object)Read((UnityEngine.Color) value, source));
 	}
 	internal static object ReadIAPStoreEntryProductType(object value, ProtoBuf.ProtoReader source) {
-		return (value == null ? (object)Read(default(RalroRo.IAPStoreEntryProductType), source) : (object)Read((RalroRo.IAPStoreEntryProductType) value, source));
+		return (value == null ? (object)Read(default(IAPStoreEntryProductType), source) : (object)Read((IAPStoreEntryProductType) value, source));
 	}
 	internal static object ReadAndroidPlatformEnum(object value, ProtoBuf.ProtoReader source) {
-		return (value == null ? (object)Read(default(RalroRo.AndroidPlatformEnum), source) : (object)Read((RalroRo.AndroidPlatformEnum) value, source));
+		return (value == null ? (object)Read(default(AndroidPlatformEnum), source) : (object)Read((AndroidPlatformEnum) value, source));
 	}
 	internal static object ReadCurrencyType(object value, ProtoBuf.ProtoReader source) {
-		return (value == null ? (object)Read(default(DatingTasprSnake.CurrencyType), source) : (object)Read((DatingTasprSnake.CurrencyType) value, source));
+		return (value == null ? (object)Read(default(CurrencyType), source) : (object)Read((CurrencyType) value, source));
 	}
 	internal static object ReadKeyValuePairInt32Int32(object value, ProtoBuf.ProtoReader source) {
 		return (value == null ? (object)Read(default(System.Collections.Generic.KeyValuePair<System.Int32,System.Int32>), source) : (object)Read((System.Collections.Generic.KeyValuePair<System.Int32,System.Int32>) value, source));
 	}
 	internal static object ReadChestRestrictionTypeEnum(object value, ProtoBuf.ProtoReader source) {
-		return (value == null ? (object)Read(default(DatingTasprSnake.TinySettings.ChestRestrictionTypeEnum), source) : (object)Read((DatingTasprSnake.TinySettings.ChestRestrictionTypeEnum) value, source));
+		return (value == null ? (object)Read(default(TinySettings.ChestRestrictionTypeEnum), source) : (object)Read((TinySettings.ChestRestrictionTypeEnum) value, source));
 	}
 #endregion
 }

@@ -9,8 +9,6 @@ using System;
 using System.Text;
 using UnityEngine;
 using RalroRo;
-using AndroidViews;
-using RalroRoAds;
 
 public class ApplicationStateHandler
 {

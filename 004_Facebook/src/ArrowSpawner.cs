@@ -5,10 +5,8 @@ using System.Linq;
 using ActionManagment;
 using RalroRo;
 using RalroRo.Helpers;
-using TinyUtilz.Extensions;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using VideoDeviza;
 
 public class ArrowSpawner : BaseSingleton<ArrowSpawner> {
     public const float AlphaDenominator = 1/255f;

@@ -46,7 +46,7 @@ public class GameOverGUI : FadeableGUI<GameOverGUI>
     }
 
     void ValidateGUI() {
-        AudioManagerGenerated.Assets_Music_Oliver_Draralor_Game_Over_mp3.PlayOverLay(0.3f);
+        AudioManagerGenerated.Assets_Music_Taltelio_Draralor_Game_Over_mp3.PlayOverLay(0.3f);
         cachedGameObject.SetActive(true);
 
         cachedEnemyReward = new LevelReward();

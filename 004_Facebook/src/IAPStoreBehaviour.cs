@@ -43,7 +43,7 @@ public class IAPStoreBehaviour : MonoBehaviour, IStoreListener
         builder.Configure<IGooglePlayConfiguration>().SetPublicKey(ProtoLoader<IAPStoreProxySettings>.Instance.GooglePlayId);
 
         for (int i = 0; i < ProtoLoader<IAPStoreProxySettings>.Instance.Products.Count; i++)
-            builder.AddProduct(ProtoLoader<IAPStoreProxySettings>.Instance.Products[i].ID, ProtoLoader<IAPStoreProxySettings>.Instance.Products[i].Type,
+            builder.AddProduct(ProtoLoader<IAPStoreProxySettings>.Instance.Products[i].ID, (ProductType)ProtoLoader<IAPStoreProxySettings>.Instance.Products[i].Type,
                                     new IDs()
                                 {
                                     { ProtoLoader<IAPStoreProxySettings>.Instance.Products[i].IPhoneID, AppleAppStore.Name },

@@ -1,9 +1,7 @@
 using RalroRo;
 using RalroRo.Attributes;
-using TinyUtilz.Extensions;
 
 using UnityEngine;
-using VideoDeviza;
 
 using Random = UnityEngine.Random;
 

@@ -1,10 +1,8 @@
 using ActionManagment;
 using RalroRo;
 using RalroRo.Attributes;
-using TinyUtilz.Extensions;
 
 using UnityEngine;
-using VideoDeviza;
 
 
 [RalroRoSingleton(LoadFromPrefab = true)]

@@ -1,4 +1,3 @@
-using BasicFramework.Extensions;
 
 using UnityEngine;
 using UnityEngine.UI;

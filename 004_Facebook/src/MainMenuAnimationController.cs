@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 
-using BasicFramework.Objects;
-using BasicFramework.Extensions;
 
 using UnityEngine;
 

@@ -1,12 +1,8 @@
 using System;
 using UnityEngine;
 
-using BasicFramework;
-using BasicFramework.Managers;
-using BasicFramework.Extensions;
 using ActionManagment;
 
-using AudioUtils.Sources;
 
 public class MainMenuControl : RalroRoSingleton<MainMenuControl>
 {

@@ -1,5 +1,4 @@
 using RalroRo.Attributes;
-using RalroRo.Pooling;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

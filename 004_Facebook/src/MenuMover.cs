@@ -1,5 +1,4 @@
 using RalroRo;
-using RalroRo.Pooling;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using AssetManagment;
 using UnityEngine;
 
 public class PostRenderLuminance : BaseBehaviour

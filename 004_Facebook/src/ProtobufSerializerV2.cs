@@ -27,7 +27,7 @@ public class ProtobufSerializerV2 : BasicSingleton<ProtobufSerializerV2>, ISeria
         {
             if (s_Serializer == null)
             {
-                if (ScriptableObjectBase<ProtobufProxySettings>.Instance.Version2Script)
+                if (ProtoLoader<ProtobufProxySettings>.Instance.Version2Script)
                 {
                     Debug.LogError("Script serializer is not initialized correctly. Trying to get class with reflection");
                 }

@@ -1,7 +1,5 @@
 using System;
-using TinyUtilz.Extensions;
 using UnityEngine;
-using VideoDeviza;
 using Random = UnityEngine.Random;
 
 public class TerrainInfo : MonoBehaviour

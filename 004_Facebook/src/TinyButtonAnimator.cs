@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Collections;
-using RalroRo.AudioManagerGenerated;
+using static AudioManagerGenerated;
 using RalroRo.Extensions;
 using UnityEngine.UI;
 using RalroRo;

@@ -9,7 +9,6 @@
 using System;
 using RalroRo.Helpers;
 using UnityEngine;
-using UserInput;
 
 public class TinyCloud : IPreloadSingleton
 {

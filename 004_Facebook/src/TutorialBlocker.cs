@@ -4,7 +4,6 @@ using RalroRo;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using VideoDeviza;
 
 public class TutorialBlocker : BaseBehaviour {
     public int BlockedTillTutorialID;

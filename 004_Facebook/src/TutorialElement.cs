@@ -1,7 +1,6 @@
 using RalroRo;
 using RalroRo.Attributes;
 using RalroRo.Extensions;
-using RalroRo.Standalone.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

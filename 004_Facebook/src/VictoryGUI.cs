@@ -1,7 +1,6 @@
 using RalroRo;
 using RalroRo.Attributes;
 using RalroRo.Extensions;
-using RalroRo.Utils;
 using ActionManagment;
 using System;
 using System.Collections;
@@ -10,7 +9,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using com.ootii.Messages;
 [RalroRoSingleton(LoadFromPrefab = true, PrefabName = "GUI/Game/VictoryGUI")]
 public class VictoryGUI : FadeableGUI<VictoryGUI>
 {
@@ -198,7 +196,7 @@ public class VictoryGUI : FadeableGUI<VictoryGUI>
 			}
 		}
 		this.BottomHerp.forceHide();
-		AudioManagerGenerated.Assets_Music_Oliver_Draralor_Win_mp3.PlayOverLay(0.3f);
+		AudioManagerGenerated.Assets_Music_Taltelio_Draralor_Win_mp3.PlayOverLay(0.3f);
 		bool flag = (GameControl.CurrentLevel.PostTutorial != 2 || TinyData.IsTutorialCompleted(2)) && TinyData.HasNewContent;
 		for (int k = 0; k < this.SmithMessage.Length; k++)
 		{

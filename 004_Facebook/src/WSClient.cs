@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using WebSocketSharp;
-using UserClientRequest;
 
 public class WSClient
 {

@@ -15,6 +15,7 @@ public sealed class Rect : Struct {
   public float Y { get { return bb.GetFloat(bb_pos + 4); } }
   public float Width { get { return bb.GetFloat(bb_pos + 8); } }
   public float Height { get { return bb.GetFloat(bb_pos + 12); } }
+  public UnityEngine.Rect vector { get { return new UnityEngine.Rect(X, Y, Width, Height); } }
 
   public static Offset<Rect> CreateRect(FlatBufferBuilder builder, float X, float Y, float Width, float Height) {
     // Prep aligns to 4 bytes and reserves 16; since the builder grows toward the front, putting

@@ -12,6 +12,7 @@ public sealed class Vector2 : Struct {
 
   public float X { get { return bb.GetFloat(bb_pos + 0); } }
   public float Y { get { return bb.GetFloat(bb_pos + 4); } }
+  public UnityEngine.Vector2 vector { get { return new UnityEngine.Vector2(X, Y); } }
 
   public static Offset<Vector2> CreateVector2(FlatBufferBuilder builder, float X, float Y) {
     // Y is put first so that, with the buffer filling backward, X ends up at the lower address the

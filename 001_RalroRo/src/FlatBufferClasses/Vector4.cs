@@ -14,6 +14,7 @@ public sealed class Vector4 : Struct {
   public float Y { get { return bb.GetFloat(bb_pos + 4); } }
   public float Z { get { return bb.GetFloat(bb_pos + 8); } }
   public float W { get { return bb.GetFloat(bb_pos + 12); } }
+  public UnityEngine.Vector4 vector { get { return new UnityEngine.Vector4(X, Y, Z, W); } }
 
   public static Offset<Vector4> CreateVector4(FlatBufferBuilder builder, float X, float Y, float Z, float W) {
     // Aligns to 4 and reserves 16 bytes, then writes W down to X because the builder fills

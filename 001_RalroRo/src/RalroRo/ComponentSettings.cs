@@ -19,5 +19,8 @@ namespace RalroRo{
         [ProtoMember(5)] public string AppVersion;
 
         [ProtoMember(6)] public string AppName;
+
+        public bool CrashReport;
+        public string CrashReportId;
     }
 }

@@ -3,7 +3,6 @@
  * GUID and local identifier. Sprite wires the atlas back-reference on demand before reading from
  * the atlas's runtime array.
  */
-using RalroRo.Util;
 using System;
 using UnityEngine;
 

@@ -5,9 +5,6 @@
  * other members list, check or remove elements by the same key, or set up one atlas by index.
  */
 using RalroRo;
-using RalroRo.Editor;
-using RalroRo.SceneManagement;
-using RalroRo.Util;
 using System;
 using System.Collections.Generic;
 

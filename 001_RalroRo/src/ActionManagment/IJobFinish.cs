@@ -1,0 +1,7 @@
+namespace ActionManagment
+{
+    public interface IJobFinish
+    {
+        void OnJobFinish();
+    }
+}

@@ -1,0 +1,9 @@
+namespace ActionManagment
+{
+    public enum InvokeTypeEnum
+    {
+        Update,
+        LateUpdate,
+        EndOfFrame
+    }
+}

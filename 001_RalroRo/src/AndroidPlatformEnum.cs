@@ -1,0 +1,5 @@
+public enum AndroidPlatformEnum
+{
+    Google = 0,
+    Amazon = 1
+}

@@ -1,0 +1,7 @@
+using System;
+using ProtoBuf;
+
+[Serializable][ProtoContract]
+public class ChartboostProxySettings : ProxySettingsBase<ChartboostProxySettings>
+{
+}

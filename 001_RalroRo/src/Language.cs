@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// One language entry of RateLanguages.
+/// </summary>
+[Serializable]
+public class Language
+{
+}

@@ -1,0 +1,10 @@
+namespace PoolManagement
+{
+	/// <summary>
+	/// A pool that moves the object at index into its free block.
+	/// </summary>
+	public interface ISortable
+	{
+		void Sort( int index );
+	}
+}

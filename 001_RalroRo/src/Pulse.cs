@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// While enabled, swells and shrinks the object's scale around its own scale (Amplitude, pulses per
+/// second in Frequency) on game time; disabling puts the scale back.
+/// </summary>
+public class Pulse : MonoBehaviour
+{
+    public float Amplitude = 0.1f;
+    public float Frequency = 1f;
+
+    private Vector3 baseScale;
+    private float time;
+
+    private void OnEnable()
+    {
+        baseScale = transform.localScale;
+        time = 0f;
+    }
+
+    private void Update()
+    {
+        time += Time.deltaTime;
+        transform.localScale = baseScale * (1f + Amplitude * Mathf.Sin(time * Frequency * 2f * Mathf.PI));
+    }
+
+    private void OnDisable()
+    {
+        transform.localScale = baseScale;
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the FlatBuffers 1.x C# API's VectorOffset: the offset of a vector in a builder.
+namespace FlatBuffers
+{
+    public struct VectorOffset
+    {
+        public int Value;
+
+        public VectorOffset(int value)
+        {
+            Value = value;
+        }
+    }
+}

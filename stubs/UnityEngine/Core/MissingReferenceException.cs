@@ -1,0 +1,12 @@
+// Stand-in for Unity's MissingReferenceException: thrown on use of a destroyed object.
+using System;
+
+namespace UnityEngine
+{
+    public class MissingReferenceException : SystemException
+    {
+        public MissingReferenceException() { }
+        public MissingReferenceException(string message) : base(message) { }
+        public MissingReferenceException(string message, Exception innerException) : base(message, innerException) { }
+    }
+}

@@ -1,0 +1,133 @@
+// The stand-in's Unity player: runs the [RuntimeInitializeOnLoadMethod] hooks, opens build scene 0, advances frames and loads scenes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Player
+    {
+        private static string s_ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+        private static bool s_QuitSent;
+
+        private static List<string> s_BuildScenes = DefaultBuildScenes();
+
+        private static List<string> DefaultBuildScenes()
+        {
+            return new List<string> { "Start", "Logo", "Loading", "Main_menu", "Level1", "Level2", "Level3", "Error" };
+        }
+
+        public static string PersistentDataPath
+        {
+            get { return Application.persistentDataPath; }
+            set
+            {
+                Directory.CreateDirectory(value);
+                Application.persistentDataPath = value;
+            }
+        }
+
+        // The scene names in build order; a scene loaded by a name not in it still loads (build index -1).
+        public static List<string> BuildScenes { get { return s_BuildScenes; } set { s_BuildScenes = value ?? new List<string>(); } }
+
+        public static string ResourcesPath { get { return s_ResourcesPath; } set { s_ResourcesPath = value; } }
+
+        public static bool QuitRequested { get; internal set; }
+
+        public static bool Idle { get { return Engine.Idle; } }
+
+        // Calls the static methods marked [RuntimeInitializeOnLoadMethod] of the given load type (all loaded non-system assemblies if none are given).
+        public static void RunHooks(RuntimeInitializeLoadType type, params Assembly[] assemblies)
+        {
+            if (assemblies == null || assemblies.Length == 0) assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            foreach (Assembly asm in assemblies)
+            {
+                string an = asm.GetName().Name;
+                if (an.StartsWith("System") || an.StartsWith("Microsoft") || an == "netstandard" || an == "mscorlib") continue;
+                Type[] types;
+                try
+                {
+                    types = asm.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = Array.FindAll(e.Types, t => t != null);
+                }
+                foreach (Type t in types)
+                {
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        RuntimeInitializeOnLoadMethodAttribute a = m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>();
+                        if (a == null || a.loadType != type || m.GetParameters().Length != 0 || m.ContainsGenericParameters) continue;
+                        try
+                        {
+                            m.Invoke(null, null);
+                        }
+                        catch (TargetInvocationException e)
+                        {
+                            Debug.LogException(e.InnerException ?? e);
+                        }
+                    }
+                }
+            }
+        }
+
+        // BeforeSceneLoad hooks; build scene 0 opened as the active scene and filled by createFirstScene; then the AfterSceneLoad hooks.
+        public static void Boot(Action createFirstScene, params Assembly[] assemblies)
+        {
+            RunHooks(RuntimeInitializeLoadType.BeforeSceneLoad, assemblies);
+            Engine.EnsureScene();
+            if (createFirstScene != null)
+            {
+                try
+                {
+                    createFirstScene();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+            RunHooks(RuntimeInitializeLoadType.AfterSceneLoad, assemblies);
+        }
+
+        // One frame: pending scene loads, Start, Update, invokes and coroutines due, LateUpdate, WaitForEndOfFrame, end-of-frame destroys.
+        public static void Frame() { Engine.Frame(); }
+
+        // Runs frames until maxFrames, until nothing is left to run (Idle) or until the game quits; returns the frames run.
+        public static int Run(int maxFrames)
+        {
+            int frames = 0;
+            while (frames < maxFrames && !QuitRequested)
+            {
+                Frame();
+                frames++;
+                if (Idle) break;
+            }
+            if (QuitRequested) Quit();
+            return frames;
+        }
+
+        public static void Pause(bool paused) { Engine.SendToAll("OnApplicationPause", paused); }
+
+        public static void Quit()
+        {
+            QuitRequested = true;
+            if (s_QuitSent) return;
+            s_QuitSent = true;
+            Engine.SendToAll("OnApplicationQuit");
+        }
+
+        // For tests: destroys every object and scene, clears DontDestroyOnLoad and the log handlers, and sets time back to 0.
+        public static void Reset()
+        {
+            Engine.Reset();
+            Resources.ClearCache();
+            Application.ClearLogHandlers();
+            Debug.logger.logEnabled = true;
+            QuitRequested = false;
+            s_QuitSent = false;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for Unity's ScriptableObject: a data object outside scenes; Awake and OnEnable sent on creation.
+using System;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            so.name = string.Empty;
+            Engine.SendCreated(so);
+            return so;
+        }
+    }
+}

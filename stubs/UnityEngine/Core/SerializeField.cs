@@ -1,0 +1,11 @@
+// Stand-in for Unity's SerializeField: marks a private field as serialized (Instantiate copies it).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+
+    }
+}

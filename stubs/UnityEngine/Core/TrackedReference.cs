@@ -1,0 +1,15 @@
+// Stand-in for Unity's TrackedReference: base of engine handles such as AnimationState; compares by reference.
+namespace UnityEngine
+{
+    public class TrackedReference
+    {
+        protected TrackedReference() { }
+
+        public static bool operator ==(TrackedReference x, TrackedReference y) { return ReferenceEquals(x, y); }
+        public static bool operator !=(TrackedReference x, TrackedReference y) { return !ReferenceEquals(x, y); }
+        public static implicit operator bool(TrackedReference exists) { return (object)exists != null; }
+
+        public override bool Equals(object o) { return ReferenceEquals(this, o); }
+        public override int GetHashCode() { return base.GetHashCode(); }
+    }
+}

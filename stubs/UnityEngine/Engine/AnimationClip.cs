@@ -1,0 +1,38 @@
+// Stand-in for Unity's AnimationClip: holds the curves set on it; its length is the last key time of those curves.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class AnimationClip : Object
+	{
+		private List<AnimationCurve> m_Curves = new List<AnimationCurve>();
+
+		public bool legacy;
+
+		public float length
+		{
+			get
+			{
+				float result = 0f;
+				for (int i = 0; i < m_Curves.Count; i++)
+				{
+					Keyframe[] keys = m_Curves[i].keys;
+					for (int j = 0; j < keys.Length; j++)
+					{
+						result = Mathf.Max(result, keys[j].time);
+					}
+				}
+				return result;
+			}
+		}
+
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			if (curve != null)
+			{
+				m_Curves.Add(curve);
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's Collider2D: no physics runs; holds its flags.
+namespace UnityEngine
+{
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger;
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for Unity's DeviceType.
+namespace UnityEngine
+{
+	public enum DeviceType
+	{
+		Unknown,
+		Handheld,
+		Console,
+		Desktop
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for Unity's KeyCode: the keys the files name, with Unity's values.
+namespace UnityEngine
+{
+	public enum KeyCode
+	{
+		None = 0,
+		Return = 13,
+		Escape = 27,
+		T = 116
+	}
+}

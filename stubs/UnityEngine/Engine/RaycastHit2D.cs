@@ -1,0 +1,15 @@
+// Stand-in for Unity's RaycastHit2D; converts to false when nothing was hit.
+namespace UnityEngine
+{
+	public struct RaycastHit2D
+	{
+		public Vector2 point;
+
+		public Collider2D collider;
+
+		public static implicit operator bool(RaycastHit2D hit)
+		{
+			return hit.collider != null;
+		}
+	}
+}

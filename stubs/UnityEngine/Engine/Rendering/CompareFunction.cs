@@ -1,0 +1,16 @@
+// Stand-in for Unity's Rendering.CompareFunction.
+namespace UnityEngine.Rendering
+{
+	public enum CompareFunction
+	{
+		Disabled,
+		Never,
+		Less,
+		Equal,
+		LessEqual,
+		Greater,
+		NotEqual,
+		GreaterEqual,
+		Always
+	}
+}

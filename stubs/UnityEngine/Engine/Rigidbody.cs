@@ -1,0 +1,12 @@
+// Stand-in for Unity's Rigidbody: no simulation runs; forces change nothing.
+namespace UnityEngine
+{
+	public sealed class Rigidbody : Component
+	{
+		public bool isKinematic;
+
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
+		{
+		}
+	}
+}

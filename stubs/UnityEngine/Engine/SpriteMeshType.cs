@@ -1,0 +1,9 @@
+// Stand-in for Unity's SpriteMeshType.
+namespace UnityEngine
+{
+	public enum SpriteMeshType
+	{
+		FullRect,
+		Tight
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for Unity's TextureFormat: the uncompressed formats.
+namespace UnityEngine
+{
+	public enum TextureFormat
+	{
+		Alpha8 = 1,
+		ARGB4444 = 2,
+		RGB24 = 3,
+		RGBA32 = 4,
+		ARGB32 = 5,
+		RGB565 = 7
+	}
+}

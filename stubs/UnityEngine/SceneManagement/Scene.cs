@@ -1,0 +1,40 @@
+// Stand-in for Unity's Scene: a handle to a loaded (or once loaded) scene.
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        private readonly int m_Handle;
+
+        internal Scene(SceneData data) { m_Handle = data == null ? 0 : data.handle; }
+
+        internal SceneData Data { get { return m_Handle == 0 ? null : Engine.FindScene(m_Handle); } }
+
+        public int handle { get { return m_Handle; } }
+        public string name { get { SceneData d = Data; return d == null ? null : d.name; } }
+        public int buildIndex { get { SceneData d = Data; return d == null ? -1 : d.buildIndex; } }
+        public bool isLoaded { get { SceneData d = Data; return d != null && d.isLoaded; } }
+        public int rootCount { get { SceneData d = Data; return d == null ? 0 : Engine.RootsOf(d).Count; } }
+
+        public bool IsValid() { return Data != null; }
+
+        public GameObject[] GetRootGameObjects()
+        {
+            SceneData d = Data;
+            return d == null ? new GameObject[0] : Engine.RootsOf(d).ToArray();
+        }
+
+        public void GetRootGameObjects(List<GameObject> rootGameObjects)
+        {
+            rootGameObjects.Clear();
+            SceneData d = Data;
+            if (d != null) rootGameObjects.AddRange(Engine.RootsOf(d));
+        }
+
+        public static bool operator ==(Scene lhs, Scene rhs) { return lhs.m_Handle == rhs.m_Handle; }
+        public static bool operator !=(Scene lhs, Scene rhs) { return lhs.m_Handle != rhs.m_Handle; }
+        public override bool Equals(object other) { return other is Scene && ((Scene)other).m_Handle == m_Handle; }
+        public override int GetHashCode() { return m_Handle; }
+    }
+}

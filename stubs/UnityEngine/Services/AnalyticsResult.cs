@@ -1,0 +1,10 @@
+// Stand-in for Unity Analytics' AnalyticsResult.
+namespace UnityEngine.Analytics
+{
+    public enum AnalyticsResult
+    {
+        Ok,
+        NotInitialized,
+        AnalyticsDisabled
+    }
+}
