@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Facebook.MiniJSON;
 using UnityEngine;
 using ActionManagment;
-using RalroRo.Settings.Component;
+using RalroRo;
 using UnityEngine.SceneManagement;
 
 public class CrashLogDummyClient : ICrashLogFactory
@@ -132,7 +132,7 @@ public static class CrashLogManager
     public static string GetMessageBody(string logEntry, string stackTrace, LogType logType)
     {
         var body = new Dictionary<string, string>();
-        body.Add("user_id", LoginManager.UserName);
+        body.Add("user_id", Global.UserName);
         body.Add("message", logEntry);
         body.Add("stack_trace", stackTrace);
         body.Add("log_level", logType.ToString());

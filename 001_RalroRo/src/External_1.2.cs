@@ -8,7 +8,6 @@ using RalroRo.Extensions;
 using ActionManagment;
 using RalroRo;
 using System.IO;
-using RalroRo.Platform;
 using RalroRo.Settings.Platform;
 using RalroRo.Advertise;
 using RalroRo.Attributes;

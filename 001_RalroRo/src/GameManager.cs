@@ -41,6 +41,7 @@ public static class GameManager
     private static IEnumerator scaledframeEnumerator;
     private static IEnumerator backwardFrameEnumerator;
     private static ActionTweenRunner pauseTweenRunner = new ActionTweenRunner();
+    private static ActionTweenRunner modifierTweenRunner = new ActionTweenRunner();
 
     private static void HandleInterfaces()
     {
@@ -118,6 +119,18 @@ public static class GameManager
         // Removing a missing key is harmless and still recomputes the scale.
         TimeScaleModifiers.Remove(key);
         UpdateTimeScale();
+    }
+    public static void ChangeTimeScaleModifier(int key, float value)
+    {
+        TimeScaleModifiers[key] = value;
+        UpdateTimeScale();
+    }
+    /// <summary>
+    /// Fades the modifier from one value to another over unscaled seconds, ending exactly at to.
+    /// </summary>
+    public static void LerpTimeModifier(int key, float from, float to, float duration)
+    {
+        ActionTween.Start(ref modifierTweenRunner, (float x) => ChangeTimeScaleModifier(key, Mathf.Lerp(from, to, x)), duration, () => ChangeTimeScaleModifier(key, to), true);
     }
 
     /// <summary>

@@ -46,4 +46,12 @@ public class LanguageKey
     {
         return key == null ? null : key.Value;
     }
+
+    /// <summary>
+    /// The text, so a key formatted into another text (string.Format) shows its text.
+    /// </summary>
+    public override string ToString()
+    {
+        return Value;
+    }
 }

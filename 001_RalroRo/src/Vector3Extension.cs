@@ -54,6 +54,23 @@ public static class Vector3Extension
         v.y = y;
     }
 
+    /// <summary>
+    /// Sets x and y from a Vector2; z is kept.
+    /// </summary>
+    public static void SetLocal(this ref Vector3 v, Vector2 xy)
+    {
+        v.x = xy.x;
+        v.y = xy.y;
+    }
+
+    /// <summary>
+    /// A random vector with each component between 0 and the same component of v.
+    /// </summary>
+    public static Vector3 Random(this Vector3 v)
+    {
+        return new Vector3(UnityEngine.Random.Range(0f, v.x), UnityEngine.Random.Range(0f, v.y), UnityEngine.Random.Range(0f, v.z));
+    }
+
     public static Vector3 SetX(this Vector3 v, float x)
     {
         v.x = x;

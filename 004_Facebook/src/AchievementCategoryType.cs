@@ -303,12 +303,12 @@ public static class AchievementCategoryType
 	/// Writes only indexes 0 to 2 and leaves any later slots untouched. An array shorter than three
 	/// throws IndexOutOfRangeException, and a null array throws NullReferenceException.
 	/// </summary>
-	public static void GenerateNewMissions(RalroRo.Mission[] missions)
+	public static void GenerateNewMissions(Mission[] missions)
 	{
 		ListExtension.Randomize(buffer, 10, 0);
 		for (int i = 0; i < 3; i++)
 		{
-			missions[i] = new RalroRo.Mission();
+			missions[i] = new Mission();
 		}
 	}
 }

@@ -10,6 +10,7 @@ using UnityEngine.EventSystems;
 
 public class ArrowSpawner : BaseSingleton<ArrowSpawner> {
     public const float AlphaDenominator = 1/255f;
+    public const int SHOOT_SCARECROW = 8;
 
     public const float BaseForceForCalculations = -18f;
     private const float BaseReferenceX = 21f;

@@ -69,7 +69,7 @@ public class AtlasNode {
     private static readonly bool BLEED = false;
 
     // 将图块插入空间
-    public AtlasNode Insert(int width, int height, int index) {
+    public AtlasNode Insert(int width, int height, int index = 0) {
 		// Search is depth first and tries the first child before the second; null means no free
 		// leaf can hold the size.
 		if (child != null) { // 如果当前节点已经被分割

@@ -95,6 +95,7 @@ public enum HitEffectTypeEnum
 	Stone,
 	Wood,
 	Shield,
+	None,
 }
 public enum HitTypeEnum
 {
@@ -110,6 +111,7 @@ public enum HitTypeEnum
 	ChestShield = 5,
 	HeadShield = 6,
 	Effect = 7,
+	Generic = 8,
 }
 /// <summary>
 /// DestroySelf receives the Arrow involved in the destruction.
@@ -196,7 +198,8 @@ public enum TutorialTypeEnum
 	SpecialArrowProduction= 4,
     Arrow				= 5,
     FrostArrow			= 6,
-    ArmorPiercingArrow	= 7
+    ArmorPiercingArrow	= 7,
+    Intro2				= 8,
 }
 /// <summary>
 /// Null is 0, the default value of an unassigned field of this enum.
@@ -208,4 +211,5 @@ public enum WSResponseCodeEnum
     OK				= 2,
     Multipart		= 3,
     ServerError		= 4,
+    MissingVersion	= 5,
 }

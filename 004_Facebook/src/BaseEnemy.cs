@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System;
 using ActionManagment;
 using RalroRo.Extensions;
-using RalroRoSingleton;
-using RalroRo.Audio;
 
 public class BaseEnemy : BaseBehaviour, IDespawn, IHit
 {
@@ -458,7 +456,7 @@ public class BaseEnemy : BaseBehaviour, IDespawn, IHit
 		}
 	}
 
-    private KillTypeEnum killType ;
+    private ID4 killType ;
 
     public bool Hit(HitTypeEnum hitType, Arrow arrow, int damage) {
         AddSpawnedObject(arrow);

@@ -23,7 +23,7 @@ public sealed class ElectricField : BaseFieldEffect, IEffect
         if (!EnemiesUnderEffect.Contains(enemy))
         {
             EnemiesUnderEffect.Add(enemy);
-            enemy.OnElectricEffectStart();
+            enemy.OnElectricEffectStart(false);
         }
     }
 

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using ActionManagment;
-using Assets.Scripts.Displays.GUIs;
-using Assets.Scripts.Menus;
-using Assets.Scripts.Parameters;
+using SafeFrameManagment;
 using RalroRo;
 using RalroRo.Helpers;
 using UnityEngine;
@@ -198,7 +196,7 @@ public class GameControl : BaseSingleton<GameControl>
         }
         Instance.HideGroupToken = ActionManager.CancelableAction(HideGroupAction, 1f);
         Instance.OnGameOverToken = ActionManager.CancelableAction(OnGameOverAction, 4f);
-        ArrowSpawner.Instance.DisableShoot(ArrowSpawnerDisableTypeEnum.Defeat);
+        ArrowSpawner.Instance.DisableShoot((int)ArrowSpawnerDisableTypeEnum.Defeat);
         IsGameOver = true;
     }
 
@@ -306,7 +304,7 @@ public class GameControl : BaseSingleton<GameControl>
         base.RalroRoAwake();
         HPBarGUI.Instances.Clear();
         CurrentLevel = LevelSettings.GetCurrentLevel.DeepClone();
-        if (CurrentLevel.PreTutorial == TutorialTypeEnum.Intro2)
+        if (CurrentLevel.PreTutorial == (int)TutorialTypeEnum.Intro2)
         {
             Intro.Init();
         }
@@ -315,7 +313,7 @@ public class GameControl : BaseSingleton<GameControl>
     private void Start()
     {
         IsPlaying = true;
-        ArrowSpawner.Instance.DisableShoot(ArrowSpawnerDisableTypeEnum.GameScene);
+        ArrowSpawner.Instance.DisableShoot((int)ArrowSpawnerDisableTypeEnum.GameScene);
         if (TinyData.Instance.SelectedSettingType == LevelSettingTypeEnum.Dwarf)
         {
             AudioManagerGenerated.Assets_Resources_BundleResources_Internal_Audio_Environment_Level2_wav.Play();
@@ -461,9 +459,9 @@ public class GameControl : BaseSingleton<GameControl>
         pathOpened = 0;
         m_currentIndex = 2;
         OpenPath(CurrentIndex, true);
-        if (CurrentLevel.PreTutorial == TutorialTypeEnum.None || TinyData.IsTutorialCompleted(CurrentLevel.PreTutorial))
+        if (CurrentLevel.PreTutorial == 0 || TinyData.IsTutorialCompleted(CurrentLevel.PreTutorial))
         {
-            if (TutorialControl.AdditionalTutorial == TutorialTypeEnum.None || TinyData.IsTutorialCompleted(TutorialControl.AdditionalTutorial))
+            if (TutorialControl.AdditionalTutorial == 0 || TinyData.IsTutorialCompleted(TutorialControl.AdditionalTutorial))
             {
                 StartLevel();
             }
@@ -481,7 +479,7 @@ public class GameControl : BaseSingleton<GameControl>
     public void StartLevel(bool needRemap = true, bool donothing = false)
     {
         GamePauseGUI.Show();
-        ArrowSpawner.Instance.EnableShoot(ArrowSpawnerDisableTypeEnum.GameScene);
+        ArrowSpawner.Instance.EnableShoot((int)ArrowSpawnerDisableTypeEnum.GameScene);
         IsEndGameHandled = false;
         
         EnemiesGUI.Init(SpawnInfos.Count);

@@ -33,7 +33,7 @@ public sealed class GoblinArcher : GoblinBase
         AnimationController.Attack.PlayAnimation(true, false, true);       AnimationController.RunEntry.PlayAnimation(true, true, true);
     }
 
-    bool CanShoot { get { return IsAlive && TimeDelta > 0.4f && TimeDelta < 0.95f && AttackTimer > AttackInterval && CurrentAction == Action.none && Status == StatusEffect.Normal; } }
+    bool CanShoot { get { return IsAlive && TimeDelta > 0.4f && TimeDelta < 0.95f && AttackTimer > AttackInterval && CurrentAction == ActionEnum.None && Status == StatusEffect.Normal; } }
     public override void OnUpdate(float deltaTime)
     {
         base.OnUpdate(deltaTime);

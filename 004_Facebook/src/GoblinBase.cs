@@ -123,7 +123,7 @@ public class GoblinBase : BaseEnemy
 
 	protected virtual void ForceRun()
 	{
-		AnimationController.RunEntry.PlayAnimation(crossFade: false, queued: false, add: true);
+		AnimationController.RunEntry.PlayAnimation(CrossFade: false, Queued: false, Playsound: true);
 		m_speed = Properties.RunSpeed;
 		MoveSpeed = ((ShieldHealth > 0) ? Properties.WalkSpeed : Properties.RunSpeed);
 	}
@@ -192,7 +192,7 @@ public class GoblinBase : BaseEnemy
 	public override void DieLeg()
 	{
 		StopCurrentEnumerator();
-		AnimationController.LegEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.LegEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		StartCoroutine(BeginDecomposition(AnimationController.LegEntry));
 		AudioManagerGenerated.Assets_SoundSFX_Goblin_voice_goblin_death_1_wav.Play();
 	}
@@ -206,7 +206,7 @@ public class GoblinBase : BaseEnemy
 	public override void DieChest()
 	{
 		StopCurrentEnumerator();
-		AnimationController.ChestEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.ChestEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		StartCoroutine(BeginDecomposition(AnimationController.ChestEntry));
 		AudioManagerGenerated.Assets_SoundSFX_Goblin_voice_goblin_death_1_wav.Play();
 	}
@@ -221,7 +221,7 @@ public class GoblinBase : BaseEnemy
 	public override void DieHead()
 	{
 		StopCurrentEnumerator();
-		AnimationController.HeadEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.HeadEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		StartCoroutine(BeginDecomposition(AnimationController.HeadEntry));
 		AudioManagerGenerated.Assets_SoundSFX_Goblin_voice_goblin_death_1_wav.Play();
 	}
@@ -238,7 +238,7 @@ public class GoblinBase : BaseEnemy
 		StopMovement();
 		StopCurrentEnumerator();
 		Die();
-		AnimationController.FlyDeathEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.FlyDeathEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		base.cachedGameObject.GetComponent<Rigidbody>().isKinematic = false;
 		return true;
 	}
@@ -277,7 +277,7 @@ public class GoblinBase : BaseEnemy
 		}
 		base.DieBallista(ballista);
 		StopCurrentEnumerator();
-		AnimationController.BallistaEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.BallistaEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		StartCoroutine(BeginDecomposition(AnimationController.BallistaEntry));
 		AudioManagerGenerated.Assets_SoundSFX_Goblin_voice_goblin_death_1_wav.Play();
 		return true;
@@ -292,9 +292,9 @@ public class GoblinBase : BaseEnemy
 	{
 		CurrentAction = ActionEnum.Suffering;
 		StopMovement();
-		AnimationController.StunEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.StunEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		yield return new WaitForSeconds(Properties.StunDuration);
-		AnimationController.StunExitEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.StunExitEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		StartMoveAnim();
 		yield return new WaitForSeconds(AnimationController.StunExitEntry.Length);
 		ResetMovement();
@@ -304,24 +304,24 @@ public class GoblinBase : BaseEnemy
 	public override void Idle()
 	{
 		StopCurrentEnumerator();
-		AnimationController.IdleEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.IdleEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		CurrentAction = ActionEnum.Idleing;
 	}
 
 	protected IEnumerator RundependentEnumerator(AnimationEntry playMe)
 	{
 		CurrentAction = ActionEnum.Suffering;
-		playMe.PlayAnimation(crossFade: true, queued: false, add: true);
+		playMe.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		switch (Status)
 		{
 		case StatusEffect.Normal:
 			StartMoveAnim();
 			break;
 		case StatusEffect.Electric:
-			AnimationController.ElectricEffect.PlayAnimation(crossFade: true, queued: true, add: true);
+			AnimationController.ElectricEffect.PlayAnimation(CrossFade: true, Queued: true, Playsound: true);
 			break;
 		case StatusEffect.Fire:
-			AnimationController.FireRun.PlayAnimation(crossFade: true, queued: true, add: true);
+			AnimationController.FireRun.PlayAnimation(CrossFade: true, Queued: true, Playsound: true);
 			break;
 		}
 		yield return new WaitForSeconds(playMe.Length);
@@ -341,7 +341,7 @@ public class GoblinBase : BaseEnemy
 	private IEnumerator ArmorHitEnumerator()
 	{
 		CurrentAction = ActionEnum.Suffering;
-		AnimationController.ArmorHitEntry.PlayAnimation(crossFade: false, queued: false, add: true);
+		AnimationController.ArmorHitEntry.PlayAnimation(CrossFade: false, Queued: false, Playsound: true);
 		StartMoveAnim();
 		yield return new WaitForSeconds(AnimationController.ArmorHitEntry.Length);
 		ResetMovement();
@@ -352,15 +352,15 @@ public class GoblinBase : BaseEnemy
 	{
 		if (ShieldHealth > 0)
 		{
-			AnimationController.ShieldWalkEntry.PlayAnimation(crossFade, queued, add: true);
+			AnimationController.ShieldWalkEntry.PlayAnimation(crossFade, queued, Playsound: true);
 		}
 		else if ((float)m_health / (float)Properties.HP > 0.5f)
 		{
-			AnimationController.RunEntry.PlayAnimation(crossFade, queued, add: true);
+			AnimationController.RunEntry.PlayAnimation(crossFade, queued, Playsound: true);
 		}
 		else
 		{
-			AnimationController.RunInjuredEntry.PlayAnimation(crossFade, queued, add: true);
+			AnimationController.RunInjuredEntry.PlayAnimation(crossFade, queued, Playsound: true);
 		}
 	}
 
@@ -368,7 +368,7 @@ public class GoblinBase : BaseEnemy
 	{
 		if (TowerDestroyType != 0)
 		{
-			BaseSingleton<GameControl>.Instance.AddTowerEnemy(this, skipAnim: true);
+			BaseSingleton<GameControl>.Instance.AddTowerEnemy(this, instantDefeat: true);
 		}
 		else
 		{
@@ -387,7 +387,7 @@ public class GoblinBase : BaseEnemy
 					break;
 				}
 			}
-			BaseSingleton<GameControl>.Instance.AddTowerEnemy(this, skipAnim: false);
+			BaseSingleton<GameControl>.Instance.AddTowerEnemy(this, instantDefeat: false);
 		}
 	}
 
@@ -412,7 +412,7 @@ public class GoblinBase : BaseEnemy
 	{
 		base.OnFireDeath();
 		StopCurrentEnumerator();
-		AnimationController.FireDeath.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.FireDeath.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 		StartCoroutine(BeginDecomposition(AnimationController.FireDeath));
 	}
 
@@ -433,8 +433,8 @@ public class GoblinBase : BaseEnemy
 	private IEnumerator FireEnumerator()
 	{
 		StopMovement();
-		AnimationController.FireStop.PlayAnimation(crossFade: true, queued: false, add: true);
-		AnimationController.FireRun.PlayAnimation(crossFade: true, queued: true, add: true);
+		AnimationController.FireStop.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
+		AnimationController.FireRun.PlayAnimation(CrossFade: true, Queued: true, Playsound: true);
 		yield return new WaitForSeconds(AnimationController.FireStop.Length - AnimationController.FireRun.CrossfadeDuration);
 		speed = 0f;
 		currentRot = cachedTransform.rotation;
@@ -488,7 +488,7 @@ public class GoblinBase : BaseEnemy
 			DieChestShield(dontPlayAnim: true);
 			DieHeadShield(dontPlayAnim: true);
 			DieShield(dontPlayAnim: true);
-			AnimationController.ElectricEffect.PlayAnimation(crossFade: true, queued: false, add: true);
+			AnimationController.ElectricEffect.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 			speed = Properties.ElectricSpeed;
 		}
 	}
@@ -541,8 +541,8 @@ public class GoblinBase : BaseEnemy
 	protected IEnumerator TowerEntryEnumerator(TinyAnimationEntry climbEntry, TinyAnimationEntry idleEntry)
 	{
 		CurrentAction = ActionEnum.Climbing;
-		climbEntry.PlayAnimation(crossFade: false, queued: false, add: true);
-		idleEntry.PlayAnimation(crossFade: true, queued: true, add: true);
+		climbEntry.PlayAnimation(CrossFade: false, Queued: false, Playsound: true);
+		idleEntry.PlayAnimation(CrossFade: true, Queued: true, Playsound: true);
 		yield return climbEntry.WaitForFinish();
 		yield return new WaitForSeconds(0.3f);
 		CurrentAction = ActionEnum.None;
@@ -550,8 +550,8 @@ public class GoblinBase : BaseEnemy
 
 	public virtual void OnTowerEntry3()
 	{
-		AnimationController.Tower3Entry.PlayAnimation(crossFade: false, queued: false, add: true);
-		AnimationController.GameOverEntry.PlayAnimation(crossFade: true, queued: true, add: true);
+		AnimationController.Tower3Entry.PlayAnimation(CrossFade: false, Queued: false, Playsound: true);
+		AnimationController.GameOverEntry.PlayAnimation(CrossFade: true, Queued: true, Playsound: true);
 	}
 
 	public override void OnTarDeath(int i)
@@ -559,10 +559,10 @@ public class GoblinBase : BaseEnemy
 		switch (i)
 		{
 		case 0:
-			AnimationController.Tower1BurnEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+			AnimationController.Tower1BurnEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 			break;
 		case 1:
-			AnimationController.Tower2BurnEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+			AnimationController.Tower2BurnEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 			break;
 		}
 	}
@@ -698,8 +698,8 @@ public class GoblinBase : BaseEnemy
 			base.OnJumpStart();
 			CurrentAction = ActionEnum.Jumping;
 			speed = StatusBasedFlySpeed;
-			AnimationController.JumpEntry.PlayAnimation(crossFade: true, queued: false, add: true);
-			AnimationController.FlyEntry.PlayAnimation(crossFade: true, queued: true, add: true);
+			AnimationController.JumpEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
+			AnimationController.FlyEntry.PlayAnimation(CrossFade: true, Queued: true, Playsound: true);
 		}
 	}
 
@@ -733,17 +733,17 @@ public class GoblinBase : BaseEnemy
 	{
 		base.OnSlide();
 		Status = StatusEffect.Tar;
-		AnimationController.TarSlideEntry.PlayAnimation(crossFade: true, queued: false, add: true);
+		AnimationController.TarSlideEntry.PlayAnimation(CrossFade: true, Queued: false, Playsound: true);
 	}
 
 	public override void SampleTowerEntry1()
 	{
-		AnimationController.Tower1IdleEntry.PlayAnimation(crossFade: false, queued: true, add: true);
+		AnimationController.Tower1IdleEntry.PlayAnimation(CrossFade: false, Queued: true, Playsound: true);
 	}
 
 	public override void SampleTowerEntry2()
 	{
-		AnimationController.Tower2IdleEntry.PlayAnimation(crossFade: false, queued: true, add: true);
+		AnimationController.Tower2IdleEntry.PlayAnimation(CrossFade: false, Queued: true, Playsound: true);
 	}
 
 	public override void OnDifferentEnding()

@@ -4,7 +4,6 @@ using RalroRo.Attributes;
 using RalroRo.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
-using Swordman.Select;
 using ActionManagment;
 using RalroRo.Helpers;
 
@@ -158,8 +157,8 @@ public class MenuStatGUI : RalroRoSingleton<MenuStatGUI>
     }
 
     public static void Show (bool interactable = true) {
-        if (!TinyData.IsTutorialCompleted(TutorialType.Select) 
-         || !TinyData.IsTutorialCompleted(TutorialType.Battle)) {
+        if (!TinyData.IsTutorialCompleted(0) 
+         || !TinyData.IsTutorialCompleted(1)) {
             return;
         }
 
@@ -168,8 +167,8 @@ public class MenuStatGUI : RalroRoSingleton<MenuStatGUI>
     }
 
     public override void Start () {
-        if (!TinyData.IsTutorialCompleted(TutorialType.Select) 
-         || !TinyData.IsTutorialCompleted(TutorialType.Battle)) {
+        if (!TinyData.IsTutorialCompleted(0) 
+         || !TinyData.IsTutorialCompleted(1)) {
             base.Start();
         }
     }

@@ -211,7 +211,7 @@ public class MessageGUI : FadeableGUI<MessageGUI>
 
             if (!message.AdditionalImage.IsEmpty) {
                 AdditionalImage.sprite = message.AdditionalImage.Sprite;
-                if (RalroRoSingleton<TutorialControl>.Instance.currentTutorial.Type == TutorialType.Ability) {
+                if (RalroRoSingleton<TutorialControl>.Instance.currentTutorial.Type == TutorialTypeEnum.Usable) {
                     AdditionalImage.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
                 }
                 else {

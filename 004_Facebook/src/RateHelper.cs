@@ -77,7 +77,7 @@ public class RateHelper
 	/// OnFinish gets true only when the dialog is shown, and it is called before the player
 	/// answers. The event is counted in every branch, even right after showing the dialog.
 	/// </summary>
-	public static void TryToFire(Action<bool> OnFinish)
+	public static void TryToFire(Action<bool> OnFinish = null)
     {
 		if (Instance.RatedVersion != ProtoLoader<RalroRo.ComponentSettings>.Instance.AppBuild.ToString())
 		{

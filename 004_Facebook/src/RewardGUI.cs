@@ -146,7 +146,7 @@ public class RewardGUI : RalroRoSingleton<RewardGUI>
             case CurrencyType.Gold:
             case CurrencyType.Gem:
             case CurrencyType.XP:
-                MenuStatGUI.Instance.ShowRewardAnimation(CurrentReward.RewardType, CurrentReward.RewardInt);
+                MenuStatGUI.Instance.ShowRewardAnimation(CurrentReward.RewardType, CurrentReward.RewardInt, true);
                 break;
 
             case CurrencyType.TowerCDRefill:

@@ -33,7 +33,7 @@ public class ShopItemGUI:MonoBehaviour
             RewardImage.sprite = rewardSprite;
         }
 
-        if (item.PriceType == CurrencyType.IAP)
+        if (item.PriceType == CurrencyType.RealMoney)
         {
             var product = IAPStoreProxy.GetProduct(item.ID);
             if (product == null)

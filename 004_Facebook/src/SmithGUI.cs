@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using SParser;
 using RalroRo.Helpers;
 using ActionManagment;
 using UnityEngine.UI;

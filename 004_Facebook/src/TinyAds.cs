@@ -1,6 +1,4 @@
 using System;
-using BasicFramework.Extensions;
-using BasicFramework.Managers;
 using UnityEngine;
 
 using UnityEngine.Advertisements;

@@ -110,7 +110,7 @@ public class TutorialControl : RalroRoSingleton<TutorialControl>
 			movingTransform.position = destinationPosition;
 			if (currentTutorial.ID <= 10)
 			{
-				TutorialManager.InitializeSequence(currentTutorial.ID);
+				TutorialManager.InitializeSequence(this.currentTutorial.ID);
 				TutorialManager.PauseAdvance();
 
 				if (isTarTutorial)

@@ -21,24 +21,19 @@ namespace UnityEngine
 			}
 		}
 
+		// Returns the new key's index, or -1 when a key already stands at that time.
 		public int AddKey(float time, float value)
 		{
-			return AddKey(new Keyframe(time, value));
-		}
-
-		// Returns the new key's index, or -1 when a key already stands at that time.
-		public int AddKey(Keyframe key)
-		{
 			int index = 0;
-			while (index < m_Keys.Count && m_Keys[index].time < key.time)
+			while (index < m_Keys.Count && m_Keys[index].time < time)
 			{
 				index++;
 			}
-			if (index < m_Keys.Count && m_Keys[index].time == key.time)
+			if (index < m_Keys.Count && m_Keys[index].time == time)
 			{
 				return -1;
 			}
-			m_Keys.Insert(index, key);
+			m_Keys.Insert(index, new Keyframe(time, value));
 			return index;
 		}
 	}
