@@ -54,6 +54,8 @@ namespace UnityEngine
                 {
                     types = Array.FindAll(e.Types, t => t != null);
                 }
+                // Unity leaves the order within a load type open; here it is fixed: by type name, then method name.
+                Array.Sort(types, (x, y) => string.CompareOrdinal(x.FullName, y.FullName));
                 foreach (Type t in types)
                 {
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

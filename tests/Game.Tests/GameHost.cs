@@ -1,0 +1,51 @@
+// Test helper: starts the game as the start does (the launch hooks and build scene 0 on the Unity
+// stand-in's player) in this process's test save folder, from an empty save, and collects the log.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class GameHost
+{
+    public static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+
+    public static readonly List<string> Log = new List<string>();
+
+    /// <summary>
+    /// Resets the player, empties the save folder and the saves the game keeps in memory, then boots.
+    /// </summary>
+    public static void Boot()
+    {
+        Player.Reset();
+        if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
+        Player.PersistentDataPath = SaveFolder;
+        ForgetSaves();
+        Log.Clear();
+        Application.logMessageReceived += (condition, stackTrace, type) => Log.Add(type + ": " + condition);
+        Player.Boot(() => new GameObject("ApplicationStateManager").AddComponent<Managers.ApplicationStateManager>(),
+            typeof(Managers.ApplicationStateManager).Assembly);
+    }
+
+    /// <summary>
+    /// Drops the loaded saves, as a new process would, so the next read loads them from disk.
+    /// </summary>
+    public static void ForgetSaves()
+    {
+        ((IDictionary)typeof(StorageManager).GetField("s_Data", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        TinyData.RecacheInstance();
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) Player.Frame();
+    }
+
+    public static void Seconds(float seconds)
+    {
+        Frames(Mathf.CeilToInt(seconds * 60f) + 1);
+    }
+}
