@@ -1,4 +1,4 @@
-// Stand-in for Unity's Ping: never sends anything; it is done at once with no time measured.
+// Stand-in for Unity's Ping: there is no network here, so nothing is sent and no reply ever comes: never done, no time measured.
 namespace UnityEngine
 {
 	public sealed class Ping
@@ -14,7 +14,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				return true;
+				return false;
 			}
 		}
 

@@ -1,0 +1,21 @@
+// Stand-in for websocket-sharp's CloseEventArgs: the close status of the stand-in WebSocket (1006 when the connection was lost or never made).
+using System;
+
+namespace WebSocketSharp
+{
+    public class CloseEventArgs : EventArgs
+    {
+        internal CloseEventArgs(ushort code, string reason, bool wasClean)
+        {
+            Code = code;
+            Reason = reason ?? string.Empty;
+            WasClean = wasClean;
+        }
+
+        public ushort Code { get; private set; }
+
+        public string Reason { get; private set; }
+
+        public bool WasClean { get; private set; }
+    }
+}
