@@ -19,7 +19,8 @@ public static class StorageManager
 
     /// <summary>
     /// The cached object of type T; on first use it is loaded from its save file, or created new
-    /// when there is none or it can't be read.
+    /// when there is none or it can't be read. Either way OnReBuild then brings it to the current
+    /// version (a new TinyData starts at Version 0).
     /// </summary>
     public static T Data<T>() where T : class, new()
     {
@@ -31,15 +32,7 @@ public static class StorageManager
 
         data = null;
         var serializer = GetSerializerForType(typeof(T));
-        if (serializer != null && serializer.TryLoad(typeof(T), ref data, GetFileName(typeof(T))) && data is T)
-        {
-            var rebuild = data as IOnReBuild;
-            if (rebuild != null)
-            {
-                rebuild.OnReBuild();
-            }
-        }
-        else
+        if (serializer == null || !serializer.TryLoad(typeof(T), ref data, GetFileName(typeof(T))) || !(data is T))
         {
             data = new T();
             var createNew = data as IOnCreateNew;
@@ -47,6 +40,12 @@ public static class StorageManager
             {
                 createNew.OnCreateNew();
             }
+        }
+
+        var rebuild = data as IOnReBuild;
+        if (rebuild != null)
+        {
+            rebuild.OnReBuild();
         }
 
         s_Data[typeof(T)] = data;

@@ -212,6 +212,7 @@ public class OptionsGUI : FadeableGUI<OptionsGUI>
         TinyData data = new TinyData();
         data.OnCreateNew();
         StorageManager.Set<TinyData>(data, firstPersistent: true);
+        TinyData.RecacheInstance();
 
         NotificationGUI.DisplayText(LanguageManager.Get("Progress reset successful!"), true);
     }

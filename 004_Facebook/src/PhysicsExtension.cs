@@ -98,10 +98,11 @@ public static class PhysicsExtension
     {
         float g = DefaultGravity;
         float v2 = velocity.sqrMagnitude;
-        float root = (float)Math.Sqrt(Math.Max(0f, v2 * v2 - g * (g * x * x + 2f * y * v2)));
+        float discriminant = v2 * v2 - g * (g * x * x + 2f * y * v2);
+        float root = (float)Math.Sqrt(Math.Max(0f, discriminant));
         AngleResult result;
-        result.AngleHigherRadian = Mathf.Atan2(v2 + root, g * x);
-        result.AngleLowerRadian = Mathf.Atan2(v2 - root, g * x);
+        result.AngleHigherRadian = discriminant < 0f ? Mathf.PI / 4f + Mathf.Atan2(y, x) / 2f : Mathf.Atan2(v2 + root, g * x);
+        result.AngleLowerRadian = discriminant < 0f ? result.AngleHigherRadian : Mathf.Atan2(v2 - root, g * x);
         return result;
     }
 

@@ -640,11 +640,11 @@ public class TinyData : ISyncableObject, IOnCreateNew, IOnReBuild
     }    
 
     /// <summary>
-    /// Returns the first level whose total XP exceeds the given XP, or 0 when there is none.
+    /// Returns the first level whose total XP exceeds the given XP, or the last level when there is none.
     /// </summary>
     public static int LevelForXP(int xp)
     {
-        var value = 0;
+        var value = ExperienceSettings.Instance.TotalXPForLevel.Count - 1;
 
         for (int i = 0, l = ExperienceSettings.Instance.TotalXPForLevel.Count; i < l; ++i)
         {

@@ -1,0 +1,137 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServerStandIn;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+public class CloudSaveTests : IDisposable
+{
+    readonly GameServer server;
+    readonly string settingsFolder = Path.Combine(Path.GetTempPath(), "game-server-" + Environment.ProcessId);
+    readonly ISocialPlatform socialBefore = Social.Active;
+
+    public CloudSaveTests()
+    {
+        Directory.CreateDirectory(settingsFolder);
+        server = new GameServer(settingsFolder);
+        var settings = ProtoLoader<WebSocketProxySettings>.Instance;
+        settings.IsEnabled = true;
+        settings.Entries = new System.Collections.Generic.List<WebSocketEntry> { new WebSocketEntry { URL = server.Host, Port = server.Port.ToString() } };
+        settings.SelectedEntry = 0;
+    }
+
+    public void Dispose()
+    {
+        server.Dispose();
+        foreach (var client in WebSocketProxy.ClientPool) client.DisposeWS();
+        WaitFor(() => WebSocketProxy.ClientPool.All(c => c.RemainingMessageCount == 0));
+        WebSocketProxy.ClientPool.Clear();
+        Directory.Delete(settingsFolder, true);
+        ProtoLoader<WebSocketProxySettings>.RecacheInstance();
+        ProtoLoader<TinySettings>.RecacheInstance();
+        NetworkHandler.Instance = null;
+        Social.Active = socialBefore;
+    }
+
+    static void GiveBowsData()
+    {
+        if (Bows.Instance.BowInfos == null || Bows.Instance.BowInfos.Count == 0)
+            Bows.Instance.BowInfos = new System.Collections.Generic.List<BowInfo> { new BowInfo { NormalArrowQuantity = 10 } };
+    }
+
+    static void WaitFor(Func<bool> done)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!done() && clock.Elapsed < TimeSpan.FromSeconds(10))
+        {
+            GameHost.Frames(1);
+            Thread.Sleep(2);
+        }
+        Assert.True(done(), "timed out; log:\n" + string.Join("\n", GameHost.Log.Skip(Math.Max(0, GameHost.Log.Count - 20))));
+    }
+
+    [Fact]
+    public void SavingToTheCloudUploadsTheSaveToTheServer()
+    {
+        GameHost.Boot();
+        GameHost.Frames(3);
+        GiveBowsData();
+
+        TinyData.Save(true);
+
+        var userId = TinyData.Instance.UserID;
+        WaitFor(() => server.Saves.ContainsKey(userId));
+        var stored = server.Saves[userId];
+        Assert.Equal("TinyData", stored.TypeName);
+        Assert.Equal(TinyData.Instance.TimeStamp, stored.TimeStamp);
+        Assert.Equal(userId, BasicSingleton<ProtobufSerializer>.Instance.DeserializeObject<TinyData>(stored.Data).UserID);
+        WaitFor(() => { GameHost.ForgetSaves(); return TinyData.Instance.TimeStamp == stored.TimeStamp; });
+    }
+
+    [Fact]
+    public void LoginAdoptsTheGameCenterIdWhenTheServerHasNoSaveAndKeepsALocalSaveAsRecentAsTheServers()
+    {
+        GameHost.Boot();
+        GameHost.Frames(3);
+        GiveBowsData();
+        Assert.False(TinyData.HasSave());
+        var oldId = TinyData.Instance.UserID;
+        server.Saves[oldId] = new StoredSave { UserID = oldId };
+        Social.Active = new SignedInPlatform();
+
+        var finished = 0;
+        TinyCloud.Login(() => finished++, force: true);
+        WaitFor(() => finished == 1);
+        Assert.Equal("gc-7", TinyData.Instance.UserID);
+        Assert.True(TinyData.Instance.GCAutoSignIn);
+        Assert.False(server.Saves.ContainsKey(oldId));
+
+        TinyData.Save(true);
+        WaitFor(() => server.Saves.ContainsKey("gc-7"));
+        WaitFor(() => { GameHost.ForgetSaves(); return TinyData.Instance.TimeStamp == server.Saves["gc-7"].TimeStamp; });
+        TinyCloud.Login(() => finished++, force: true);
+        WaitFor(() => finished == 2);
+        Assert.Equal("gc-7", TinyData.Instance.UserID);
+        Assert.Contains(GameHost.Log, l => l.EndsWith(" server: " + server.Saves["gc-7"].TimeStamp));
+        Assert.Equal(new byte[] { 3, 2, 1, 3 }, server.Requests.Select(r => r.Key).ToArray());
+    }
+
+    [Fact]
+    public void FetchReplacesServerSideSettingsWithTheServersNewerVersion()
+    {
+        var served = BasicSingleton<ProtobufSerializer>.Instance.DeserializeObject<TinySettings>(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "TinySettings_proto.bytes")));
+        served.m_Version += 1;
+        served.StartGoldAndroid = 4321;
+        File.WriteAllText(Path.Combine(settingsFolder, "TinySettings_proto_version.txt"), served.m_Version.ToString());
+        File.WriteAllBytes(Path.Combine(settingsFolder, "TinySettings_proto.bytes"), BasicSingleton<ProtobufSerializer>.Instance.SerializeObject(served));
+
+        GameHost.Boot();
+        GameHost.Frames(3);
+        ProtoLoader<TinySettings>.Instance.Fetch();
+
+        WaitFor(() => ProtoLoader<TinySettings>.Instance.StartGoldAndroid == 4321);
+        Assert.Equal(served.m_Version, ProtoLoader<TinySettings>.Instance.Version);
+        Assert.Equal(new byte[] { 0x64, 0x65 }, server.Requests.Select(r => r.Key).Where(k => k >= 0x64).ToArray());
+    }
+
+    class SignedInPlatform : ISocialPlatform
+    {
+        class User : ILocalUser
+        {
+            public string userName { get { return "Tester"; } }
+            public string id { get { return "gc-7"; } }
+            public bool authenticated { get { return true; } }
+            public bool underage { get { return false; } }
+            public void Authenticate(Action<bool> callback) { callback(true); }
+        }
+
+        readonly User user = new User();
+        public ILocalUser localUser { get { return user; } }
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback(false); }
+        public void ReportScore(long score, string board, Action<bool> callback) { callback(false); }
+    }
+}

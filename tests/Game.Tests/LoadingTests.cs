@@ -1,0 +1,103 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LoadingTests
+{
+    [Fact]
+    public void LoadLevelSavesPreloadsActivatesTheSceneAndEndsLoading()
+    {
+        var data = SaveTests.BootWithNewSave();
+        data.Gold = 999;
+        bool started = false;
+        System.Action before = GameManager.OnLevelLoadStarted;
+        GameManager.OnLevelLoadStarted = () => started = true;
+
+        GameManager.LoadLevel("Main_menu");
+        GameManager.OnLevelLoadStarted = before;
+        Assert.True(started);
+        Assert.True(LoadingHandler.IsLoading);
+        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+
+        Assert.False(GameManager.isLoadingLevel);
+        Assert.Equal("Main_menu", SceneManager.GetActiveScene().name);
+        Assert.False(SceneManager.GetSceneByName("Loading").isLoaded);
+        Assert.Equal("Main_menu", GameManager.NextScene);
+        Assert.Contains("Log: Finished: TinySettings", GameHost.Log);
+        Assert.Contains(GameHost.Log, l => l.StartsWith("Log: Finished: " + TinyCloud.Instance));
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
+        GameHost.ForgetSaves();
+        Assert.Equal(999, TinyData.Instance.Gold);
+    }
+
+    [Fact]
+    public void LoadLevelWithAWaitRunsTheActionAndLoadsAfterUnscaledSecondsEvenWhilePaused()
+    {
+        SaveTests.BootWithNewSave();
+        GameManager.Pause();
+        bool acted = false;
+
+        GameManager.LoadLevel("Main_menu", 1f, () => acted = true);
+        GameHost.Seconds(0.8f);
+        Assert.True(GameManager.isLoadingLevel);
+        Assert.False(acted);
+        Assert.False(SceneManager.GetSceneByName("Loading").isLoaded);
+        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+
+        Assert.True(acted);
+        Assert.Equal("Main_menu", SceneManager.GetActiveScene().name);
+        Assert.False(GameManager.IsPaused);
+    }
+
+    [Fact]
+    public void PauseResumeAndTimeScaleModifiersMultiply()
+    {
+        GameHost.Boot();
+        GameHost.Frames(3);
+        GameManager.SetDefault();
+        int pauses = 0;
+        System.Action onPause = () => pauses++;
+        GameManager.OnPause += onPause;
+
+        GameManager.Pause();
+        GameManager.Pause();
+        GameManager.AddTimeScaleModifier(7, 0.5f);
+        Assert.True(GameManager.IsPaused);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(1, pauses);
+        GameManager.Resume();
+        Assert.False(GameManager.IsPaused);
+        Assert.Equal(0.5f, Time.timeScale);
+
+        GameManager.ChangeTimeScaleModifier(7, 0.25f);
+        GameManager.ChangeTimeScaleModifier(8, 2f);
+        Assert.Equal(0.5f, Time.timeScale);
+        GameManager.RemoveTimeScaleModifier(8);
+        GameManager.RemoveTimeScaleModifier(9);
+        Assert.Equal(0.25f, Time.timeScale);
+        Assert.Throws<System.ArgumentException>(() => GameManager.AddTimeScaleModifier(7, 1f));
+
+        GameManager.LerpTimeModifier(7, 0.25f, 1f, 1f);
+        GameHost.Seconds(0.5f);
+        Assert.InRange(Time.timeScale, 0.3f, 0.95f);
+        GameHost.Seconds(0.6f);
+        Assert.Equal(1f, Time.timeScale);
+
+        GameManager.Pause();
+        GameManager.Resume(1f);
+        GameHost.Seconds(0.5f);
+        Assert.True(GameManager.IsPaused);
+        Assert.InRange(Time.timeScale, 0.1f, 0.9f);
+        GameHost.Seconds(0.6f);
+        Assert.False(GameManager.IsPaused);
+        Assert.Equal(1f, Time.timeScale);
+
+        GameManager.AddTimeScaleModifier(8, 0.5f);
+        GameManager.Pause();
+        GameManager.LoadLevel("Main_menu");
+        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+        Assert.False(GameManager.IsPaused);
+        Assert.Equal(1f, Time.timeScale);
+        GameManager.OnPause -= onPause;
+    }
+}

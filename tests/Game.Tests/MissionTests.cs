@@ -1,0 +1,145 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using RalroRo;
+using Xunit;
+
+public class MissionTests : IDisposable
+{
+    public void Dispose()
+    {
+        ScriptableObjectBase<Achievements>.instance = null;
+    }
+
+    static TinyData NewGame()
+    {
+        GameHost.Boot();
+        GameHost.Frames(3);
+        StoryData.Seed();
+        Assert.False(TinyData.HasClaimableDailMission);
+        return TinyData.Instance;
+    }
+
+    static void Consume(ID4 type, int value = 1)
+    {
+        typeof(DailyMissionManager).GetMethod("Consume", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { type, value });
+    }
+
+    static Mission MissionOf(ID4 type)
+    {
+        return TinyData.Instance.DailyMission.Missions.Single(m => m.Type == (int)type);
+    }
+
+    [Fact]
+    public void TheFirstLookCreatesTodaysThreeMissionsWithRewardsFromTheirData()
+    {
+        var td = NewGame();
+
+        Assert.Equal(DateTime.UtcNow.Date, new DateTime(td.DailyMission.Day).Date);
+        Assert.Equal(50, MissionOf(AchievementCategoryType.Shoot).CompletitionValue);
+        Assert.Equal(50, MissionOf(AchievementCategoryType.Kill_Goblin).CompletitionValue);
+        var level = MissionOf(AchievementCategoryType.Complete_Level);
+        Assert.Equal(3, level.CompletitionValue);
+        var data = Missions.Instance.MissionDatas.Find(d => d.ID4 == (int)AchievementCategoryType.Complete_Level);
+        Assert.Equal(Convert.ToInt32(3 * data.RewardPer1), level.Reward);
+    }
+
+    [Fact]
+    public void MissionsRenewOnANewUtcDayAndStayWithinTheSameDay()
+    {
+        var td = NewGame();
+        Consume(AchievementCategoryType.Shoot_Normal);
+
+        DailyMissionManager.CheckValidity();
+        Assert.Equal(1, MissionOf(AchievementCategoryType.Shoot).CurrentValue);
+
+        td.DailyMission.Day = DateTime.UtcNow.AddDays(-1).Ticks;
+        DailyMissionManager.CheckValidity();
+        Assert.Equal(0, MissionOf(AchievementCategoryType.Shoot).CurrentValue);
+        Assert.Equal(DateTime.UtcNow.Date, new DateTime(td.DailyMission.Day).Date);
+    }
+
+    [Fact]
+    public void EachEventCountsOnceTowardsItsOwnOrItsParentsMissionAndStopsAtTheGoal()
+    {
+        NewGame();
+
+        Consume(AchievementCategoryType.Kill_Goblin_Mage, 5);
+        Consume(AchievementCategoryType.Kill_Orc_Normal);
+        Consume(AchievementCategoryType.Shoot_Fire);
+        for (int i = 0; i < 4; i++) Consume(AchievementCategoryType.Complete_Level);
+
+        Assert.Equal(1, MissionOf(AchievementCategoryType.Kill_Goblin).CurrentValue);
+        Assert.Equal(1, MissionOf(AchievementCategoryType.Shoot).CurrentValue);
+        Assert.Equal(3, MissionOf(AchievementCategoryType.Complete_Level).CurrentValue);
+        Assert.True(TinyData.HasClaimableDailMission);
+    }
+
+    [Fact]
+    public void ClaimingACompleteMissionPaysItsGemsOnceAndSaves()
+    {
+        var td = NewGame();
+        for (int i = 0; i < 3; i++) Consume(AchievementCategoryType.Complete_Level);
+        int premium = td.Premium;
+        var mission = MissionOf(AchievementCategoryType.Complete_Level);
+
+        mission.Claim();
+        mission.Claim();
+
+        GameHost.ForgetSaves();
+        Assert.Equal(premium + mission.Reward, TinyData.Instance.Premium);
+        Assert.True(MissionOf(AchievementCategoryType.Complete_Level).Claimed);
+        Assert.False(TinyData.HasClaimableDailMission);
+    }
+
+    [Fact]
+    public void MissionResetCostsTheSetGemsAndIsRefusedWithoutThem()
+    {
+        var td = NewGame();
+        var note = NotificationGUI.Instance;
+        note.Text = note.gameObject.AddComponent<UnityEngine.UI.Text>();
+        note.BasePanel = note.gameObject.AddComponent<UnityEngine.UI.Image>();
+        note.Content = note.gameObject.AddComponent<UnityEngine.UI.HerpElement>();
+        int price = ProtoLoader<TinySettings>.Instance.DailyRewardResetGem;
+        Consume(AchievementCategoryType.Shoot_Normal);
+        td.Premium = price;
+
+        Assert.True(Store.TryPurchaseMissionReset());
+        Assert.Equal(0, TinyData.Instance.Premium);
+        Assert.Equal(0, MissionOf(AchievementCategoryType.Shoot).CurrentValue);
+
+        Consume(AchievementCategoryType.Shoot_Normal);
+        TinyData.Instance.Premium = price - 1;
+        Assert.False(Store.HasEnoughCurrencyForMissionReset);
+        try { Store.TryPurchaseMissionReset(); }
+        catch (NullReferenceException) { } // the gem shop it opens has no prefab here
+        Assert.Equal(price - 1, TinyData.Instance.Premium);
+        Assert.Equal(1, MissionOf(AchievementCategoryType.Shoot).CurrentValue);
+    }
+
+    [Fact]
+    public void AnAchievementCompletesOnceWhenItsCategoryOrAChildReachesItsValueAndPaysGems()
+    {
+        var td = NewGame();
+        var kill = new Achievement { ID = "kill_2", ID4 = (int)AchievementCategoryType.Kill, Value = 2, Reward = 3 };
+        var mage = new Achievement { ID = "mage_5", ID4 = (int)AchievementCategoryType.Kill_Goblin_Mage, Value = 5, Reward = 1 };
+        Achievements.Instance.AchievementList.Clear();
+        Achievements.Instance.AchievementList.AddRange(new[] { kill, mage });
+        int premium = td.Premium;
+
+        typeof(AchievementNotificationGUI).GetField("isActive", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(AchievementNotificationGUI.Instance, true);
+
+        Consume(AchievementCategoryType.Kill_Goblin_Mage, 2);
+        GameHost.ForgetSaves();
+        Consume(AchievementCategoryType.Kill_Orc_Normal);
+
+        td = TinyData.Instance;
+        Assert.Equal(2, td.AchievementTypeCount[(int)AchievementCategoryType.Kill_Goblin_Mage]);
+        Assert.Equal(2, td.AchievementTypeCount[(int)AchievementCategoryType.Kill_Goblin]);
+        Assert.Equal(1, td.AchievementTypeCount[(int)AchievementCategoryType.Kill_Orc]);
+        Assert.Equal(3, td.AchievementTypeCount[(int)AchievementCategoryType.Kill]);
+        Assert.Equal(new[] { "kill_2" }, td.CompletedAchievements.ToArray());
+        Assert.Equal(premium + 3, td.Premium);
+        Assert.DoesNotContain(GameHost.Log, l => l.Contains("kill_2:"));
+    }
+}

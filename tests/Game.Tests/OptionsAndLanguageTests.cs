@@ -1,0 +1,80 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class OptionsAndLanguageTests
+{
+    [Fact]
+    public void MusicAndSoundSlidersSetAudioManagerVolumesAndAreSaved()
+    {
+        ShopTests.BootWithData();
+        var options = OptionsGUI.Instance;
+        options.MusicValue = new GameObject("MusicValue").AddComponent<Text>();
+        options.SoundValue = new GameObject("SoundValue").AddComponent<Text>();
+
+        options.OnMusicChanged(0.25f);
+        options.OnSoundChanged(0.5f);
+
+        Assert.Equal(0.25f, AudioManager.MusicVolume);
+        Assert.Equal(0.5f, AudioManager.SoundEffectsVolume);
+        Assert.Equal(0.25f * AudioManager.Instance.Settings.MasterVolume, AudioManager.GetVolume(true, false));
+        GameHost.ForgetSaves();
+        Assert.Equal(0.25f, TinyData.Instance.Music);
+        Assert.Equal(0.5f, TinyData.Instance.Sound);
+    }
+
+    [Fact]
+    public void LanguageKeysTheCodeUsesComeBackAsTheirText()
+    {
+        GameHost.Boot();
+
+        Assert.Equal("Not enough gold.", LanguageManager.Get("purchase_failed_gold"));
+        Assert.Equal("Day 3 completed!", LanguageManager.GetFormat("day_completed", 3));
+        Assert.Equal("Buy 50 gems for 0.99?", LanguageManager.Get("purchase_gem_confirmation", 50, 0.99));
+        Assert.Equal("Gold", new LanguageKey("gold").Value);
+        Assert.Equal("Reward", LanguageManagerGenerated.get_reward_header);
+        Assert.Contains(new LanguageKey("smith_message") { pattern = true }.Value, LanguageManager.GetPattern("smith_message"));
+        Assert.Equal(5, LanguageManager.GetPattern("smith_message").Length);
+    }
+
+    [Fact]
+    public void AMissingLanguageKeyComesBackAsTheKeyItself()
+    {
+        GameHost.Boot();
+
+        Assert.Equal("no_such_key", LanguageManager.Get("no_such_key"));
+        Assert.Equal("no_such_key", (string)new LanguageKey("no_such_key"));
+    }
+
+    [Fact]
+    public void ResetProgressStartsANewSaveAtOnce()
+    {
+        ShopTests.BootWithData();
+        string oldUser = TinyData.Instance.UserID;
+        TinyData.Instance.Gold = 12345;
+        TinyData.Save();
+        Assert.Equal(12345, TinyData.Instance.Gold);
+
+        OptionsGUI.Instance.ResetProgress();
+
+        Assert.NotEqual(oldUser, TinyData.Instance.UserID);
+        Assert.Equal(TinySettings.Instance.StartGoldByPlatform, TinyData.Instance.Gold);
+        GameHost.ForgetSaves();
+        Assert.Equal(TinySettings.Instance.StartGoldByPlatform, TinyData.Instance.Gold);
+        Assert.Equal("Progress reset successful!", ShopTests.Notification);
+    }
+
+    [Fact]
+    public void UnlockAllLevelsGivesSeventyTwoThreeStarLevelsAllTutorialsAndXP()
+    {
+        ShopTests.BootWithData();
+
+        OptionsGUI.Instance.OnUnlockAllLevels();
+
+        GameHost.ForgetSaves();
+        Assert.Equal(72, TinyData.Instance.CompletedLevels.Count);
+        Assert.All(TinyData.Instance.CompletedLevels, l => Assert.Equal(3, l.StarCount));
+        Assert.Equal(100000, TinyData.Instance.XP);
+        Assert.True(TinyData.IsTutorialCompleted(0) && TinyData.IsTutorialCompleted(25) && TinyData.IsTutorialCompleted(49));
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using RalroRo;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class RateAndCrashTests
+{
+    /// <summary>
+    /// Drops the save a class caches in its own static field, as a new process would.
+    /// </summary>
+    private static void Forget(Type t)
+    {
+        t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+    }
+
+    [Fact]
+    public void RatingDialogShowsAtTheSixthEventAndCancelAsksAgainLater()
+    {
+        Forget(typeof(RateHelper));
+        GameHost.Boot();
+        GameHost.Frames(3);
+        var shown = new List<bool>();
+
+        for (int i = 0; i < 7; i++) RateHelper.TryToFire(b => shown.Add(b));
+
+        Assert.Equal(new[] { false, false, false, false, false, true, false }, shown);
+        Assert.Single(GameHost.Log, "Log: NativeDialogResult.Cancel");
+        Assert.Equal(2, RateHelper.Instance.CurrentEventCount);
+        var saved = ProtobufSerializerV2.Instance.DeserializeObject<RateHelper>(System.IO.File.ReadAllBytes(StorageManager.GetFileName(typeof(RateHelper))));
+        Assert.Equal(2, saved.CurrentEventCount);
+        RateHelper.Init();
+        Assert.Equal(0, RateHelper.Instance.CurrentEventCount);
+
+        RateHelper.Instance.RatedVersion = ComponentSettings.Instance.AppBuild.ToString();
+        RateHelper.Instance.CurrentEventCount = 10;
+        RateHelper.TryToFire(b => shown.Add(b));
+        RateHelper.Init();
+        Assert.False(shown[7]);
+        Assert.Equal(11, RateHelper.Instance.CurrentEventCount);
+        Assert.Single(GameHost.Log, "Log: NativeDialogResult.Cancel");
+    }
+
+    [Fact]
+    public void CrashReportHooksTheLogOnlyWhenSetAndKeepsTheReportOffline()
+    {
+        GameHost.Boot();
+        GameHost.Frames(3);
+        Debug.LogException(new InvalidOperationException("first"));
+        GameHost.Frames(3);
+        Assert.NotEqual("Error", SceneManager.GetActiveScene().name);
+
+        Forget(typeof(LogManagerData));
+        ComponentSettings.Instance.CrashReport = true;
+        ComponentSettings.Instance.CrashReportId = "test";
+        try
+        {
+            GameHost.Boot();
+            GameHost.Frames(3);
+            Debug.LogException(new InvalidOperationException("second"));
+            Debug.LogException(new InvalidOperationException("third"));
+            GameHost.Frames(2);
+            Assert.Equal("Error", SceneManager.GetActiveScene().name);
+
+            GameHost.Seconds(12);
+            Assert.Contains("Log: CrashLogDummyClient: PerformCrash", GameHost.Log);
+            GameHost.ForgetSaves();
+            string report = System.Text.Encoding.UTF8.GetString(StorageManager.Data<LogManagerData>().PreviousMessage);
+            Assert.Contains("InvalidOperationException: second", report);
+            Assert.Contains("\"log_level\":\"Exception\"", report);
+            Assert.DoesNotContain("third", report);
+        }
+        finally
+        {
+            ComponentSettings.Instance.CrashReport = false;
+            ComponentSettings.Instance.CrashReportId = null;
+        }
+    }
+}
