@@ -37,12 +37,6 @@ public class CloudSaveTests : IDisposable
         Social.Active = socialBefore;
     }
 
-    static void GiveBowsData()
-    {
-        if (Bows.Instance.BowInfos == null || Bows.Instance.BowInfos.Count == 0)
-            Bows.Instance.BowInfos = new System.Collections.Generic.List<BowInfo> { new BowInfo { NormalArrowQuantity = 10 } };
-    }
-
     static void WaitFor(Func<bool> done)
     {
         var clock = Stopwatch.StartNew();
@@ -51,7 +45,7 @@ public class CloudSaveTests : IDisposable
             GameHost.Frames(1);
             Thread.Sleep(2);
         }
-        Assert.True(done(), "timed out; log:\n" + string.Join("\n", GameHost.Log.Skip(Math.Max(0, GameHost.Log.Count - 20))));
+        if (!done()) Assert.Fail("timed out; log:\n" + string.Join("\n", GameHost.Log.ToArray().TakeLast(20)));
     }
 
     [Fact]
@@ -59,7 +53,6 @@ public class CloudSaveTests : IDisposable
     {
         GameHost.Boot();
         GameHost.Frames(3);
-        GiveBowsData();
 
         TinyData.Save(true);
 
@@ -77,7 +70,6 @@ public class CloudSaveTests : IDisposable
     {
         GameHost.Boot();
         GameHost.Frames(3);
-        GiveBowsData();
         Assert.False(TinyData.HasSave());
         var oldId = TinyData.Instance.UserID;
         server.Saves[oldId] = new StoredSave { UserID = oldId };
@@ -96,7 +88,7 @@ public class CloudSaveTests : IDisposable
         TinyCloud.Login(() => finished++, force: true);
         WaitFor(() => finished == 2);
         Assert.Equal("gc-7", TinyData.Instance.UserID);
-        Assert.Contains(GameHost.Log, l => l.EndsWith(" server: " + server.Saves["gc-7"].TimeStamp));
+        Assert.Contains(GameHost.Log.ToArray(), l => l.EndsWith(" server: " + server.Saves["gc-7"].TimeStamp));
         Assert.Equal(new byte[] { 3, 2, 1, 3 }, server.Requests.Select(r => r.Key).ToArray());
     }
 
