@@ -1,15 +1,14 @@
 /// <summary>
-/// Reasons that block shooting, as bits of ArrowSpawner.DisableShoot/EnableShoot (which take the
-/// int value). The other bits in use: 4 while an arrow's kill cam runs, 32 during the tutorial's
-/// intro, 64 while reloading, ArrowSpawner.SHOOT_SCARECROW while a tutorial waits.
+/// Reasons that block shooting, as bits of ArrowSpawner.DisableShoot/EnableShoot (which take an
+/// int). The other bits in use: 4 while an arrow's kill cam runs, 32 during the tutorial's intro,
+/// 64 while reloading, ArrowSpawner.SHOOT_SCARECROW while a tutorial waits.
 /// </summary>
-[System.Flags]
-public enum ArrowSpawnerDisableTypeEnum
+public static class ArrowSpawnerDisableTypeEnum
 {
-    Defeat      = 1 << 0,
+    public const int Defeat = 1 << 0;
     /// <summary>
     /// From the level's start until the level (or a tutorial, TutorialControl's EnableShoot(2))
     /// begins.
     /// </summary>
-    GameScene   = 1 << 1,
+    public const int GameScene = 1 << 1;
 }

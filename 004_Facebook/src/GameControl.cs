@@ -196,7 +196,7 @@ public class GameControl : BaseSingleton<GameControl>
         }
         Instance.HideGroupToken = ActionManager.CancelableAction(HideGroupAction, 1f);
         Instance.OnGameOverToken = ActionManager.CancelableAction(OnGameOverAction, 4f);
-        ArrowSpawner.Instance.DisableShoot((int)ArrowSpawnerDisableTypeEnum.Defeat);
+        ArrowSpawner.Instance.DisableShoot(ArrowSpawnerDisableTypeEnum.Defeat);
         IsGameOver = true;
     }
 
@@ -313,7 +313,7 @@ public class GameControl : BaseSingleton<GameControl>
     private void Start()
     {
         IsPlaying = true;
-        ArrowSpawner.Instance.DisableShoot((int)ArrowSpawnerDisableTypeEnum.GameScene);
+        ArrowSpawner.Instance.DisableShoot(ArrowSpawnerDisableTypeEnum.GameScene);
         if (TinyData.Instance.SelectedSettingType == LevelSettingTypeEnum.Dwarf)
         {
             AudioManagerGenerated.Assets_Resources_BundleResources_Internal_Audio_Environment_Level2_wav.Play();
@@ -479,7 +479,7 @@ public class GameControl : BaseSingleton<GameControl>
     public void StartLevel(bool needRemap = true, bool donothing = false)
     {
         GamePauseGUI.Show();
-        ArrowSpawner.Instance.EnableShoot((int)ArrowSpawnerDisableTypeEnum.GameScene);
+        ArrowSpawner.Instance.EnableShoot(ArrowSpawnerDisableTypeEnum.GameScene);
         IsEndGameHandled = false;
         
         EnemiesGUI.Init(SpawnInfos.Count);
