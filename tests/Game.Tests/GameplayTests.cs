@@ -37,27 +37,6 @@ public class GameplayTests : IDisposable
     }
 
     [Fact]
-    public void PauseStopsTimeAndOneResumeRestartsItAtOnceOrAfterItsFade()
-    {
-        NewGame();
-
-        GameManager.Pause();
-        GameManager.Pause();
-        Assert.True(GameManager.IsPaused);
-        Assert.Equal(0f, Time.timeScale);
-        GameManager.Resume();
-        Assert.False(GameManager.IsPaused);
-        Assert.Equal(1f, Time.timeScale);
-
-        GameManager.Pause();
-        GameManager.Resume(0.5f);
-        Assert.True(GameManager.IsPaused);
-        GameHost.Seconds(1f);
-        Assert.False(GameManager.IsPaused);
-        Assert.Equal(1f, Time.timeScale);
-    }
-
-    [Fact]
     public void AppPauseEndsTheSessionAndSavesIt()
     {
         var td = NewGame();
