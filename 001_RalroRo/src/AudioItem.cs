@@ -1,6 +1,6 @@
 /*
  * One named sound of AudioManager.AudioItems. No clip data is loaded here, so Length is the item's
- * own setting (1 second unless set); Loop, Is3D and IsMusic decide how a source plays it.
+ * own setting (1 second unless set); Loop and Is3D decide how a source plays it.
  */
 using System;
 
@@ -13,5 +13,4 @@ public class AudioItem
     public float Length = DefaultLength;
     public bool Loop;
     public bool Is3D;
-    public bool IsMusic;
 }

@@ -1,8 +1,7 @@
 /*
  * Plays named sounds through a pool of AudioSourceComp children. An item is found in AudioItems by
- * name; a name that is not listed gets an item made from it (music under "Assets/Music/", looping
- * when the name says loop or _LP, the default length). Settings holds the volumes that the options
- * set: music volume applies to music items, sound effects volume to the rest.
+ * name; a name that is not listed gets an item made from it (looping when the name says loop or
+ * _LP, the default length). Settings holds the volumes that the options set.
  */
 using System;
 using System.Collections.Generic;
@@ -41,8 +40,6 @@ public class AudioManager : RalroRoSingleton<AudioManager>
         }
     }
 
-    private const string MusicFolder = "Assets/Music/";
-
     public AudioManagerSettings Settings = new AudioManagerSettings();
 
     public List<AudioItem> AudioItems = new List<AudioItem>();
@@ -63,24 +60,24 @@ public class AudioManager : RalroRoSingleton<AudioManager>
 
     public static AudioSourceComp PlaySound(string name, Transform transform)
     {
-        AudioSourceComp source = Instance.Play(Instance.GetItem(name), 1f, false);
+        AudioSourceComp source = Instance.Play(Instance.GetItem(name), 1f);
         Place(source, transform);
         return source;
     }
 
     public static AudioSourceComp PlaySound(SoundEntry entry, Transform transform)
     {
-        AudioSourceComp source = Instance.Play(Instance.GetItem(entry.Name), entry.Volume, false);
+        AudioSourceComp source = Instance.Play(Instance.GetItem(entry.Name), entry.Volume);
         Place(source, transform);
         return source;
     }
 
     /// <summary>
-    /// Plays without position, at volume scaled by the settings' overlay modifier.
+    /// Plays without position.
     /// </summary>
     public static AudioSourceComp PlayOverlay(string name, float volume)
     {
-        return Instance.Play(Instance.GetItem(name), volume, true);
+        return Instance.Play(Instance.GetItem(name), volume);
     }
 
     public static float GetAudioItemLength(string name)
@@ -116,8 +113,8 @@ public class AudioManager : RalroRoSingleton<AudioManager>
     }
 
     /// <summary>
-    /// The factor a source's volume is heard at: master volume times music or sound effects
-    /// volume, zero when muted.
+    /// The factor a music or other source's volume is heard at: master volume times music or
+    /// sound effects volume (and the overlay modifier for overlays), zero when muted.
     /// </summary>
     public static float GetVolume(bool music, bool overlay)
     {
@@ -154,14 +151,13 @@ public class AudioManager : RalroRoSingleton<AudioManager>
         {
             item = new AudioItem();
             item.Name = name;
-            item.IsMusic = name.StartsWith(MusicFolder, StringComparison.Ordinal);
             item.Loop = name.IndexOf("loop", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("_LP", StringComparison.Ordinal) >= 0;
             AudioItems.Add(item);
         }
         return item;
     }
 
-    private AudioSourceComp Play(AudioItem item, float volume, bool overlay)
+    private AudioSourceComp Play(AudioItem item, float volume)
     {
         AudioSourceComp source = null;
         sources.RemoveAll(s => s == null);
@@ -183,7 +179,7 @@ public class AudioManager : RalroRoSingleton<AudioManager>
         }
 
         source.transform.localPosition = Vector3.zero;
-        source.Play(item, volume, overlay);
+        source.Play(item, volume);
         return source;
     }
 }

@@ -1,15 +1,13 @@
 /*
  * A pooled sound source handed out by AudioManager. Sound output is inert: the source counts as
  * playing for its item's length on unscaled time (for as long as it is not stopped when it loops).
- * Fades move volume over unscaled time; OutputVolume is volume scaled by the manager's music or
- * sound effects volume.
+ * Fades move volume over unscaled time.
  */
 using UnityEngine;
 
 public class AudioSourceComp : MonoBehaviour
 {
     public AudioItem Item;
-    public bool IsOverlay;
     public bool loop;
     public float panLevel;
     public float volume = 1f;
@@ -29,23 +27,12 @@ public class AudioSourceComp : MonoBehaviour
         get { return playing && (loop || Time.unscaledTime - startTime < Item.Length); }
     }
 
-    public bool IsMusic
-    {
-        get { return Item != null && Item.IsMusic; }
-    }
-
-    public float OutputVolume
-    {
-        get { return isPlaying ? volume * AudioManager.GetVolume(IsMusic, IsOverlay) : 0f; }
-    }
-
     /// <summary>
     /// Starts the item from its beginning at the given volume.
     /// </summary>
-    public void Play(AudioItem item, float volume, bool overlay)
+    public void Play(AudioItem item, float volume)
     {
         Item = item;
-        IsOverlay = overlay;
         loop = item.Loop;
         panLevel = 0f;
         this.volume = volume;

@@ -1,13 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Base of a horizontal row of T items; on Awake, OnAwake collects the T items under it.
+/// Base of a horizontal row of T items; Awake calls OnAwake.
 /// </summary>
 public class HorizontalPrefabGroupBase<T> : MonoBehaviour where T : Component
 {
-    public List<T> Items = new List<T>();
-
     private void Awake()
     {
         OnAwake();
@@ -15,7 +12,5 @@ public class HorizontalPrefabGroupBase<T> : MonoBehaviour where T : Component
 
     public virtual void OnAwake()
     {
-        Items.Clear();
-        Items.AddRange(GetComponentsInChildren<T>(true));
     }
 }

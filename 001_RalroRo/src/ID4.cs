@@ -42,12 +42,7 @@ public struct ID4 : IEquatable<ID4>
     {
         get
         {
-            int depth = Depth;
-            if (depth >= MAX_LEVELS || childIndex < 0 || childIndex >= LEVEL_MASK)
-            {
-                throw new ArgumentOutOfRangeException("childIndex", "ID4 " + this + " has no child " + childIndex);
-            }
-            return new ID4(value | ((childIndex + 1) << (LEVEL_BITS * depth)));
+            return new ID4(value | ((childIndex + 1) << (LEVEL_BITS * Depth)));
         }
     }
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,13 +5,5 @@ using UnityEngine;
 /// </summary>
 public interface IGUIDResolver
 {
-    bool IsValidGUID(Object o, EditorFileReference reference);
-
-    void RemoveGUID(EditorFileReference reference);
-
     Sprite ResolveSpriteGUID(EditorFileReference reference);
-
-    void Save();
-
-    List<RalroRoBaseRef> GetAllObject { get; }
 }

@@ -8,7 +8,5 @@ public interface IPreloadSingleton
 {
     string Name { get; }
 
-    void Preload();
-
     void AsyncPreload(Action onFinish);
 }

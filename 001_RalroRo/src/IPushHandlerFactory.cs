@@ -5,10 +5,8 @@ using System;
 /// </summary>
 public interface IPushHandlerFactory
 {
-    byte[] Token { get; }
     void RegisterForNotifications();
     void CancelAllLocalNotifications();
-    void GetLocalNotification(int index);
     void ClearLocalNotifications();
     void ScheduleLocalNotification(string header, string body, DateTime fireTime, int badgeCount = 1);
 }

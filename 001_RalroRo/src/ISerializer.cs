@@ -9,7 +9,6 @@ public interface ISerializer
 
     T DeserializeObject<T>(byte[] b);
 
-    object DeserializeObject(Type t, byte[] b);
 
     void Save(Type t, object o, string fileName);
 

@@ -1,11 +1,7 @@
 /// <summary>
-/// Save data that carries the time stamps of its last local and cloud save.
+/// Save data that carries the time stamp of its last cloud save.
 /// </summary>
 public interface ISyncableObject
 {
-    string GetTimeStamp();
-
-    void SetTimeStamp(string currentTime);
-
     void SetCloudTimeStamp(string saveTimeStamp);
 }

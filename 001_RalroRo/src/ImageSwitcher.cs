@@ -10,22 +10,8 @@ public class ImageSwitcher : MonoBehaviour
     public Sprite OnSprite;
     public Sprite OffSprite;
 
-    private bool isOn;
-
     public bool IsOn
     {
-        get { return isOn; }
-        set
-        {
-            isOn = value;
-            if (Image == null)
-            {
-                Image = GetComponent<Image>();
-            }
-            if (Image != null)
-            {
-                Image.sprite = isOn ? OnSprite : OffSprite;
-            }
-        }
+        set { Image.sprite = value ? OnSprite : OffSprite; }
     }
 }

@@ -17,9 +17,6 @@ public static class NetworkController
     {
         WWW www = new WWW(url);
         yield return www;
-        if (onDone != null)
-        {
-            onDone(string.IsNullOrEmpty(www.error), www);
-        }
+        onDone(string.IsNullOrEmpty(www.error), www);
     }
 }

@@ -46,7 +46,7 @@ public class OverlayCanvas : RalroRoSingleton<OverlayCanvas>
         // Drops canvases destroyed with their scene.
         for (int i = canvases.Count - 1; i >= 0; i--)
         {
-            if (canvases[i] == null || canvases[i].Canvas == null)
+            if (canvases[i].Canvas == null)
             {
                 canvases.RemoveAt(i);
             }

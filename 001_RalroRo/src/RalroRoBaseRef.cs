@@ -30,7 +30,6 @@ public class RalroRoBaseRef : EditorFileReference
             }
             return s_Resolver;
         }
-        set { s_Resolver = value; }
     }
 
     public virtual bool IsEmpty

@@ -22,10 +22,7 @@ public class RalroRoBundle
 
     public IEnumerator Update(Action<string, float> percentage, Action<string> onError, Action<bool> bundleWasLoaded)
     {
-        if (bundleWasLoaded != null)
-        {
-            bundleWasLoaded(true);
-        }
+        bundleWasLoaded(true);
         yield break;
     }
 }

@@ -26,10 +26,7 @@ public class RalroRoBundleObject
 
     public void LoadAssetAsync<T>(Action<T> onLoaded) where T : Object
     {
-        if (onLoaded != null)
-        {
-            onLoaded(null);
-        }
+        onLoaded(null);
     }
 
     public void Unload()

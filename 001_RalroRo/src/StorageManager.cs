@@ -92,14 +92,11 @@ public static class StorageManager
 
     public static ISerializer GetSerializerForType(Type t)
     {
-        if (Serializers != null)
+        for (int i = 0; i < Serializers.Length; i++)
         {
-            for (int i = 0; i < Serializers.Length; i++)
+            if (Serializers[i].IsSerializable(t))
             {
-                if (Serializers[i] != null && Serializers[i].IsSerializable(t))
-                {
-                    return Serializers[i];
-                }
+                return Serializers[i];
             }
         }
         Debug.LogError("No serializer for type: " + t);

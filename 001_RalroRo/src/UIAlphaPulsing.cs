@@ -27,15 +27,8 @@ public class UIAlphaPulsing : MonoBehaviour
 
     public void SetAlpha(float alpha)
     {
-        if (Target == null)
-        {
-            Target = GetComponent<Graphic>();
-        }
-        if (Target != null)
-        {
-            Color color = Target.color;
-            color.a = alpha;
-            Target.color = color;
-        }
+        Color color = Target.color;
+        color.a = alpha;
+        Target.color = color;
     }
 }

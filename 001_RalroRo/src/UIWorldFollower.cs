@@ -12,7 +12,6 @@ public class UIWorldFollower : MonoBehaviour
 
     public Transform FollowTransform
     {
-        get { return followTransform; }
         set
         {
             followTransform = value;

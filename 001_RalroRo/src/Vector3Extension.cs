@@ -36,16 +36,6 @@ public static class Vector3Extension
     }
 
     /// <summary>
-    /// Sets x, y and z to value.
-    /// </summary>
-    public static void SetLocal(this ref Vector3 v, float value)
-    {
-        v.x = value;
-        v.y = value;
-        v.z = value;
-    }
-
-    /// <summary>
     /// Sets x and y; z is kept.
     /// </summary>
     public static void SetLocal(this ref Vector3 v, float x, float y)

@@ -11,10 +11,6 @@ public class TowerDestroy : MonoBehaviour
     public void Play(TowerDestroyTypeEnum type)
     {
         int index = (int)type;
-        if (Effects == null || index >= Effects.Length || Effects[index] == null)
-        {
-            return;
-        }
         Effects[index].SetActive(false);
         Effects[index].SetActive(true);
     }

@@ -10,8 +10,6 @@ public class Warning
     public List<string> ButtonLabels = new List<string>();
     public List<Action> ButtonActions = new List<Action>();
 
-    public Warning() { }
-
     public void AddLine(string line)
     {
         Lines.Add(line);

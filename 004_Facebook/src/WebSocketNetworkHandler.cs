@@ -25,8 +25,7 @@ public class WebSocketNetworkHandler : INetworkHandler
         WebSocketProxy.Send(result =>
         {
             var response = ToResponse(result);
-            if (callback != null)
-                WebSocketProxy.AsyncToSyncInvoke(() => callback(response));
+            WebSocketProxy.AsyncToSyncInvoke(() => callback(response));
         }, header, messages);
     }
 

@@ -22,14 +22,6 @@ namespace ParallaxManagement
 
         private void Update()
         {
-            if (Renderer == null)
-            {
-                Renderer = GetComponent<Renderer>();
-                if (Renderer == null)
-                {
-                    return;
-                }
-            }
             offset += m_Speed * Time.deltaTime;
             Renderer.material.mainTextureOffset = offset;
         }

@@ -3,8 +3,5 @@ namespace Facebook.Unity
 {
     public class AccessToken
     {
-        public string TokenString;
-
-        public string UserId;
     }
 }

@@ -3,6 +3,5 @@ namespace Facebook.Unity
 {
     internal class ResultContainer
     {
-        public string RawResult;
     }
 }

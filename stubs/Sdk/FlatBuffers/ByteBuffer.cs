@@ -1,17 +1,12 @@
 // Stand-in for the FlatBuffers 1.x C# API's ByteBuffer: a little-endian byte array with a read position.
 using System;
 using System.Buffers.Binary;
-using System.Text;
 
 namespace FlatBuffers
 {
     public class ByteBuffer
     {
         private readonly byte[] _buffer;
-
-        public ByteBuffer(byte[] buffer) : this(buffer, 0)
-        {
-        }
 
         public ByteBuffer(byte[] buffer, int pos)
         {
@@ -92,18 +87,6 @@ namespace FlatBuffers
         public void PutFloat(int offset, float value)
         {
             BinaryPrimitives.WriteSingleLittleEndian(_buffer.AsSpan(offset), value);
-        }
-
-        public void PutStringUTF8(int offset, string value)
-        {
-            Encoding.UTF8.GetBytes(value, 0, value.Length, _buffer, offset);
-        }
-
-        public byte[] ToArray(int pos, int len)
-        {
-            var result = new byte[len];
-            Buffer.BlockCopy(_buffer, pos, result, 0, len);
-            return result;
         }
     }
 }

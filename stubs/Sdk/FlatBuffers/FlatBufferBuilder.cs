@@ -1,6 +1,5 @@
 // Stand-in for the FlatBuffers 1.x C# API's FlatBufferBuilder: builds a buffer from its end toward its front, with shared vtables.
 using System;
-using System.Text;
 
 namespace FlatBuffers
 {
@@ -18,10 +17,6 @@ namespace FlatBuffers
 
         public FlatBufferBuilder(int initialSize)
         {
-            if (initialSize <= 0)
-            {
-                throw new ArgumentOutOfRangeException("initialSize");
-            }
             _space = initialSize;
             _bb = new ByteBuffer(new byte[initialSize], initialSize);
         }
@@ -32,11 +27,6 @@ namespace FlatBuffers
         public int Offset
         {
             get { return _bb.Length - _space; }
-        }
-
-        public ByteBuffer DataBuffer
-        {
-            get { return _bb; }
         }
 
         private void Pad(int size)
@@ -148,16 +138,11 @@ namespace FlatBuffers
         public void AddOffset(int off)
         {
             Prep(sizeof(int), 0);
-            if (off > Offset)
-            {
-                throw new ArgumentException();
-            }
             PutInt(Offset - off + sizeof(int));
         }
 
         public void StartVector(int elemSize, int count, int alignment)
         {
-            NotNested();
             _vectorNumElems = count;
             Prep(sizeof(int), elemSize * count);
             Prep(alignment, elemSize * count);
@@ -169,35 +154,8 @@ namespace FlatBuffers
             return new VectorOffset(Offset);
         }
 
-        public StringOffset CreateString(string s)
-        {
-            NotNested();
-            AddByte(0);
-            int length = Encoding.UTF8.GetByteCount(s);
-            StartVector(1, length, 1);
-            _bb.PutStringUTF8(_space -= length, s);
-            return new StringOffset(EndVector().Value);
-        }
-
-        private void Nested(int obj)
-        {
-            if (obj != Offset)
-            {
-                throw new Exception("FlatBuffers: struct must be serialized inline.");
-            }
-        }
-
-        private void NotNested()
-        {
-            if (_vtableSize >= 0)
-            {
-                throw new Exception("FlatBuffers: object serialization must not be nested.");
-            }
-        }
-
         public void StartObject(int numfields)
         {
-            NotNested();
             if (_vtable.Length < numfields)
             {
                 _vtable = new int[numfields];
@@ -263,7 +221,6 @@ namespace FlatBuffers
         {
             if (x != d)
             {
-                Nested(x);
                 Slot(voffset);
             }
         }
@@ -274,11 +231,6 @@ namespace FlatBuffers
         /// </summary>
         public int EndObject()
         {
-            if (_vtableSize < 0)
-            {
-                throw new InvalidOperationException("FlatBuffers: calling EndObject without a StartObject");
-            }
-
             AddInt(0);
             int vtableloc = Offset;
             int i = _vtableSize - 1;
@@ -349,11 +301,6 @@ namespace FlatBuffers
                 AddByte((byte)fileIdentifier[i]);
             }
             Finish(rootTable);
-        }
-
-        public byte[] SizedByteArray()
-        {
-            return _bb.ToArray(_bb.Position, _bb.Length - _bb.Position);
         }
     }
 }

@@ -4,10 +4,5 @@ namespace FlatBuffers
     public struct StringOffset
     {
         public int Value;
-
-        public StringOffset(int value)
-        {
-            Value = value;
-        }
     }
 }

@@ -8,11 +8,6 @@ namespace FlatBuffers
         protected int bb_pos;
         protected ByteBuffer bb;
 
-        public ByteBuffer ByteBuffer
-        {
-            get { return bb; }
-        }
-
         /// <summary>
         /// The position of a field relative to the table, or 0 when the field is not present.
         /// </summary>

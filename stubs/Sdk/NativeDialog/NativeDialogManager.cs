@@ -5,9 +5,6 @@ public static class NativeDialogManager
 {
     public static void CreateNativeDialog(string title, string message, string button1, string button2, string button3, Action<NativeDialogResult> onResult)
     {
-        if (onResult != null)
-        {
-            onResult(NativeDialogResult.Cancel);
-        }
+        onResult(NativeDialogResult.Cancel);
     }
 }

@@ -5,17 +5,14 @@ namespace WebSocketSharp
 {
     public class CloseEventArgs : EventArgs
     {
-        internal CloseEventArgs(ushort code, string reason, bool wasClean)
+        internal CloseEventArgs(ushort code, string reason)
         {
             Code = code;
             Reason = reason ?? string.Empty;
-            WasClean = wasClean;
         }
 
         public ushort Code { get; private set; }
 
         public string Reason { get; private set; }
-
-        public bool WasClean { get; private set; }
     }
 }

@@ -18,9 +18,5 @@ namespace WebSocketSharp
         public byte[] RawData { get { return m_RawData; } }
 
         public string Data { get { return m_IsText ? Encoding.UTF8.GetString(m_RawData) : null; } }
-
-        public bool IsText { get { return m_IsText; } }
-
-        public bool IsBinary { get { return !m_IsText; } }
     }
 }

@@ -25,24 +25,17 @@ namespace WebSocketSharp
         private volatile bool m_ClosedByUser;
         private int m_CloseRaised;
 
-        public event EventHandler OnOpen;
+        public event EventHandler<EventArgs> OnOpen;
         public event EventHandler<MessageEventArgs> OnMessage;
         public event EventHandler<ErrorEventArgs> OnError;
         public event EventHandler<CloseEventArgs> OnClose;
 
-        public WebSocket(string url, params string[] protocols)
+        public WebSocket(string url)
         {
-            if (url == null)
-                throw new ArgumentNullException("url");
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || (uri.Scheme != "ws" && uri.Scheme != "wss"))
                 throw new ArgumentException("Not a WebSocket URL: " + url, "url");
             m_Url = uri;
-            if (protocols != null)
-            {
-                foreach (string protocol in protocols)
-                    m_Socket.Options.AddSubProtocol(protocol);
-            }
         }
 
         public WebSocketState ReadyState
@@ -71,8 +64,6 @@ namespace WebSocketSharp
 
         public void SendAsync(byte[] data, Action<bool> completed)
         {
-            if (data == null)
-                throw new ArgumentNullException("data");
             if (m_State != WebSocketState.Open)
                 throw new InvalidOperationException("The current state of the connection is not Open.");
             Task.Run(async () =>
@@ -129,7 +120,7 @@ namespace WebSocketSharp
                 }
             }
             m_Cancel.Cancel();
-            RaiseClose(1005, string.Empty, wasOpen);
+            RaiseClose(1005, string.Empty);
         }
 
         private async Task Run()
@@ -146,7 +137,7 @@ namespace WebSocketSharp
             {
                 if (!m_ClosedByUser)
                     RaiseError("An error has occurred while connecting.", e);
-                RaiseClose(1006, string.Empty, false);
+                RaiseClose(1006, string.Empty);
                 m_Socket.Dispose();
                 return;
             }
@@ -182,7 +173,7 @@ namespace WebSocketSharp
                         catch (Exception)
                         {
                         }
-                        RaiseClose((ushort)(result.CloseStatus ?? (WebSocketCloseStatus)1005), result.CloseStatusDescription, true);
+                        RaiseClose((ushort)(result.CloseStatus ?? (WebSocketCloseStatus)1005), result.CloseStatusDescription);
                         return;
                     }
                     message.Write(buffer, 0, result.Count);
@@ -198,7 +189,7 @@ namespace WebSocketSharp
             {
                 if (!m_ClosedByUser)
                     RaiseError("The connection has been lost.", e);
-                RaiseClose(1006, string.Empty, false);
+                RaiseClose(1006, string.Empty);
             }
             finally
             {
@@ -207,20 +198,6 @@ namespace WebSocketSharp
         }
 
         private void Raise<T>(EventHandler<T> handler, T args)
-        {
-            if (handler == null)
-                return;
-            try
-            {
-                handler(this, args);
-            }
-            catch (Exception e)
-            {
-                RaiseError("An exception has occurred during an event.", e);
-            }
-        }
-
-        private void Raise(EventHandler handler, EventArgs args)
         {
             if (handler == null)
                 return;
@@ -248,12 +225,12 @@ namespace WebSocketSharp
             }
         }
 
-        private void RaiseClose(ushort code, string reason, bool wasClean)
+        private void RaiseClose(ushort code, string reason)
         {
             if (Interlocked.Exchange(ref m_CloseRaised, 1) != 0)
                 return;
             m_State = WebSocketState.Closed;
-            Raise(OnClose, new CloseEventArgs(code, reason, wasClean));
+            Raise(OnClose, new CloseEventArgs(code, reason));
         }
     }
 }

@@ -22,13 +22,11 @@ namespace UnityEngine
             internal set { s_PersistentDataPath = value; }
         }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-        public static string temporaryCachePath { get { return Path.Combine(Path.GetTempPath(), bundleIdentifier); } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static int targetFrameRate { get; set; }
+        public static int targetFrameRate { set { } }
         public static string bundleIdentifier { get { return "com.example.game"; } }
-        public static string identifier { get { return bundleIdentifier; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
 
         public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }

@@ -11,17 +11,10 @@ namespace UnityEngine
 
         public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
 
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+        public Vector3 center { get { return m_Center; } }
         public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-        public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
         public Vector3 min { get { return m_Center - m_Extents; } }
         public Vector3 max { get { return m_Center + m_Extents; } }
-
-        public bool Contains(Vector3 p)
-        {
-            Vector3 a = min, b = max;
-            return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
-        }
 
         public Vector3 ClosestPoint(Vector3 p)
         {

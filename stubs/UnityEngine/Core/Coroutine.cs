@@ -54,7 +54,7 @@ namespace UnityEngine
                 }
                 catch (Exception e)
                 {
-                    Debug.LogException(e, m_Owner);
+                    Debug.LogException(e);
                     more = false;
                 }
                 if (m_Done) return;

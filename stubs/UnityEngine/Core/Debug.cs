@@ -8,13 +8,11 @@ namespace UnityEngine
         private static ILogger s_Logger = new Logger();
 
         public static ILogger logger { get { return s_Logger; } }
-        public static ILogger unityLogger { get { return s_Logger; } }
         public static bool isDebugBuild { get { return true; } }
 
         public static void Log(object message) { Write(LogType.Log, ToText(message), string.Empty); }
         public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Write(LogType.Warning, ToText(message), string.Empty); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write(LogType.Error, ToText(message), Environment.StackTrace); }
         public static void LogError(object message, Object context) { LogError(message); }
 
@@ -23,7 +21,6 @@ namespace UnityEngine
             Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? string.Empty);
         }
 
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
 
         private static string ToText(object message) { return message == null ? "Null" : message.ToString(); }
 

@@ -313,16 +313,16 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogException(e.InnerException ?? e, target);
+                Debug.LogException(e.InnerException ?? e);
             }
             catch (ArgumentException e)
             {
-                Debug.LogException(e, target);
+                Debug.LogException(e);
             }
             return null;
         }
 
-        internal static object CallByName(MonoBehaviour mb, string methodName, object value)
+        internal static object CallByName(MonoBehaviour mb, string methodName)
         {
             MethodInfo m = FindMethod(mb.GetType(), methodName);
             if (m == null)
@@ -330,7 +330,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return Call(mb, m, value == null ? null : new object[] { value });
+            return Call(mb, m, null);
         }
 
         internal static void SendCreated(ScriptableObject so)
@@ -538,7 +538,6 @@ namespace UnityEngine
                         r.operation.m_Progress = Math.Min(0.9f, r.operation.m_Progress + 0.45f);
                         return;
                     }
-                    if (!r.operation.allowSceneActivation) return;
                 }
                 s_SceneRequests.RemoveAt(0);
                 LoadNow(r);

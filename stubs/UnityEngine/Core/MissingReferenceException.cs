@@ -7,6 +7,5 @@ namespace UnityEngine
     {
         public MissingReferenceException() { }
         public MissingReferenceException(string message) : base(message) { }
-        public MissingReferenceException(string message, Exception innerException) : base(message, innerException) { }
     }
 }

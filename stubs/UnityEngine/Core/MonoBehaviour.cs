@@ -13,11 +13,9 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            IEnumerator routine = Engine.CallByName(this, methodName, value) as IEnumerator;
+            IEnumerator routine = Engine.CallByName(this, methodName) as IEnumerator;
             if (routine == null) return null;
             return Engine.StartCoroutine(this, routine, methodName);
         }

@@ -28,7 +28,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID() { return m_InstanceID; }
 
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && m_Destroyed); }
         public override int GetHashCode() { return m_InstanceID; }
@@ -47,22 +46,13 @@ namespace UnityEngine
 
         public static implicit operator bool(Object exists) { return !IsNull(exists); }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, true, false, Vector3.zero, Quaternion.identity); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, null, true, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Instantiate(original, parent, true, true, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, true, false, Vector3.zero, Quaternion.identity); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Instantiate(original, null, true, true, position, rotation); }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
-            Engine.ScheduleDestroy(obj, t);
+            Engine.ScheduleDestroy(obj, 0f);
         }
 
         public static void DestroyImmediate(Object obj)
@@ -70,8 +60,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Engine.DestroyNow(obj);
         }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {

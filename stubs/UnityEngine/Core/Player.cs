@@ -8,19 +8,10 @@ namespace UnityEngine
 {
     public static class Player
     {
-        private static string s_ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         private static bool s_QuitSent;
-
-        private static List<string> s_BuildScenes = DefaultBuildScenes();
-
-        private static List<string> DefaultBuildScenes()
-        {
-            return new List<string> { "Start", "Logo", "Loading", "Main_menu", "Level1", "Level2", "Level3", "Error" };
-        }
 
         public static string PersistentDataPath
         {
-            get { return Application.persistentDataPath; }
             set
             {
                 Directory.CreateDirectory(value);
@@ -29,16 +20,14 @@ namespace UnityEngine
         }
 
         // The scene names in build order; a scene loaded by a name not in it still loads (build index -1).
-        public static List<string> BuildScenes { get { return s_BuildScenes; } set { s_BuildScenes = value ?? new List<string>(); } }
+        internal static readonly List<string> BuildScenes = new List<string> { "Start", "Logo", "Loading", "Main_menu", "Level1", "Level2", "Level3", "Error" };
 
-        public static string ResourcesPath { get { return s_ResourcesPath; } set { s_ResourcesPath = value; } }
+        internal static readonly string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        public static bool QuitRequested { get; internal set; }
-
-        public static bool Idle { get { return Engine.Idle; } }
+        internal static bool QuitRequested;
 
         // Calls the static methods marked [RuntimeInitializeOnLoadMethod] of the given load type (all loaded non-system assemblies if none are given).
-        public static void RunHooks(RuntimeInitializeLoadType type, params Assembly[] assemblies)
+        private static void RunHooks(RuntimeInitializeLoadType type, params Assembly[] assemblies)
         {
             if (assemblies == null || assemblies.Length == 0) assemblies = AppDomain.CurrentDomain.GetAssemblies();
             foreach (Assembly asm in assemblies)
@@ -105,7 +94,7 @@ namespace UnityEngine
             {
                 Frame();
                 frames++;
-                if (Idle) break;
+                if (Engine.Idle) break;
             }
             if (QuitRequested) Quit();
             return frames;

@@ -9,7 +9,5 @@ namespace UnityEngine
         public static bool operator !=(TrackedReference x, TrackedReference y) { return !ReferenceEquals(x, y); }
         public static implicit operator bool(TrackedReference exists) { return (object)exists != null; }
 
-        public override bool Equals(object o) { return ReferenceEquals(this, o); }
-        public override int GetHashCode() { return base.GetHashCode(); }
     }
 }

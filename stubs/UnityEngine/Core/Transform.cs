@@ -36,20 +36,6 @@ namespace UnityEngine
             get { return (object)m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
-
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = FromToRotation(Vector3.right, value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = FromToRotation(Vector3.up, value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-
-        private static Quaternion FromToRotation(Vector3 from, Vector3 to)
-        {
-            Vector3 axis = Vector3.Cross(from, to);
-            float angle = Vector3.Angle(from, to);
-            if (axis.sqrMagnitude < 1E-10f) axis = Math.Abs(from.x) < 0.9f ? Vector3.Cross(from, Vector3.right) : Vector3.Cross(from, Vector3.up);
-            return Quaternion.AngleAxis(angle, axis);
-        }
 
         public Transform parent
         {
@@ -108,17 +94,6 @@ namespace UnityEngine
 
         private static float Div(float a, float b) { return Math.Abs(b) < 1E-10f ? a : a / b; }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; (object)t != null; t = t.m_Parent)
-            {
-                if ((object)t == p) return true;
-            }
-            return false;
-        }
-
-        public int GetSiblingIndex() { return (object)m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-
         public void SetSiblingIndex(int index)
         {
             if ((object)m_Parent == null) return;
@@ -143,10 +118,9 @@ namespace UnityEngine
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
+        public void Translate(Vector3 translation) { position += rotation * translation; }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
         public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }

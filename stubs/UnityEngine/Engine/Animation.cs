@@ -6,23 +6,14 @@ namespace UnityEngine
 {
 	public sealed class Animation : Behaviour, IEnumerable
 	{
-		private AnimationClip m_Clip;
-
 		private List<AnimationState> m_States = new List<AnimationState>();
 
+		// No prefab sets a default clip here.
 		public AnimationClip clip
 		{
 			get
 			{
-				return m_Clip;
-			}
-			set
-			{
-				m_Clip = value;
-				if (value != null && GetState(value.name) == null)
-				{
-					m_States.Add(new AnimationState(value, value.name));
-				}
+				return null;
 			}
 		}
 
@@ -57,7 +48,7 @@ namespace UnityEngine
 
 		public bool Play()
 		{
-			return m_Clip != null && Play(m_Clip.name);
+			return false;
 		}
 
 		// Stops the other states of its layer; a state already playing goes on without rewinding.
@@ -176,10 +167,6 @@ namespace UnityEngine
 		public void RemoveClip(AnimationClip clip)
 		{
 			m_States.RemoveAll((AnimationState s) => s.clip == clip);
-			if (m_Clip == clip)
-			{
-				m_Clip = null;
-			}
 		}
 
 		// Enumerates a snapshot, so clips may be added or removed while iterating.

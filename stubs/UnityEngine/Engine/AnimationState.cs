@@ -22,7 +22,6 @@ namespace UnityEngine
 
 		private float m_Speed = 1f;
 
-		private List<Transform> m_MixingTransforms = new List<Transform>();
 
 		public float weight = 1f;
 
@@ -42,10 +41,6 @@ namespace UnityEngine
 			get
 			{
 				return m_Name;
-			}
-			set
-			{
-				m_Name = value;
 			}
 		}
 
@@ -109,42 +104,19 @@ namespace UnityEngine
 
 		public float normalizedTime
 		{
-			get
-			{
-				float len = length;
-				return (len > 0f) ? (time / len) : 0f;
-			}
 			set
 			{
 				time = value * length;
 			}
 		}
 
+		// Nothing is posed, so mixing transforms change nothing.
 		public void AddMixingTransform(Transform mix)
 		{
-			AddMixingTransform(mix, true);
-		}
-
-		public void AddMixingTransform(Transform mix, bool recursive)
-		{
-			if (!m_MixingTransforms.Contains(mix))
-			{
-				m_MixingTransforms.Add(mix);
-			}
 		}
 
 		public void RemoveMixingTransform(Transform mix)
 		{
-			m_MixingTransforms.Remove(mix);
-		}
-
-		internal bool isQueued
-		{
-			get
-			{
-				Advance();
-				return m_Enabled && m_QueueDelay > 0f;
-			}
 		}
 
 		internal float remaining

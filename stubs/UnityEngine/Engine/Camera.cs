@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		private float m_Aspect = -1f;
-
 		public float fieldOfView = 60f;
 
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
@@ -43,19 +41,11 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_Aspect > 0f)
-				{
-					return m_Aspect;
-				}
 				if (targetTexture != null && targetTexture.height > 0)
 				{
 					return (float)targetTexture.width / (float)targetTexture.height;
 				}
 				return (float)Screen.width / (float)Screen.height;
-			}
-			set
-			{
-				m_Aspect = value;
 			}
 		}
 

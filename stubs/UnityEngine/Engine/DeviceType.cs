@@ -3,9 +3,6 @@ namespace UnityEngine
 {
 	public enum DeviceType
 	{
-		Unknown,
-		Handheld,
-		Console,
-		Desktop
+		Desktop = 3
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 
 		private Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
 
-		public Shader shader;
 
 		public Texture mainTexture;
 
@@ -19,7 +18,6 @@ namespace UnityEngine
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 			if (shader != null)
 			{
 				name = shader.name;
@@ -28,7 +26,6 @@ namespace UnityEngine
 
 		public Material(Material source)
 		{
-			shader = source.shader;
 			name = source.name;
 			mainTexture = source.mainTexture;
 			mainTextureOffset = source.mainTextureOffset;

@@ -3,11 +3,8 @@ namespace UnityEngine
 {
 	public sealed class Ping
 	{
-		private string m_Address;
-
 		public Ping(string address)
 		{
-			m_Address = address;
 		}
 
 		public bool isDone
@@ -15,14 +12,6 @@ namespace UnityEngine
 			get
 			{
 				return false;
-			}
-		}
-
-		public int time
-		{
-			get
-			{
-				return -1;
 			}
 		}
 	}

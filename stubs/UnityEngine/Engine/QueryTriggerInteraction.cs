@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public enum QueryTriggerInteraction
 	{
-		UseGlobal,
-		Ignore,
-		Collide
+		Collide = 2
 	}
 }

@@ -6,10 +6,5 @@ namespace UnityEngine
 		public Vector2 point;
 
 		public Collider2D collider;
-
-		public static implicit operator bool(RaycastHit2D hit)
-		{
-			return hit.collider != null;
-		}
 	}
 }

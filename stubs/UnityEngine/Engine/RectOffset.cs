@@ -8,11 +8,8 @@ namespace UnityEngine
 	{
 		public int left;
 
-		public int right;
 
-		public int top;
 
-		public int bottom;
 
 		public RectOffset()
 		{

@@ -3,8 +3,7 @@ namespace UnityEngine
 {
 	public enum RenderMode
 	{
-		ScreenSpaceOverlay,
-		ScreenSpaceCamera,
-		WorldSpace
+		ScreenSpaceOverlay = 0,
+		WorldSpace = 2
 	}
 }

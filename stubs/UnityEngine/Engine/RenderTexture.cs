@@ -3,10 +3,6 @@ namespace UnityEngine
 {
 	public class RenderTexture : Texture
 	{
-		private bool m_Created;
-
-		private int m_Depth;
-
 		private RenderTextureFormat m_Format;
 
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default)
@@ -15,11 +11,10 @@ namespace UnityEngine
 
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : base(width, height)
 		{
-			m_Depth = depth;
 			m_Format = format;
 		}
 
-		public static RenderTexture active { get; set; }
+		public static RenderTexture active { set { } }
 
 		public RenderBuffer colorBuffer
 		{
@@ -52,13 +47,11 @@ namespace UnityEngine
 
 		public bool Create()
 		{
-			m_Created = true;
 			return true;
 		}
 
 		public void Release()
 		{
-			m_Created = false;
 		}
 	}
 }

@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public enum RenderTextureFormat
 	{
-		ARGB32 = 0,
-		Depth = 1,
 		Default = 7
 	}
 }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public struct TextGenerationSettings
 	{
-		public Font font;
 
 		public Color color;
 
@@ -11,14 +10,10 @@ namespace UnityEngine
 
 		public bool richText;
 
-		public float scaleFactor;
 
-		public TextAnchor textAnchor;
 
 		public bool resizeTextForBestFit;
 
-		public Vector2 generationExtents;
 
-		public Vector2 pivot;
 	}
 }

@@ -21,10 +21,6 @@ namespace UnityEngine
 			{
 				return m_Width;
 			}
-			set
-			{
-				m_Width = value;
-			}
 		}
 
 		public virtual int height
@@ -32,10 +28,6 @@ namespace UnityEngine
 			get
 			{
 				return m_Height;
-			}
-			set
-			{
-				m_Height = value;
 			}
 		}
 	}

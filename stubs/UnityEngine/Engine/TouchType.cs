@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public enum TouchType
 	{
-		Direct,
-		Indirect,
-		Stylus
+		Indirect = 1
 	}
 }

@@ -6,16 +6,12 @@ namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		private string m_Url;
-
 		public WWW(string url)
 		{
-			m_Url = url;
 		}
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			m_Url = url;
 		}
 
 		public override bool keepWaiting
@@ -26,43 +22,11 @@ namespace UnityEngine
 			}
 		}
 
-		public string url
-		{
-			get
-			{
-				return m_Url;
-			}
-		}
-
-		public bool isDone
-		{
-			get
-			{
-				return true;
-			}
-		}
-
 		public string error
 		{
 			get
 			{
 				return "no network";
-			}
-		}
-
-		public string text
-		{
-			get
-			{
-				return string.Empty;
-			}
-		}
-
-		public byte[] bytes
-		{
-			get
-			{
-				return new byte[0];
 			}
 		}
 

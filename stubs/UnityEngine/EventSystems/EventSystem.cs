@@ -22,15 +22,6 @@ namespace UnityEngine.EventSystems
             {
                 return (m_EventSystems.Count > 0) ? m_EventSystems[0] : null;
             }
-            set
-            {
-                int index = m_EventSystems.IndexOf(value);
-                if (index >= 0)
-                {
-                    m_EventSystems.RemoveAt(index);
-                    m_EventSystems.Insert(0, value);
-                }
-            }
         }
 
         public BaseInputModule currentInputModule
@@ -76,11 +67,6 @@ namespace UnityEngine.EventSystems
         public void SetSelectedGameObject(GameObject selected)
         {
             SetSelectedGameObject(selected, new BaseEventData(this));
-        }
-
-        public bool IsPointerOverGameObject()
-        {
-            return IsPointerOverGameObject(-1);
         }
 
         public bool IsPointerOverGameObject(int pointerId)

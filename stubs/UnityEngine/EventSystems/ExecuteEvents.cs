@@ -8,37 +8,13 @@ namespace UnityEngine.EventSystems
     {
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
-        private static readonly EventFunction<IPointerEnterHandler> s_PointerEnterHandler = Execute;
-        private static readonly EventFunction<IPointerExitHandler> s_PointerExitHandler = Execute;
-        private static readonly EventFunction<IPointerDownHandler> s_PointerDownHandler = Execute;
         private static readonly EventFunction<IPointerUpHandler> s_PointerUpHandler = Execute;
-        private static readonly EventFunction<IPointerClickHandler> s_PointerClickHandler = Execute;
         private static readonly EventFunction<ISelectHandler> s_SelectHandler = Execute;
         private static readonly EventFunction<IDeselectHandler> s_DeselectHandler = Execute;
-
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler
-        {
-            get { return s_PointerEnterHandler; }
-        }
-
-        public static EventFunction<IPointerExitHandler> pointerExitHandler
-        {
-            get { return s_PointerExitHandler; }
-        }
-
-        public static EventFunction<IPointerDownHandler> pointerDownHandler
-        {
-            get { return s_PointerDownHandler; }
-        }
 
         public static EventFunction<IPointerUpHandler> pointerUpHandler
         {
             get { return s_PointerUpHandler; }
-        }
-
-        public static EventFunction<IPointerClickHandler> pointerClickHandler
-        {
-            get { return s_PointerClickHandler; }
         }
 
         public static EventFunction<ISelectHandler> selectHandler
@@ -51,29 +27,9 @@ namespace UnityEngine.EventSystems
             get { return s_DeselectHandler; }
         }
 
-        private static void Execute(IPointerEnterHandler handler, BaseEventData eventData)
-        {
-            handler.OnPointerEnter((PointerEventData)eventData);
-        }
-
-        private static void Execute(IPointerExitHandler handler, BaseEventData eventData)
-        {
-            handler.OnPointerExit((PointerEventData)eventData);
-        }
-
-        private static void Execute(IPointerDownHandler handler, BaseEventData eventData)
-        {
-            handler.OnPointerDown((PointerEventData)eventData);
-        }
-
         private static void Execute(IPointerUpHandler handler, BaseEventData eventData)
         {
             handler.OnPointerUp((PointerEventData)eventData);
-        }
-
-        private static void Execute(IPointerClickHandler handler, BaseEventData eventData)
-        {
-            handler.OnPointerClick((PointerEventData)eventData);
         }
 
         private static void Execute(ISelectHandler handler, BaseEventData eventData)

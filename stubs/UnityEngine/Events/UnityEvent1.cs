@@ -15,11 +15,6 @@ namespace UnityEngine.Events
             AddCall(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
-        }
-
         public void Invoke(T0 arg0)
         {
             foreach (Delegate call in GetCalls())

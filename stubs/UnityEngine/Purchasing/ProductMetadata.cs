@@ -3,27 +3,11 @@ namespace UnityEngine.Purchasing
 {
     public class ProductMetadata
     {
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+        public ProductMetadata()
         {
-            localizedPriceString = priceString;
-            localizedTitle = title;
-            localizedDescription = description;
-            isoCurrencyCode = currencyCode;
-            this.localizedPrice = localizedPrice;
-        }
-
-        public ProductMetadata() : this(string.Empty, string.Empty, string.Empty, string.Empty, 0m)
-        {
+            localizedPriceString = string.Empty;
         }
 
         public string localizedPriceString { get; internal set; }
-
-        public string localizedTitle { get; internal set; }
-
-        public string localizedDescription { get; internal set; }
-
-        public string isoCurrencyCode { get; internal set; }
-
-        public decimal localizedPrice { get; internal set; }
     }
 }

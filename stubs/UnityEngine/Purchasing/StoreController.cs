@@ -12,14 +12,6 @@ namespace UnityEngine.Purchasing
             m_Products = products;
         }
 
-        public IStoreListener listener
-        {
-            get
-            {
-                return m_Listener;
-            }
-        }
-
         public ProductCollection products
         {
             get

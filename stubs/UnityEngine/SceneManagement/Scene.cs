@@ -11,13 +11,9 @@ namespace UnityEngine.SceneManagement
 
         internal SceneData Data { get { return m_Handle == 0 ? null : Engine.FindScene(m_Handle); } }
 
-        public int handle { get { return m_Handle; } }
         public string name { get { SceneData d = Data; return d == null ? null : d.name; } }
         public int buildIndex { get { SceneData d = Data; return d == null ? -1 : d.buildIndex; } }
         public bool isLoaded { get { SceneData d = Data; return d != null && d.isLoaded; } }
-        public int rootCount { get { SceneData d = Data; return d == null ? 0 : Engine.RootsOf(d).Count; } }
-
-        public bool IsValid() { return Data != null; }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -25,15 +21,6 @@ namespace UnityEngine.SceneManagement
             return d == null ? new GameObject[0] : Engine.RootsOf(d).ToArray();
         }
 
-        public void GetRootGameObjects(List<GameObject> rootGameObjects)
-        {
-            rootGameObjects.Clear();
-            SceneData d = Data;
-            if (d != null) rootGameObjects.AddRange(Engine.RootsOf(d));
-        }
-
-        public static bool operator ==(Scene lhs, Scene rhs) { return lhs.m_Handle == rhs.m_Handle; }
-        public static bool operator !=(Scene lhs, Scene rhs) { return lhs.m_Handle != rhs.m_Handle; }
         public override bool Equals(object other) { return other is Scene && ((Scene)other).m_Handle == m_Handle; }
         public override int GetHashCode() { return m_Handle; }
     }

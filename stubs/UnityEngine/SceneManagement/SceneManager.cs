@@ -5,8 +5,6 @@ namespace UnityEngine.SceneManagement
 {
     public class SceneManager
     {
-        public static int sceneCount { get { return Engine.s_Scenes.Count; } }
-
         public static Scene GetActiveScene() { return new Scene(Engine.EnsureScene()); }
 
         public static bool SetActiveScene(Scene scene)
@@ -32,19 +30,8 @@ namespace UnityEngine.SceneManagement
             return new Scene(null);
         }
 
-        public static Scene GetSceneByBuildIndex(int buildIndex)
-        {
-            foreach (SceneData d in Engine.s_Scenes)
-            {
-                if (d.buildIndex == buildIndex) return new Scene(d);
-            }
-            return new Scene(null);
-        }
-
-        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestLoad(sceneName, -1, mode, false); }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { Engine.RequestLoad(null, sceneBuildIndex, mode, false); }
+        public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName, -1, LoadSceneMode.Single, false); }
+        public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(null, sceneBuildIndex, LoadSceneMode.Single, false); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Engine.RequestLoad(sceneName, -1, mode, true); }
@@ -52,8 +39,6 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return Engine.RequestLoad(null, sceneBuildIndex, mode, true); }
 
         public static bool UnloadScene(string sceneName) { return Unload(GetSceneByName(sceneName)); }
-        public static bool UnloadScene(int sceneBuildIndex) { return Unload(GetSceneByBuildIndex(sceneBuildIndex)); }
-        public static bool UnloadScene(Scene scene) { return Unload(scene); }
 
         private static bool Unload(Scene scene)
         {

@@ -25,10 +25,6 @@ namespace UnityEngine.UI
             {
                 return m_OnClick;
             }
-            set
-            {
-                m_OnClick = value;
-            }
         }
 
         private void Press()

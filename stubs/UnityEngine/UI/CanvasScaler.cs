@@ -8,10 +8,6 @@ namespace UnityEngine.UI
     {
         [SerializeField]
         protected float m_ScaleFactor = 1f;
-        [SerializeField]
-        protected Vector2 m_ReferenceResolution = new Vector2(800, 600);
-        [SerializeField]
-        protected float m_MatchWidthOrHeight = 0f;
 
         private Canvas m_Canvas;
 
@@ -19,27 +15,18 @@ namespace UnityEngine.UI
         {
         }
 
+        // The screen is not measured, so the reference resolution and match change nothing.
         public Vector2 referenceResolution
         {
-            get
-            {
-                return m_ReferenceResolution;
-            }
             set
             {
-                m_ReferenceResolution = value;
             }
         }
 
         public float matchWidthOrHeight
         {
-            get
-            {
-                return m_MatchWidthOrHeight;
-            }
             set
             {
-                m_MatchWidthOrHeight = value;
             }
         }
 

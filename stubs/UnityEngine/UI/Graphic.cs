@@ -46,7 +46,7 @@ namespace UnityEngine.UI
             }
             set
             {
-                if (m_Color != value)
+                if (!m_Color.Equals(value))
                 {
                     m_Color = value;
                     SetVerticesDirty();

@@ -18,10 +18,6 @@ namespace UnityEngine.UI
             {
                 return m_Padding;
             }
-            set
-            {
-                m_Padding = value;
-            }
         }
     }
 }

@@ -5,15 +5,8 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : UIBehaviour
     {
-        public enum MovementType
-        {
-            Unrestricted,
-            Elastic,
-            Clamped
-        }
-
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2>
         {
@@ -24,22 +17,14 @@ namespace UnityEngine.UI
         [SerializeField]
         private bool m_Horizontal = true;
         [SerializeField]
-        private bool m_Vertical = true;
-        [SerializeField]
-        private MovementType m_MovementType = MovementType.Elastic;
-        [SerializeField]
         private float m_Elasticity = 0.1f;
         [SerializeField]
         private bool m_Inertia = true;
         [SerializeField]
         private float m_DecelerationRate = 0.135f;
         [SerializeField]
-        private RectTransform m_Viewport;
-        [SerializeField]
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
-        protected Vector2 m_ContentStartPosition = Vector2.zero;
-        private RectTransform m_ViewRect;
         protected Bounds m_ContentBounds;
         private Bounds m_ViewBounds;
         private Vector2 m_Velocity;
@@ -60,10 +45,6 @@ namespace UnityEngine.UI
             {
                 return m_Content;
             }
-            set
-            {
-                m_Content = value;
-            }
         }
 
         public bool horizontal
@@ -71,35 +52,6 @@ namespace UnityEngine.UI
             get
             {
                 return m_Horizontal;
-            }
-            set
-            {
-                m_Horizontal = value;
-            }
-        }
-
-        public bool vertical
-        {
-            get
-            {
-                return m_Vertical;
-            }
-            set
-            {
-                m_Vertical = value;
-            }
-        }
-
-        public RectTransform viewport
-        {
-            get
-            {
-                return m_Viewport;
-            }
-            set
-            {
-                m_Viewport = value;
-                m_ViewRect = null;
             }
         }
 
@@ -109,27 +61,13 @@ namespace UnityEngine.UI
             {
                 return m_OnValueChanged;
             }
-            set
-            {
-                m_OnValueChanged = value;
-            }
         }
 
         protected RectTransform viewRect
         {
             get
             {
-                if (m_ViewRect == null)
-                {
-                    m_ViewRect = m_Viewport;
-                }
-
-                if (m_ViewRect == null)
-                {
-                    m_ViewRect = (RectTransform)transform;
-                }
-
-                return m_ViewRect;
+                return (RectTransform)transform;
             }
         }
 
@@ -142,19 +80,6 @@ namespace UnityEngine.UI
             set
             {
                 m_Velocity = value;
-            }
-        }
-
-        public Vector2 normalizedPosition
-        {
-            get
-            {
-                return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition);
-            }
-            set
-            {
-                SetNormalizedPosition(value.x, 0);
-                SetNormalizedPosition(value.y, 1);
             }
         }
 
@@ -225,7 +150,6 @@ namespace UnityEngine.UI
             }
 
             UpdateBounds();
-            m_ContentStartPosition = m_Content.anchoredPosition;
             m_Dragging = true;
         }
 
@@ -255,11 +179,6 @@ namespace UnityEngine.UI
             if (!m_Horizontal)
             {
                 position.x = m_Content.anchoredPosition.x;
-            }
-
-            if (!m_Vertical)
-            {
-                position.y = m_Content.anchoredPosition.y;
             }
 
             if (position != m_Content.anchoredPosition)
@@ -296,25 +215,19 @@ namespace UnityEngine.UI
                 Vector2 position = m_Content.anchoredPosition;
                 position.x = MoveAxis(position.x, offset.x, ref m_Velocity.x, deltaTime);
                 position.y = MoveAxis(position.y, offset.y, ref m_Velocity.y, deltaTime);
-                if (m_MovementType == MovementType.Clamped)
-                {
-                    offset = CalculateOffset(position - m_Content.anchoredPosition);
-                    position += offset;
-                }
-
                 SetContentAnchoredPosition(position);
             }
 
             if (!BoundsEqual(m_ViewBounds, m_PrevViewBounds) || !BoundsEqual(m_ContentBounds, m_PrevContentBounds) || m_Content.anchoredPosition != m_PrevPosition)
             {
-                m_OnValueChanged.Invoke(normalizedPosition);
+                m_OnValueChanged.Invoke(new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition));
                 UpdatePrevData();
             }
         }
 
         private float MoveAxis(float position, float offset, ref float velocity, float deltaTime)
         {
-            if (m_MovementType == MovementType.Elastic && offset != 0)
+            if (offset != 0)
             {
                 float speed = velocity;
                 float result = SmoothDamp(position, position + offset, ref speed, m_Elasticity, deltaTime);
@@ -444,11 +357,6 @@ namespace UnityEngine.UI
         private Vector2 CalculateOffset(Vector2 delta)
         {
             Vector2 offset = Vector2.zero;
-            if (m_MovementType == MovementType.Unrestricted)
-            {
-                return offset;
-            }
-
             Vector2 min = m_ContentBounds.min;
             Vector2 max = m_ContentBounds.max;
             if (m_Horizontal)
@@ -467,20 +375,17 @@ namespace UnityEngine.UI
                 }
             }
 
-            if (m_Vertical)
+            min.y += delta.y;
+            max.y += delta.y;
+            float maxOffsetY = m_ViewBounds.max.y - max.y;
+            float minOffsetY = m_ViewBounds.min.y - min.y;
+            if (maxOffsetY > 0.001f)
             {
-                min.y += delta.y;
-                max.y += delta.y;
-                float maxOffset = m_ViewBounds.max.y - max.y;
-                float minOffset = m_ViewBounds.min.y - min.y;
-                if (maxOffset > 0.001f)
-                {
-                    offset.y = maxOffset;
-                }
-                else if (minOffset < -0.001f)
-                {
-                    offset.y = minOffset;
-                }
+                offset.y = maxOffsetY;
+            }
+            else if (minOffsetY < -0.001f)
+            {
+                offset.y = minOffsetY;
             }
 
             return offset;

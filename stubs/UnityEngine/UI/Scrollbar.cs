@@ -30,10 +30,6 @@ namespace UnityEngine.UI
             {
                 return m_HandleRect;
             }
-            set
-            {
-                m_HandleRect = value;
-            }
         }
 
         public float value
@@ -65,10 +61,6 @@ namespace UnityEngine.UI
             get
             {
                 return m_OnValueChanged;
-            }
-            set
-            {
-                m_OnValueChanged = value;
             }
         }
 

@@ -4,14 +4,12 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, ISelectHandler, IDeselectHandler
     {
         public enum Transition
         {
             None,
-            ColorTint,
-            SpriteSwap,
-            Animation
+            ColorTint
         }
 
         protected enum SelectionState
@@ -35,18 +33,12 @@ namespace UnityEngine.UI
         {
         }
 
-        private bool isPointerInside { get; set; }
-
         private bool isPointerDown { get; set; }
 
         private bool hasSelection { get; set; }
 
         public Transition transition
         {
-            get
-            {
-                return m_Transition;
-            }
             set
             {
                 if (m_Transition != value)
@@ -97,11 +89,6 @@ namespace UnityEngine.UI
                 if (hasSelection)
                 {
                     return SelectionState.Selected;
-                }
-
-                if (isPointerInside)
-                {
-                    return SelectionState.Highlighted;
                 }
 
                 return SelectionState.Normal;
@@ -177,7 +164,6 @@ namespace UnityEngine.UI
 
         protected virtual void InstantClearState()
         {
-            isPointerInside = false;
             isPointerDown = false;
             hasSelection = false;
         }
@@ -221,18 +207,6 @@ namespace UnityEngine.UI
             }
 
             isPointerDown = false;
-            EvaluateAndTransitionToSelectionState();
-        }
-
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-            isPointerInside = true;
-            EvaluateAndTransitionToSelectionState();
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-            isPointerInside = false;
             EvaluateAndTransitionToSelectionState();
         }
 

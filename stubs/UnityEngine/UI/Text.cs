@@ -43,14 +43,6 @@ namespace UnityEngine.UI
             {
                 return m_Font;
             }
-            set
-            {
-                if (m_Font != value)
-                {
-                    m_Font = value;
-                    SetAllDirty();
-                }
-            }
         }
 
         public virtual string text
@@ -86,10 +78,6 @@ namespace UnityEngine.UI
             {
                 return m_RichText;
             }
-            set
-            {
-                m_RichText = value;
-            }
         }
 
         public TextAnchor alignment
@@ -97,10 +85,6 @@ namespace UnityEngine.UI
             get
             {
                 return m_Alignment;
-            }
-            set
-            {
-                m_Alignment = value;
             }
         }
 
@@ -128,14 +112,9 @@ namespace UnityEngine.UI
         public TextGenerationSettings GetGenerationSettings(Vector2 extents)
         {
             TextGenerationSettings settings = new TextGenerationSettings();
-            settings.font = m_Font;
             settings.fontSize = m_FontSize;
             settings.richText = m_RichText;
-            settings.textAnchor = m_Alignment;
             settings.color = color;
-            settings.generationExtents = extents;
-            settings.pivot = (rectTransform != null) ? rectTransform.pivot : new Vector2(0.5f, 0.5f);
-            settings.scaleFactor = pixelsPerUnit;
             return settings;
         }
 

@@ -9,8 +9,6 @@ namespace RalroRo.Advertise
 {
     public static class AdMob
     {
-        public static bool EnableLogging;
-
         private const string AdMobJavaClass = "com.RalroRo.AdMobAdInterface";
         private static AndroidJavaClass adMobJava;
 
@@ -38,24 +36,18 @@ namespace RalroRo.Advertise
 
         public static void ShowBannerView()
         {
-            if (EnableLogging)
-                Debug.Log("AdMob ShowBannerView");
 
             AdMobJava.CallStatic("ShowBannerView");
         }
 
         public static void HideBannerView()
         {
-            if (EnableLogging)
-                Debug.Log("AdMob HideBannerView");
 
             AdMobJava.CallStatic("HideBannerView");
         }
 
         public static void RequestBannerAd(bool orientLandscape)
         {
-            if (EnableLogging)
-                Debug.Log("AdMob RequestBannerAd");
 
             AdMobJava.CallStatic("RequestBannerAd", new object[] { orientLandscape });
         }

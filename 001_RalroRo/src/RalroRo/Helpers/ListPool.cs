@@ -16,10 +16,6 @@ namespace RalroRo.Helpers
 
         public static void Release(List<T> list)
         {
-            if (list == null)
-            {
-                return;
-            }
             list.Clear();
             pool.Push(list);
         }

@@ -23,24 +23,9 @@ namespace RalroRo.Helpers
             return from + (to - from) * f;
         }
 
-        public static float Lerp(float from, float to, float t)
-        {
-            return LerpUnClamped(from, to, Mathf.Clamp01(t));
-        }
-
         public static int Lerp(int from, int to, float t)
         {
             return LerpUnClamped(from, to, Mathf.Clamp01(t));
-        }
-
-        public static long Lerp(long from, long to, float t)
-        {
-            return LerpUnClamped(from, to, Mathf.Clamp01(t));
-        }
-
-        public static float LerpUnClamped(float from, float to, float t)
-        {
-            return from + (to - from) * t;
         }
 
         public static int LerpUnClamped(int from, int to, float t)

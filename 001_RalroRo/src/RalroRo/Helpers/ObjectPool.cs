@@ -22,19 +22,13 @@ namespace RalroRo.Helpers
         public T Get()
         {
             T element = pool.Count > 0 ? pool.Pop() : new T();
-            if (onGet != null)
-            {
-                onGet(element);
-            }
+            onGet(element);
             return element;
         }
 
         public void Release(T element)
         {
-            if (onRelease != null)
-            {
-                onRelease(element);
-            }
+            onRelease(element);
             pool.Push(element);
         }
     }

@@ -26,7 +26,6 @@ namespace UnityEngine.UI
 
         public Direction Direction
         {
-            get { return m_Direction; }
             set { m_Direction = value; }
         }
 

@@ -6,10 +6,6 @@ namespace UnityEngine.Rendering
 	[Flags]
 	public enum ColorWriteMask
 	{
-		Alpha = 1,
-		Blue = 2,
-		Green = 4,
-		Red = 8,
 		All = 15
 	}
 }

@@ -3,14 +3,6 @@ namespace UnityEngine.Rendering
 {
 	public enum CompareFunction
 	{
-		Disabled,
-		Never,
-		Less,
-		Equal,
-		LessEqual,
-		Greater,
-		NotEqual,
-		GreaterEqual,
-		Always
+		NotEqual = 6
 	}
 }

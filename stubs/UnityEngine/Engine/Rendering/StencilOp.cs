@@ -3,13 +3,6 @@ namespace UnityEngine.Rendering
 {
 	public enum StencilOp
 	{
-		Keep,
-		Zero,
-		Replace,
-		IncrementSaturate,
-		DecrementSaturate,
-		Invert,
-		IncrementWrap,
-		DecrementWrap
+		Keep
 	}
 }

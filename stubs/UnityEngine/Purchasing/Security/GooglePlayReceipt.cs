@@ -5,26 +5,14 @@ namespace UnityEngine.Purchasing.Security
 {
     public class GooglePlayReceipt : IPurchaseReceipt
     {
-        public GooglePlayReceipt(string productID, string transactionID, string packageName, string purchaseToken, DateTime purchaseTime, GooglePurchaseState purchaseState)
-        {
-            this.productID = productID;
-            this.transactionID = transactionID;
-            this.packageName = packageName;
-            this.purchaseToken = purchaseToken;
-            purchaseDate = purchaseTime;
-            this.purchaseState = purchaseState;
-        }
+        public string productID { get; internal set; }
 
-        public string productID { get; private set; }
+        public string transactionID { get; internal set; }
 
-        public string transactionID { get; private set; }
+        public string purchaseToken { get; internal set; }
 
-        public string packageName { get; private set; }
+        public DateTime purchaseDate { get; internal set; }
 
-        public string purchaseToken { get; private set; }
-
-        public DateTime purchaseDate { get; private set; }
-
-        public GooglePurchaseState purchaseState { get; private set; }
+        public GooglePurchaseState purchaseState { get; internal set; }
     }
 }

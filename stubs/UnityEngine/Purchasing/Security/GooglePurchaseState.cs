@@ -3,8 +3,7 @@ namespace UnityEngine.Purchasing.Security
 {
     public enum GooglePurchaseState
     {
-        Purchased,
-        Cancelled,
-        Refunded
+        Purchased = 0,
+        Cancelled = 1
     }
 }
