@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         private const int MaxDepth = 10;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, bool usePosRot, Vector3 position, Quaternion rotation)
+        internal static Object Instantiate(Object original, bool usePosRot, Vector3 position, Quaternion rotation)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -76,29 +76,13 @@ namespace UnityEngine
             GameObject root = (GameObject)map[srcRoot];
             root.name = srcRoot.name + "(Clone)";
             Transform rt = root.transform;
-            Vector3 worldPos = usePosRot ? position : srcRoot.transform.position;
-            Quaternion worldRot = usePosRot ? rotation : srcRoot.transform.rotation;
-            if ((object)parent != null)
-            {
-                rt.m_Parent = parent;
-                parent.m_Children.Add(rt);
-                Engine.SetSceneOfTree(root, parent.m_GameObject.m_Scene);
-                if (worldSpace)
-                {
-                    rt.position = worldPos;
-                    rt.rotation = worldRot;
-                }
-            }
-            else
-            {
-                rt.m_LocalPosition = worldPos;
-                rt.m_LocalRotation = worldRot;
-            }
-            // A RectTransform keeps its anchoredPosition inside its (new) parent's rect.
+            rt.m_LocalPosition = usePosRot ? position : srcRoot.transform.position;
+            rt.m_LocalRotation = usePosRot ? rotation : srcRoot.transform.rotation;
+            // Below the root, a RectTransform keeps its anchoredPosition inside its parent's rect.
             foreach (GameObject src in tree)
             {
                 RectTransform srt = src.transform as RectTransform;
-                if ((object)srt == null || (src == srcRoot && (worldSpace || (object)parent == null))) continue;
+                if ((object)srt == null || src == srcRoot) continue;
                 ((RectTransform)map[srt]).anchoredPosition = srt.anchoredPosition;
             }
             Engine.SyncTree(root);

@@ -25,7 +25,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> s_StartQueue = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-        internal static readonly List<KeyValuePair<Object, double>> s_Destroys = new List<KeyValuePair<Object, double>>();
+        internal static readonly List<Object> s_Destroys = new List<Object>();
         internal static readonly List<SceneRequest> s_SceneRequests = new List<SceneRequest>();
         internal static readonly List<SceneData> s_Scenes = new List<SceneData>();
         internal static SceneData s_ActiveScene;
@@ -189,9 +189,9 @@ namespace UnityEngine
 
         // ---- destroy ----
 
-        internal static void ScheduleDestroy(Object obj, float t)
+        internal static void ScheduleDestroy(Object obj)
         {
-            s_Destroys.Add(new KeyValuePair<Object, double>(obj, s_Time + Math.Max(0f, t)));
+            s_Destroys.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -568,11 +568,10 @@ namespace UnityEngine
 
         private static void RunDestroys()
         {
-            foreach (KeyValuePair<Object, double> d in s_Destroys.ToArray())
+            foreach (Object d in s_Destroys.ToArray())
             {
-                if (d.Value > s_Time + TimeEpsilon) continue;
                 s_Destroys.Remove(d);
-                DestroyNow(d.Key);
+                DestroyNow(d);
             }
         }
 

@@ -46,13 +46,13 @@ namespace UnityEngine
 
         public static implicit operator bool(Object exists) { return !IsNull(exists); }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, true, false, Vector3.zero, Quaternion.identity); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Instantiate(original, null, true, true, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, false, Vector3.zero, Quaternion.identity); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Instantiate(original, true, position, rotation); }
 
         public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
-            Engine.ScheduleDestroy(obj, 0f);
+            Engine.ScheduleDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)

@@ -102,19 +102,11 @@ namespace UnityEngine.UI
             }
         }
 
-        public virtual Material defaultMaterial
-        {
-            get
-            {
-                return defaultGraphicMaterial;
-            }
-        }
-
         public virtual Material material
         {
             get
             {
-                return (m_Material != null) ? m_Material : defaultMaterial;
+                return (m_Material != null) ? m_Material : defaultGraphicMaterial;
             }
             set
             {
