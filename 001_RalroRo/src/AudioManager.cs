@@ -112,29 +112,6 @@ public class AudioManager : RalroRoSingleton<AudioManager>
         list.Clear();
     }
 
-    /// <summary>
-    /// The factor a music or other source's volume is heard at: master volume times music or
-    /// sound effects volume (and the overlay modifier for overlays), zero when muted.
-    /// </summary>
-    public static float GetVolume(bool music, bool overlay)
-    {
-        AudioManagerSettings settings = Instance.Settings;
-        if (settings.IsAllMuted)
-        {
-            return 0f;
-        }
-
-        float volume = music
-            ? (settings.IsMusicMuted ? 0f : settings.MusicVolume)
-            : (settings.IsSoundEffectsMuted ? 0f : settings.SoundEffectsVolume);
-        volume *= settings.MasterVolume;
-        if (overlay)
-        {
-            volume *= settings.OverlayVolumeModifier;
-        }
-        return volume;
-    }
-
     private static void Place(AudioSourceComp source, Transform transform)
     {
         if (transform != null)

@@ -17,7 +17,6 @@ public class OptionsAndLanguageTests
 
         Assert.Equal(0.25f, AudioManager.MusicVolume);
         Assert.Equal(0.5f, AudioManager.SoundEffectsVolume);
-        Assert.Equal(0.25f * AudioManager.Instance.Settings.MasterVolume, AudioManager.GetVolume(true, false));
         GameHost.ForgetSaves();
         Assert.Equal(0.25f, TinyData.Instance.Music);
         Assert.Equal(0.5f, TinyData.Instance.Sound);
