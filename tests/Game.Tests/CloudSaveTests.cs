@@ -80,7 +80,7 @@ public class CloudSaveTests : IDisposable
         WaitFor(() => finished == 1);
         Assert.Equal("gc-7", TinyData.Instance.UserID);
         Assert.True(TinyData.Instance.GCAutoSignIn);
-        Assert.False(server.Saves.ContainsKey(oldId));
+        WaitFor(() => !server.Saves.ContainsKey(oldId));
 
         TinyData.Save(true);
         WaitFor(() => server.Saves.ContainsKey("gc-7"));
