@@ -20,6 +20,8 @@ public class ProgressTests
         StoryData.Seed();
         Assert.False(TinyData.HasClaimableDailMission);
         GameControl.CurrentStat = LevelStat.GetNew;
+        // A notification already showing queues the next one: its prefab, which would show it, is not here.
+        typeof(AchievementNotificationGUI).GetField("isActive", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(AchievementNotificationGUI.Instance, true);
         return TinyData.Instance;
     }
 
@@ -84,6 +86,7 @@ public class ProgressTests
 
         TinyData.Win(NewLevel(), 1);
 
+        Assert.Contains("ach_finish_man", TinyData.Instance.CompletedAchievements);
         var counts = TinyData.Instance.AchievementTypeCount;
         Assert.Equal(1, counts[(int)AchievementCategoryType.Finish_Level_Man]);
         Assert.Equal(1, counts[(int)AchievementCategoryType.Finish_Level]);
