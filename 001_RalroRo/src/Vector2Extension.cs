@@ -14,8 +14,7 @@ public static class Vector2Extension
     /// </summary>
     public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
     {
-        t = Mathf.Clamp01(t);
-        return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
+        return Vector2.Lerp(a, b, t);
     }
 
     public static Vector2 SetX(this Vector2 v, float x)

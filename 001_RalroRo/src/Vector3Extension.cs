@@ -12,8 +12,7 @@ public static class Vector3Extension
     /// </summary>
     public static Vector3 Lerp(this Vector3 a, Vector3 b, float t)
     {
-        t = Mathf.Clamp01(t);
-        return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        return Vector3.Lerp(a, b, t);
     }
 
     public static void Lerp(ref Vector3 result, Vector3 a, Vector3 b, float t)
@@ -108,7 +107,7 @@ public static class Vector3Extension
     /// </summary>
     public static Vector3 Mul(this Vector3 v, Vector3 scale)
     {
-        return new Vector3(v.x * scale.x, v.y * scale.y, v.z * scale.z);
+        return Vector3.Scale(v, scale);
     }
 
     public static Vector3 MulY(this Vector3 v, float y)
