@@ -26,9 +26,10 @@ namespace UnityEngine
 
         internal static bool QuitRequested;
 
-        // Calls the static methods marked [RuntimeInitializeOnLoadMethod] of the given load type (all loaded non-system assemblies if none are given).
-        private static void RunHooks(RuntimeInitializeLoadType type, params Assembly[] assemblies)
+        // The static methods marked [RuntimeInitializeOnLoadMethod] in the given assemblies (all loaded non-system assemblies if none are given).
+        private static List<MethodInfo> FindHooks(Assembly[] assemblies)
         {
+            List<MethodInfo> hooks = new List<MethodInfo>();
             if (assemblies == null || assemblies.Length == 0) assemblies = AppDomain.CurrentDomain.GetAssemblies();
             foreach (Assembly asm in assemblies)
             {
@@ -49,17 +50,26 @@ namespace UnityEngine
                 {
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        RuntimeInitializeOnLoadMethodAttribute a = m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>();
-                        if (a == null || a.loadType != type || m.GetParameters().Length != 0 || m.ContainsGenericParameters) continue;
-                        try
-                        {
-                            m.Invoke(null, null);
-                        }
-                        catch (TargetInvocationException e)
-                        {
-                            Debug.LogException(e.InnerException ?? e);
-                        }
+                        if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)) && m.GetParameters().Length == 0 && !m.ContainsGenericParameters) hooks.Add(m);
                     }
+                }
+            }
+            return hooks;
+        }
+
+        // Calls the hooks of the given load type.
+        private static void RunHooks(List<MethodInfo> hooks, RuntimeInitializeLoadType type)
+        {
+            foreach (MethodInfo m in hooks)
+            {
+                if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>().loadType != type) continue;
+                try
+                {
+                    m.Invoke(null, null);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException ?? e);
                 }
             }
         }
@@ -67,7 +77,8 @@ namespace UnityEngine
         // BeforeSceneLoad hooks; build scene 0 opened as the active scene and filled by createFirstScene; then the AfterSceneLoad hooks.
         public static void Boot(Action createFirstScene, params Assembly[] assemblies)
         {
-            RunHooks(RuntimeInitializeLoadType.BeforeSceneLoad, assemblies);
+            List<MethodInfo> hooks = FindHooks(assemblies);
+            RunHooks(hooks, RuntimeInitializeLoadType.BeforeSceneLoad);
             Engine.EnsureScene();
             if (createFirstScene != null)
             {
@@ -80,7 +91,7 @@ namespace UnityEngine
                     Debug.LogException(e);
                 }
             }
-            RunHooks(RuntimeInitializeLoadType.AfterSceneLoad, assemblies);
+            RunHooks(hooks, RuntimeInitializeLoadType.AfterSceneLoad);
         }
 
         // One frame: pending scene loads, Start, Update, invokes and coroutines due, LateUpdate, WaitForEndOfFrame, end-of-frame destroys.
