@@ -42,14 +42,18 @@ public static class StorageManager
             }
         }
 
+        ReBuild(data);
+        s_Data[typeof(T)] = data;
+        return (T)data;
+    }
+
+    private static void ReBuild(object data)
+    {
         var rebuild = data as IOnReBuild;
         if (rebuild != null)
         {
             rebuild.OnReBuild();
         }
-
-        s_Data[typeof(T)] = data;
-        return (T)data;
     }
 
     /// <summary>
@@ -74,10 +78,12 @@ public static class StorageManager
     }
 
     /// <summary>
-    /// Replaces the cached object of type T; firstPersistent or forceSave writes it at once.
+    /// Replaces the cached object of type T, brought to the current version as a loaded one is;
+    /// firstPersistent or forceSave writes it at once.
     /// </summary>
     public static void Set<T>(T data, bool firstPersistent = false, bool forceSave = false)
     {
+        ReBuild(data);
         s_Data[typeof(T)] = data;
         if (firstPersistent || forceSave)
         {

@@ -41,10 +41,6 @@ public class ShopTests
 
         GameHost.Boot();
         GameHost.Frames(3);
-        var notification = NotificationGUI.Instance;
-        notification.Text = new GameObject("Text").AddComponent<Text>();
-        notification.BasePanel = new GameObject("BasePanel").AddComponent<Image>();
-        notification.Content = new GameObject("Content").AddComponent<HerpElement>();
     }
 
     internal static string Notification { get { return NotificationGUI.Instance.Text.text; } }

@@ -82,7 +82,7 @@ namespace UnityEngine
         // Sends Awake/OnEnable/OnDisable as the behaviour's active and enabled state now asks.
         internal static void SyncBehaviour(MonoBehaviour mb)
         {
-            if (mb.m_Destroyed || (object)mb.m_GameObject == null) return;
+            if (mb.m_Destroyed || (object)mb.m_GameObject == null || mb.m_GameObject.m_Scene == null) return;
             if (mb.m_GameObject.activeInHierarchy)
             {
                 if (!mb.m_Awoken)

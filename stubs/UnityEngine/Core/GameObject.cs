@@ -24,13 +24,14 @@ namespace UnityEngine
             }
         }
 
-        internal GameObject(string name, bool rectTransform)
+        // An asset (a prefab's object) is in no scene and none of its scripts get messages.
+        internal GameObject(string name, bool rectTransform, bool asset = false)
         {
             this.name = name;
             Transform tr = rectTransform ? new RectTransform() : new Transform();
             tr.m_GameObject = this;
             m_Components.Add(tr);
-            Engine.RegisterGameObject(this);
+            if (!asset) Engine.RegisterGameObject(this);
         }
 
         public Transform transform { get { return m_Components.Count > 0 ? (Transform)m_Components[0] : null; } }
