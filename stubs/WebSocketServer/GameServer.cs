@@ -1,4 +1,4 @@
-// Stand-in for the game's web-socket server: listens on 127.0.0.1 on a free port and answers the game's requests in the
+// Stand-in for the game's web-socket server: listens on 127.0.0.1 (on a free port, or the one it is given) and answers the game's requests in the
 // frames of 004_Facebook/src/WSMessage.cs. A request is a header frame (its first byte the method id), a count frame
 // and that many argument frames. A reply is OK ([2]), Error ([1] and one text frame) or Multipart ([3], [count] and
 // that many frames). Methods: 1 save upload (user id, serializer version, type name, save bytes, time stamp), kept
@@ -32,7 +32,7 @@ namespace GameServerStandIn
         public const byte ClassBackup = 1, DeleteUserID = 2, CheckGCID = 3, ReadUTF8Data = 0x64, ReadBinaryData = 0x65;
         const byte Error = 1, OK = 2, Multipart = 3, NoMatch = 0, Match = 1;
 
-        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly TcpListener listener;
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         readonly string settingsFolder;
 
@@ -42,9 +42,11 @@ namespace GameServerStandIn
         /// <summary>Every request answered, in order: its method id and its arguments.</summary>
         public readonly ConcurrentQueue<KeyValuePair<byte, byte[][]>> Requests = new ConcurrentQueue<KeyValuePair<byte, byte[][]>>();
 
-        public GameServer(string settingsFolder = null)
+        /// <summary>Listens on the given port, or on a free one when it is 0.</summary>
+        public GameServer(string settingsFolder = null, int port = 0)
         {
             this.settingsFolder = settingsFolder;
+            listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             Task.Run(AcceptLoop);

@@ -5,14 +5,12 @@ using System.Linq;
 using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Xunit;
 
 public class CloudSaveTests : IDisposable
 {
     readonly GameServer server;
     readonly string settingsFolder = Path.Combine(Path.GetTempPath(), "game-server-" + Environment.ProcessId);
-    readonly ISocialPlatform socialBefore = Social.Active;
 
     public CloudSaveTests()
     {
@@ -34,7 +32,6 @@ public class CloudSaveTests : IDisposable
         ProtoLoader<WebSocketProxySettings>.RecacheInstance();
         ProtoLoader<TinySettings>.RecacheInstance();
         NetworkHandler.Instance = null;
-        Social.Active = socialBefore;
     }
 
     static void WaitFor(Func<bool> done)
@@ -73,22 +70,23 @@ public class CloudSaveTests : IDisposable
         Assert.False(TinyData.HasSave());
         var oldId = TinyData.Instance.UserID;
         server.Saves[oldId] = new StoredSave { UserID = oldId };
-        Social.Active = new SignedInPlatform();
+        var gcId = Social.localUser.id;
+        Assert.True(GameCenterProxy.IsAuthenticated);
 
         var finished = 0;
         TinyCloud.Login(() => finished++, force: true);
         WaitFor(() => finished == 1);
-        Assert.Equal("gc-7", TinyData.Instance.UserID);
+        Assert.Equal(gcId, TinyData.Instance.UserID);
         Assert.True(TinyData.Instance.GCAutoSignIn);
         WaitFor(() => !server.Saves.ContainsKey(oldId));
 
         TinyData.Save(true);
-        WaitFor(() => server.Saves.ContainsKey("gc-7"));
-        WaitFor(() => { GameHost.ForgetSaves(); return TinyData.Instance.TimeStamp == server.Saves["gc-7"].TimeStamp; });
+        WaitFor(() => server.Saves.ContainsKey(gcId));
+        WaitFor(() => { GameHost.ForgetSaves(); return TinyData.Instance.TimeStamp == server.Saves[gcId].TimeStamp; });
         TinyCloud.Login(() => finished++, force: true);
         WaitFor(() => finished == 2);
-        Assert.Equal("gc-7", TinyData.Instance.UserID);
-        Assert.Contains(GameHost.Log.ToArray(), l => l.EndsWith(" server: " + server.Saves["gc-7"].TimeStamp));
+        Assert.Equal(gcId, TinyData.Instance.UserID);
+        Assert.Contains(GameHost.Log.ToArray(), l => l.EndsWith(" server: " + server.Saves[gcId].TimeStamp));
         Assert.Equal(new byte[] { 3, 2, 1, 3 }, server.Requests.Select(r => r.Key).ToArray());
     }
 
@@ -108,22 +106,5 @@ public class CloudSaveTests : IDisposable
         WaitFor(() => ProtoLoader<TinySettings>.Instance.StartGoldAndroid == 4321);
         Assert.Equal(served.m_Version, ProtoLoader<TinySettings>.Instance.Version);
         Assert.Equal(new byte[] { 0x64, 0x65 }, server.Requests.Select(r => r.Key).Where(k => k >= 0x64).ToArray());
-    }
-
-    class SignedInPlatform : ISocialPlatform
-    {
-        class User : ILocalUser
-        {
-            public string userName { get { return "Tester"; } }
-            public string id { get { return "gc-7"; } }
-            public bool authenticated { get { return true; } }
-            public bool underage { get { return false; } }
-            public void Authenticate(Action<bool> callback) { callback(true); }
-        }
-
-        readonly User user = new User();
-        public ILocalUser localUser { get { return user; } }
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback(false); }
-        public void ReportScore(long score, string board, Action<bool> callback) { callback(false); }
     }
 }

@@ -7,7 +7,7 @@ public class FrameworkTests
     private static void LoadMainMenu()
     {
         GameManager.LoadLevel("Main_menu");
-        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+        GameHost.Loaded();
     }
 
     [Fact]

@@ -16,11 +16,13 @@ public static class GameHost
     public static readonly List<string> Log = new List<string>();
 
     /// <summary>
-    /// Resets the player, empties the save folder and the saves the game keeps in memory, then boots.
+    /// Resets the player, empties the save folder and the saves the game keeps in memory, ends a load
+    /// that a former test left running (as a new process would start), then boots.
     /// </summary>
     public static void Boot()
     {
         Player.Reset();
+        GameManager.s_isLoadingLevel = false;
         if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
         Player.PersistentDataPath = SaveFolder;
         ForgetSaves();
@@ -42,6 +44,20 @@ public static class GameHost
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++) Player.Frame();
+    }
+
+    /// <summary>
+    /// Runs frames until a level load has ended, or 10 s have passed: the load's cloud sync waits on a
+    /// socket, in real time.
+    /// </summary>
+    public static void Loaded()
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (GameManager.isLoadingLevel && clock.Elapsed < TimeSpan.FromSeconds(10))
+        {
+            Frames(1);
+            System.Threading.Thread.Sleep(1);
+        }
     }
 
     public static void Seconds(float seconds)

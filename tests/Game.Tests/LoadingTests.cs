@@ -9,6 +9,7 @@ public class LoadingTests
     {
         var data = SaveTests.BootWithNewSave();
         data.Gold = 999;
+        string userId = data.UserID;
         bool started = false;
         System.Action before = GameManager.OnLevelLoadStarted;
         GameManager.OnLevelLoadStarted = () => started = true;
@@ -17,7 +18,7 @@ public class LoadingTests
         GameManager.OnLevelLoadStarted = before;
         Assert.True(started);
         Assert.True(LoadingHandler.IsLoading);
-        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+        GameHost.Loaded();
 
         Assert.False(GameManager.isLoadingLevel);
         Assert.Equal("Main_menu", SceneManager.GetActiveScene().name);
@@ -28,6 +29,7 @@ public class LoadingTests
         Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
         GameHost.ForgetSaves();
         Assert.Equal(999, TinyData.Instance.Gold);
+        Assert.Equal(userId, TinyData.Instance.UserID);
     }
 
     [Fact]
@@ -42,7 +44,7 @@ public class LoadingTests
         Assert.True(GameManager.isLoadingLevel);
         Assert.False(acted);
         Assert.False(SceneManager.GetSceneByName("Loading").isLoaded);
-        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+        GameHost.Loaded();
 
         Assert.True(acted);
         Assert.Equal("Main_menu", SceneManager.GetActiveScene().name);
@@ -95,7 +97,7 @@ public class LoadingTests
         GameManager.AddTimeScaleModifier(8, 0.5f);
         GameManager.Pause();
         GameManager.LoadLevel("Main_menu");
-        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+        GameHost.Loaded();
         Assert.False(GameManager.IsPaused);
         Assert.Equal(1f, Time.timeScale);
         GameManager.OnPause -= onPause;

@@ -28,7 +28,7 @@ public class MainMenuTests
 
         td.Arrows[0].Quantity = 1;
         MenuGUI.Instance.OnStartGame();
-        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+        GameHost.Loaded();
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
     }

@@ -121,7 +121,7 @@ public class MissionTests : IDisposable
     public void AnAchievementCompletesOnceWhenItsCategoryOrAChildReachesItsValueAndPaysGems()
     {
         var td = NewGame();
-        var kill = new Achievement { ID = "kill_2", ID4 = (int)AchievementCategoryType.Kill, Value = 2, Reward = 3 };
+        var kill = new Achievement { ID = "kill_2", ID4 = (int)AchievementCategoryType.Kill, Value = 2, Reward = 3, PlatformID = new AchievementPlatformID { GoogleID = "kill_2" } };
         var mage = new Achievement { ID = "mage_5", ID4 = (int)AchievementCategoryType.Kill_Goblin_Mage, Value = 5, Reward = 1 };
         Achievements.Instance.AchievementList.Clear();
         Achievements.Instance.AchievementList.AddRange(new[] { kill, mage });
@@ -140,6 +140,6 @@ public class MissionTests : IDisposable
         Assert.Equal(3, td.AchievementTypeCount[(int)AchievementCategoryType.Kill]);
         Assert.Equal(new[] { "kill_2" }, td.CompletedAchievements.ToArray());
         Assert.Equal(premium + 3, td.Premium);
-        Assert.DoesNotContain(GameHost.Log, l => l.Contains("kill_2:"));
+        Assert.Single(GameHost.Log, l => l.Contains("status: Reported achievement"));
     }
 }

@@ -118,7 +118,7 @@ public class ProgressTests
         td.SelectedLevel = 23;
 
         CommonButtonActions.OnNextLevelButton();
-        GameHost.Seconds(5);
+        GameHost.Loaded();
 
         Assert.Equal(24, TinyData.Instance.SelectedLevel);
         Assert.Equal(1, TinyData.Instance.SelectedSetting);

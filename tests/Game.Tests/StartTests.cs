@@ -29,6 +29,7 @@ public class StartTests
         GameHost.Seconds(0.75f);
         Assert.Equal(1f, logo.LogoImage.color.a);
         GameHost.Seconds(1f);
+        GameHost.Loaded();
 
         Assert.Equal("Main_menu", SceneManager.GetActiveScene().name);
         Assert.False(GameManager.isLoadingLevel);
