@@ -78,4 +78,22 @@ public class RateAndCrashTests
             ComponentSettings.Instance.CrashReportId = null;
         }
     }
+
+    [Fact]
+    public void FailedFacebookSignInShowsItsErrorInAWarningThatItsButtonCloses()
+    {
+        GameHost.Boot();
+        GameHost.Frames(3);
+
+        FacebookProxy.Login();
+        var warning = WarningGUI.Instance;
+        Assert.True(warning.gameObject.activeSelf);
+        Assert.Equal("Facebook is not available in this build", warning.Text.text);
+        Assert.Equal("Close", warning.ButtonTexts[0].text);
+        Assert.False(warning.Buttons[1].activeSelf);
+
+        warning.OnButton(0);
+        Assert.False(warning.gameObject.activeSelf);
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.StartsWith("Error: Resources"));
+    }
 }

@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
@@ -8,104 +8,111 @@ using Xunit;
 public class ShopTests
 {
     /// <summary>
-    /// Boots with the few settings values the shop, smith and chest jobs read (where no asset
-    /// supplies them) and gives NotificationGUI the text and panel its prefab would hold.
+    /// Boots from an empty save; the shop, smith and chest jobs read the data shipped in Resources/.
     /// </summary>
     internal static void BootWithData()
     {
-        var bows = ScriptableObjectBase<Bows>.Instance;
-        if (bows.BowInfos == null || bows.BowInfos.Count < 15)
-        {
-            bows.BowInfos = new List<BowInfo>();
-            for (int i = 0; i < 15; i++)
-                bows.BowInfos.Add(new BowInfo { Type = (LevelSettingTypeEnum)(i / 5), SlotCount = i % 5 == 0 ? 1 : 2, NormalArrowQuantity = 30, SpecialArrowQuantity = 5 });
-        }
-        var arrows = ScriptableObjectBase<Arrows>.Instance;
-        if (arrows.ArrowInfos == null || arrows.ArrowInfos.Count < 6)
-        {
-            arrows.ArrowInfos = new List<ArrowInfo>();
-            for (int i = 0; i < 6; i++)
-                arrows.ArrowInfos.Add(new ArrowInfo { Type = (ArrowType)i, Price = 10, ProductionDuration = 60, ProductionQuantity = 5, ManufactureType = AchievementCategoryType.Manufacture_Normal });
-        }
-        if (ScriptableObjectBase<Achievements>.Instance.AchievementList == null)
-            ScriptableObjectBase<Achievements>.Instance.AchievementList = new List<RalroRo.Achievement>();
-        var items = ScriptableObjectBase<ItemSettings>.Instance;
-        if (!items.Items.Exists(p => p.ID == "store_upgrade"))
-        {
-            items.DefaultStoreLimit = 10;
-            items.Items.Add(new Item { ID = "store_upgrade", PriceType = CurrencyType.Gem, Price = 5, RewardType = CurrencyType.Storage, Reward = 5 });
-        }
-        var iap = ProtoLoader<IAPStoreProxySettings>.Instance;
-        if (!iap.Products.Exists(p => p.ID == "gem_pack_1"))
-            iap.Products.Add(new IAPStoreProduct { ID = "gem_pack_1", GoogleID = "gem_pack_1", IPhoneID = "gem_pack_1" });
-
         GameHost.Boot();
         GameHost.Frames(3);
     }
 
     internal static string Notification { get { return NotificationGUI.Instance.Text.text; } }
 
+    static ShopItemGUI[] Items { get { return ShopGUI.Instance.Items; } }
+
+    static string[] Texts(Func<ShopItemGUI, Text> text)
+    {
+        return Array.ConvertAll(Items, i => text(i).text);
+    }
+
+    /// <summary>
+    /// Taps a shop slot's button.
+    /// </summary>
+    static void Click(int slot)
+    {
+        Items[slot].OnClickHandler.OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    static void AssertClean()
+    {
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.StartsWith("Error: Resources"));
+    }
+
     [Fact]
-    public void GemAndGoldPurchasesPayThePriceGrantTheRewardAndSave()
+    public void ShopListsTheGoldThenTheGemItemsWithTheirPrices()
+    {
+        BootWithData();
+
+        ShopGUI.ShowGold();
+        GameHost.Seconds(1);
+        var shop = ShopGUI.Instance;
+        Assert.Equal("Gold", shop.LabelText.text);
+        Assert.Equal(new[] { "100", "275", "600", "1300", "3500", "7500" }, Texts(i => i.RewardText));
+        Assert.Equal(new[] { "10", "25", "50", "100", "250", "500" }, Texts(i => i.PriceText));
+        Assert.All(Items, i => Assert.True(i.PriceImage.gameObject.activeSelf));
+        Assert.All(shop.RemoveAds, o => Assert.False(o.activeSelf));
+
+        ShopGUI.ShowGem();
+        GameHost.Seconds(1);
+        Assert.Equal("Gems", shop.LabelText.text);
+        Assert.Equal(new[] { "5", "50", "170", "300", "650", "1400" }, Texts(i => i.RewardText));
+        // A real-money price is the store's localized string: none from the stand-in ("failed" for a product it lacks).
+        Assert.Equal(new[] { "Watch a video", "", "", "", "", "" }, Texts(i => i.PriceText));
+        Assert.All(shop.RemoveAds, o => Assert.True(o.activeSelf));
+        AssertClean();
+    }
+
+    [Fact]
+    public void ConfirmedGoldItemIsPaidInGemsGrantedAndSavedAndShortOfGemsTheGemPanelOpens()
     {
         BootWithData();
         int gold = TinyData.Instance.Gold, gems = TinyData.Instance.Premium;
+        ShopGUI.ShowGold();
+        GameHost.Seconds(1);
 
-        Store.TryPurchase(new Item { PriceType = CurrencyType.Gem, Price = 2, RewardType = CurrencyType.Gold, Reward = 7 });
-        Store.TryPurchase(new Item { PriceType = CurrencyType.Gold, Price = 5, RewardType = CurrencyType.Gem, Reward = 1 });
+        Click(0);
+        var confirm = ConfirmationGUI.Instance;
+        Assert.Equal("Buy 100 gold for 10?", confirm.ItemDescription.text);
+        Assert.Equal("Buy for 10", confirm.BuyButtonText.text);
+        confirm.OnBuyButton();
 
+        Assert.False(confirm.gameObject.activeSelf);
+        Assert.Equal("Gems purchased!", Notification);
         GameHost.ForgetSaves();
-        Assert.Equal(gold + 7 - 5, TinyData.Instance.Gold);
-        Assert.Equal(gems - 2 + 1, TinyData.Instance.Premium);
-        Assert.Equal("Gold purchased!", Notification);
-        Assert.False(TinyData.Instance.AdDisabled);
-    }
+        Assert.Equal(gold + 100, TinyData.Instance.Gold);
+        Assert.Equal(gems - 10, TinyData.Instance.Premium);
 
-    [Fact]
-    public void ShortOfGoldOrGemsThePurchaseIsRefusedWithItsMessageAndNothingIsTaken()
-    {
-        BootWithData();
-        int gold = TinyData.Instance.Gold, gems = TinyData.Instance.Premium;
-
-        Assert.False(Store.HasEnoughCurrency(new Item { PriceType = CurrencyType.Gold, Price = gold + 1 }));
-        Assert.Equal("Not enough gold.", Notification);
-        Assert.False(Store.HasEnoughCurrency(new Item { PriceType = CurrencyType.Gem, Price = gems + 1 }));
+        Click(0);
         Assert.Equal("Not enough gems.", Notification);
-        Assert.True(Store.HasEnoughCurrency(new Item { PriceType = CurrencyType.Gem, Price = gems }));
-
-        Assert.Equal(gold, TinyData.Instance.Gold);
-        Assert.Equal(gems, TinyData.Instance.Premium);
+        GameHost.Seconds(1);
+        Assert.Equal("Gems", ShopGUI.Instance.LabelText.text);
+        Assert.Equal(gems - 10, TinyData.Instance.Premium);
+        AssertClean();
     }
 
     [Fact]
-    public void AdvertPurchaseGrantsTheRewardWhenTheRewardedVideoCompletes()
-    {
-        BootWithData();
-        int gold = TinyData.Instance.Gold;
-        bool succeeded = false;
-
-        Store.TryPurchase(new Item { PriceType = CurrencyType.Advert, RewardType = CurrencyType.Gold, Reward = 7 }, () => succeeded = true);
-
-        Assert.True(succeeded);
-        Assert.Equal(gold + 7, TinyData.Instance.Gold);
-        Assert.Equal("Thanks for watching! Your reward is here.", Notification);
-        Assert.False(TinyData.Instance.AdDisabled);
-    }
-
-    [Fact]
-    public void RealMoneyPurchaseThatTheStoreAnswersUnpaidGrantsNothingAndKeepsAds()
+    public void VideoItemRewardsWhenTheVideoCompletesAndRealMoneyItemThatTheStoreAnswersUnpaidGrantsNothing()
     {
         BootWithData();
         int gems = TinyData.Instance.Premium;
-        int failed = 0, succeeded = 0;
+        ShopGUI.ShowGem();
+        var confirm = ConfirmationGUI.Instance;
 
-        Store.TryPurchase(new Item { ID = "gem_pack_1", PriceType = CurrencyType.RealMoney, Price = 1, RewardType = CurrencyType.Gem, Reward = 50 }, () => succeeded++, () => failed++);
+        Click(0);
+        Assert.Equal("Watch a video to get 5?", confirm.ItemDescription.text);
+        confirm.OnBuyButton();
+        Assert.False(confirm.gameObject.activeSelf);
+        Assert.Equal(gems + 5, TinyData.Instance.Premium);
+        Assert.Equal("Thanks for watching! Your reward is here.", Notification);
 
-        Assert.Equal(1, failed);
-        Assert.Equal(0, succeeded);
-        Assert.Equal(gems, TinyData.Instance.Premium);
+        Click(1);
+        Assert.True(confirm.gameObject.activeSelf);
+        confirm.OnBuyButton();
+        Assert.False(confirm.gameObject.activeSelf);
+        Assert.Equal(gems + 5, TinyData.Instance.Premium);
         Assert.False(TinyData.Instance.AdDisabled);
         Assert.Equal("The purchase did not go through.", Notification);
+        AssertClean();
     }
 
     [Fact]
@@ -114,7 +121,7 @@ public class ShopTests
         BootWithData();
         int gems = TinyData.Instance.Premium;
         int failed = 0, succeeded = 0;
-        Store.TryPurchase(new Item { ID = "gem_pack_1", PriceType = CurrencyType.RealMoney, Price = 1, RewardType = CurrencyType.Gem, Reward = 50 }, () => succeeded++, () => failed++);
+        Store.TryPurchase(ItemSettings.Instance.Items.Find(p => p.ID == "gem_pack_1"), () => succeeded++, () => failed++);
         IStoreListener listener = UnityEngine.Object.FindObjectOfType<IAPStoreBehaviour>();
         var paid = new Product(new ProductDefinition("gem_pack_1", "gem_pack_1", ProductType.Consumable), new ProductMetadata(), "{\"Store\":\"GooglePlay\",\"Payload\":\"paid\"}");
 
@@ -159,5 +166,21 @@ public class ShopTests
             AdTapsy.OnAdShown -= onShown;
             ProtoLoader<AdTapsyProxySettings>.Instance.IsEnabled = false;
         }
+    }
+
+    [Fact]
+    public void RewardedChestShowsItsRewardAndTheWatchedVideoMakesItClaimable()
+    {
+        BootWithData();
+        TinyData.Instance.ChestPriorty[0] = 0;
+
+        Common.RewardPopup(ChestTypeEnum.Rewarded, null, null);
+        var chest = RewardGUI.Instance;
+        Assert.Equal(new[] { "Reward", "Gems", "x2", "Watch", "Watch a short video to get a reward." },
+            new[] { chest.FlagText.text, chest.MiddleText.text, chest.BottomText.text, chest.ButtonText.text, chest.ContentText.text });
+
+        chest.OnMiddleButton();
+        Assert.Equal(new[] { "Claim", "Your reward is ready." }, new[] { chest.ButtonText.text, chest.ContentText.text });
+        AssertClean();
     }
 }
