@@ -607,12 +607,14 @@ namespace UnityEngine
             s_UnscaledTime += FrameStep;
             s_DeltaTime = FrameStep * s_TimeScale;
             s_Time += s_DeltaTime;
+            Device.Step();
 
             RunSceneRequests();
             RunStarts();
             RunUpdates("Update");
             RunInvokes();
             RunCoroutines(false);
+            Physics.SendTriggers();
             RunUpdates("LateUpdate");
             RunCoroutines(true);
             RunDestroys();

@@ -125,6 +125,7 @@ namespace UnityEngine
         public static void Reset()
         {
             Engine.Reset();
+            Device.Reset();
             Resources.ClearCache();
             Application.ClearLogHandlers();
             Debug.logger.logEnabled = true;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Collider: no physics runs; holds its flags and reports its bounds from its transform.
+// Stand-in for Unity's Collider: holds its flags and reports its bounds from its transform; Physics answers queries and sends trigger messages from Sphere and Box colliders.
 namespace UnityEngine
 {
 	public class Collider : Component

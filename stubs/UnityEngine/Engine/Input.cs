@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: there is no device, so no key, button or touch is ever down.
+// Stand-in for Unity's Input: answers, in each frame, the touches, keys and mouse buttons that Device was given for it.
 using System;
 
 namespace UnityEngine
@@ -13,7 +13,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				return false;
+				return Device.s_Held.Count > 0;
 			}
 		}
 
@@ -21,7 +21,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				return false;
+				return Device.s_Down.Count > 0;
 			}
 		}
 
@@ -29,7 +29,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				return Vector3.zero;
+				return Device.s_MousePosition;
 			}
 		}
 
@@ -37,33 +37,39 @@ namespace UnityEngine
 		{
 			get
 			{
-				return 0;
+				return Device.s_Touches.Count;
 			}
 		}
 
 		public static Touch GetTouch(int index)
 		{
-			throw new ArgumentException("Index out of bounds.");
+			if (index < 0 || index >= Device.s_Touches.Count) throw new ArgumentException("Index out of bounds.");
+			return Device.s_Touches[index];
+		}
+
+		public static bool GetKey(KeyCode key)
+		{
+			return Device.s_Held.Contains(key);
 		}
 
 		public static bool GetKeyDown(KeyCode key)
 		{
-			return false;
+			return Device.s_Down.Contains(key);
 		}
 
 		public static bool GetMouseButton(int button)
 		{
-			return false;
+			return GetKey(KeyCode.Mouse0 + button);
 		}
 
 		public static bool GetMouseButtonDown(int button)
 		{
-			return false;
+			return GetKeyDown(KeyCode.Mouse0 + button);
 		}
 
 		public static bool GetMouseButtonUp(int button)
 		{
-			return false;
+			return Device.s_Up.Contains(KeyCode.Mouse0 + button);
 		}
 	}
 }

@@ -5,6 +5,9 @@ namespace UnityEngine
 	{
 		Return = 13,
 		Escape = 27,
-		T = 116
+		T = 116,
+		Mouse0 = 323,
+		Mouse1 = 324,
+		Mouse2 = 325
 	}
 }

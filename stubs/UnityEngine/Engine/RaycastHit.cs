@@ -5,6 +5,10 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 
+		public Vector3 normal;
+
+		public float distance;
+
 		public Collider collider;
 	}
 }

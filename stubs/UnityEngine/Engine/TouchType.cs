@@ -3,6 +3,7 @@ namespace UnityEngine
 {
 	public enum TouchType
 	{
+		Direct = 0,
 		Indirect = 1
 	}
 }
