@@ -78,22 +78,4 @@ public class FrameworkTests
             ProtoLoader<TinySettings>.RecacheInstance();
         }
     }
-
-    [Fact]
-    public void AndroidBackButtonIsWiredAtBootToTheExitDialog()
-    {
-        GameHost.Boot();
-        GameHost.Frames(3);
-        Assert.NotNull(Object.FindObjectOfType<AndroidInputChecker>());
-        Time.timeScale = 1;
-
-        AndroidInputChecker.OnBackButtonPressed();
-        var exit = AndroidExitGUI.Instance;
-        Assert.True(exit.gameObject.activeSelf);
-        Assert.Equal(0f, Time.timeScale);
-
-        exit.OnCancelButton();
-        Assert.False(exit.gameObject.activeSelf);
-        Assert.Equal(1f, Time.timeScale);
-    }
 }

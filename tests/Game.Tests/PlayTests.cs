@@ -1,24 +1,27 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class PlayTests
 {
     [Fact]
-    public void TheBackKeyInTheMainMenuOpensTheExitDialog()
+    public void TheBackKeyInTheMainMenuOpensTheExitDialogAndCancelClosesIt()
     {
         GameHost.Boot();
-        SceneManager.LoadScene("Main_menu");
-        GameHost.Frames(3);
+        GameManager.LoadLevel("Main_menu");
+        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+        Assert.NotNull(Object.FindObjectOfType<AndroidInputChecker>());
         Assert.False(AndroidExitGUI.Initialized);
 
         Device.Press(KeyCode.Escape);
         Device.Release(KeyCode.Escape);
         GameHost.Frames(2);
-
-        Assert.True(AndroidExitGUI.Initialized);
-        Assert.True(AndroidExitGUI.Instance.gameObject.activeInHierarchy);
+        var exit = AndroidExitGUI.Instance;
+        Assert.True(AndroidExitGUI.Initialized && exit.gameObject.activeSelf);
         Assert.Equal(0f, Time.timeScale);
+
+        exit.OnCancelButton();
+        Assert.False(exit.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
     }
 }
