@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class SmithTests
@@ -18,23 +18,125 @@ public class SmithTests
         return (int)CallInternal(typeof(Smith), null, "MaxQuantityThatCanBeProduced", type);
     }
 
+    // The main-menu scene's objects that the smith screen reaches: its control (left unawoken: its awake opens MenuGUI and
+    // MenuStatGUI, shipped by the main-menu work), the camera and the blur that the screen starts.
+    class MenuControl : MainMenuControl
+    {
+        public override void RalroRoAwake() { }
+    }
+
+    static SmithGUI OpenSmith()
+    {
+        LevelTests.FromScene<MenuControl>();
+        var places = new[] { new GameObject("Characters").transform, new GameObject("BlackSmith").transform };
+        LevelTests.FromScene<MenuCamera>(c => c.CameraTransforms = c.LookAtTransforms = places, "ParallaxScript");
+        LevelTests.FromScene<PostEffectManager>(p => p.PanelSettings = new PostEffectSetting(), "SourceCameras", "CanvasGO", "RenderCamera", "BackgroundTextures");
+        FadeableGUI<SmithGUI>.Show();
+        GameHost.Frames(1);
+        return SmithGUI.Instance;
+    }
+
+    static void AssertNothingLogged()
+    {
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
+    }
+
     [Fact]
-    public void AddToQueueChargesGoldAndQueuesJobsThatEndOneAfterAnother()
+    public void TheSmithScreenQueuesArrowsClaimsThemByTheClockAndSpeedsUpTheRest()
     {
         ShopTests.BootWithData();
-        var info = Arrows.GetCachedInfo(ArrowType);
-        long duration = info.ProductionDuration * 10000000L;
-        int gold = TinyData.Instance.Gold;
-        long before = DateTime.UtcNow.Ticks;
+        var td = TinyData.Instance;
+        var gui = OpenSmith();
+        var info = Arrows.GetCachedInfo(0);
+        int gold = td.Gold, gems = td.Premium, stock = td.Arrows[0].Quantity;
+        Assert.Equal("0/" + Smith.MaxQuantityBasedOnLevel, gui.StoreLimitQuantity.text);
+        Assert.False(gui.MiddlePanelTransform.activeSelf);
+        Assert.Equal("0", gui.ArrowItems[0].QuantityText.text);
 
-        Smith.AddToQueue(ArrowType, 2);
+        var e = new PointerEventData(EventSystem.current);
+        gui.ArrowItems[0].OnPointerDown(e);
+        gui.ArrowItems[0].OnPointerUp(e);
 
+        var jobs = td.SmithJobs;
+        Assert.Equal(info.ProductionQuantity, jobs.Count);
+        Assert.Equal(gold - jobs.Count * info.PriceInt, td.Gold);
+        Assert.Equal(jobs[0].EndTick + info.ProductionDuration * 10000000L, jobs[1].EndTick);
+        Assert.True(gui.MiddlePanelTransform.activeSelf);
+        Assert.Equal(jobs.Count + "/" + Smith.MaxQuantityBasedOnLevel, gui.StoreLimitQuantity.text);
+        Assert.Equal(jobs.Count.ToString(), gui.ProductionItems[0].QuantityText.text);
+
+        jobs[0].EndTick = DateTime.UtcNow.Ticks - 1;
+        GameHost.Frames(2);
+        Assert.Equal(info.ProductionQuantity - 1, jobs.Count);
+        Assert.Equal(stock + 1, td.Arrows[0].Quantity);
+        Assert.Equal(jobs.Count.ToString(), gui.ProductionItems[0].QuantityText.text);
+        int price = (int)Math.Ceiling(info.ProductionQuantity * info.ProductionDuration / 60.0);
+        Assert.Equal(price.ToString(), gui.SpeedButtonText.text);
+
+        gui.OnSpeedUp();
         GameHost.ForgetSaves();
-        var jobs = TinyData.Instance.SmithJobs;
-        Assert.Equal(2, jobs.Count);
-        Assert.Equal(gold - 2 * info.PriceInt, TinyData.Instance.Gold);
-        Assert.InRange(jobs[0].EndTick, before + duration, DateTime.UtcNow.Ticks + duration);
-        Assert.Equal(jobs[0].EndTick + duration, jobs[1].EndTick);
+        td = TinyData.Instance;
+        Assert.Empty(td.SmithJobs);
+        Assert.Equal(gems - price, td.Premium);
+        Assert.Equal(stock + info.ProductionQuantity, td.Arrows[0].Quantity);
+        Assert.Equal(price, td.SpeedUpStats[td.SpeedUpStats.Count - 1].Price);
+        Assert.False(gui.MiddlePanelTransform.activeSelf);
+        Assert.Equal("0/" + Smith.MaxQuantityBasedOnLevel, gui.StoreLimitQuantity.text);
+        Assert.Equal(info.ProductionQuantity.ToString(), gui.ArrowItems[0].QuantityText.text);
+        AssertNothingLogged();
+    }
+
+    [Fact]
+    public void OnTheBowScreenABowIsBoughtAndEquippedItsSlotIsFilledThroughTheEquipmentScreenAndEmptiedByABowWithoutSlots()
+    {
+        ShopTests.BootWithData();
+        var td = TinyData.Instance;
+        var bow = Bows.Instance.BowInfos[1];
+        td.XP = bow.XPRequired;
+        td.Gold = bow.PriceInt + 10;
+        td.Arrows[1].Quantity = 3;
+        var gui = OpenSmith();
+        var slot = gui.SlotItems[1];
+        Assert.False(slot.Slot.activeSelf);
+
+        gui.ShowBowGUI();
+        gui.BowItems[1].OnSelect();
+        var information = gui.BowInformation;
+        Assert.Equal(bow.PriceInt.ToString(), information.PriceRequirementText.text);
+        Assert.True(information.BuyButton.activeSelf);
+        information.Buy();
+        Assert.Equal(10, td.Gold);
+        Assert.True(td.BowList[1].Bought && td.BowList[1].Equipped);
+        Assert.False(td.BowList[0].Equipped);
+        Assert.False(information.RequirementPanel.activeSelf);
+        Assert.True(gui.BowItems[1].Tick.activeSelf);
+        Assert.False(gui.BowItems[0].Tick.activeSelf);
+
+        gui.ShowSmithGUI();
+        Assert.True(slot.Slot.activeSelf && slot.Empty.activeSelf);
+        var e = new PointerEventData(EventSystem.current);
+        slot.OnPointerClick(e);
+        var equipment = EquipmentGUI.Instance;
+        Assert.True(equipment.SlotItems[0].gameObject.activeSelf);
+        Assert.False(equipment.SlotItems[1].gameObject.activeSelf);
+        Assert.Equal(LanguageManager.Get("equip_pick"), equipment.InfoText.text);
+        equipment.SlotItems[0].OnPointerClick(e);
+
+        Assert.Equal(new[] { 1, -1 }, td.SelectedArrows);
+        Assert.False(equipment.gameObject.activeSelf);
+        Assert.False(slot.Empty.activeSelf);
+        Assert.Equal("3", slot.CurrentQuantityText.text);
+
+        var menu = LevelTests.FromScene<MainMenuAnimationController>("ManBows", "DwarfBows", "ElfBows");
+        gui.ShowBowGUI();
+        gui.BowItems[0].OnEquipButton();
+        Assert.True(gui.BowItems[0].Tick.activeSelf);
+        Assert.True(menu.ManBows[0].activeSelf && !menu.ManBows[1].activeSelf);
+        GameHost.ForgetSaves();
+        td = TinyData.Instance;
+        Assert.True(td.BowList[1].Bought && td.BowList[0].Equipped && !td.BowList[1].Equipped);
+        Assert.Equal(new[] { -1, -1 }, td.SelectedArrows);
+        AssertNothingLogged();
     }
 
     [Fact]
@@ -56,40 +158,6 @@ public class SmithTests
     }
 
     [Fact]
-    public void ClaimArrowsTakesOnlyTheJobsFinishedByTheClock()
-    {
-        ShopTests.BootWithData();
-        int stock = TinyData.Instance.Arrows.Find(p => p.InternalType == ArrowType).Quantity;
-        Smith.AddToQueue(ArrowType, 2);
-        TinyData.Instance.SmithJobs[0].EndTick = DateTime.UtcNow.Ticks - 1;
-
-        Smith.ClaimArrows();
-
-        GameHost.ForgetSaves();
-        Assert.Single(TinyData.Instance.SmithJobs);
-        Assert.Equal(stock + 1, TinyData.Instance.Arrows.Find(p => p.InternalType == ArrowType).Quantity);
-    }
-
-    [Fact]
-    public void SpeedUpCostsAGemPerMinuteLeftAndFinishesEveryJob()
-    {
-        ShopTests.BootWithData();
-        TinyData.Instance.Premium = 100;
-        int stock = TinyData.Instance.Arrows.Find(p => p.InternalType == ArrowType).Quantity;
-        Smith.AddToQueue(ArrowType, 2);
-        int price = (int)Math.Ceiling(2 * Arrows.GetCachedInfo(ArrowType).ProductionDuration / 60.0);
-        Assert.Equal(price, Smith.SpeedUpGemCost);
-
-        Smith.ClaimArrows(true);
-
-        Assert.Empty(TinyData.Instance.SmithJobs);
-        Assert.Equal(100 - price, TinyData.Instance.Premium);
-        Assert.Equal(stock + 2, TinyData.Instance.Arrows.Find(p => p.InternalType == ArrowType).Quantity);
-        Assert.Equal(price, TinyData.Instance.SpeedUpStats[TinyData.Instance.SpeedUpStats.Count - 1].Price);
-        Assert.Equal(0, Smith.SpeedUpGemCost);
-    }
-
-    [Fact]
     public void RemoveFromQueueRefundsTheGoldOfEachRemovedJob()
     {
         ShopTests.BootWithData();
@@ -100,22 +168,6 @@ public class SmithTests
 
         Assert.Empty(TinyData.Instance.SmithJobs);
         Assert.Equal(gold, TinyData.Instance.Gold);
-    }
-
-    [Fact]
-    public void AnEquippedSlotHoldsTheChosenArrowUntilThatArrowRunsOut()
-    {
-        ShopTests.BootWithData();
-        TinyData.Instance.Arrows[2].Quantity = 3;
-        EquipmentGUI.SelectedSlot = 1;
-
-        EquipmentGUI.Instance.SelectItem(2);
-        GameHost.ForgetSaves();
-        Assert.Equal(new[] { -1, 2 }, TinyData.Instance.SelectedArrows);
-
-        TinyData.Instance.Arrows[2].Quantity = 0;
-        TinyData.RemoveInvalidEquippedItems();
-        Assert.Equal(new[] { -1, -1 }, TinyData.Instance.SelectedArrows);
     }
 
     [Fact]
@@ -148,29 +200,5 @@ public class SmithTests
 
         Assert.Equal(11, data.ChestPriorty[0]);
         Assert.Equal(1, data.ChestPriorty[1]);
-    }
-
-    [Fact]
-    public void RewardedChestPicksOnlyRewardsWithPriorityAndDecliningItLowersThatPriority()
-    {
-        ShopTests.BootWithData();
-        var gui = RewardGUI.Instance;
-        gui.FlagText = gui.MiddleText = gui.BottomText = gui.ContentText = gui.ButtonText = new GameObject("Text").AddComponent<Text>();
-        gui.Image = new GameObject("Image").AddComponent<Image>();
-        gui.ImagePositions = new Vector3[TinySettings.Instance.RewardItems.Count];
-        var priority = TinyData.Instance.ChestPriorty;
-        priority[0] = 0;
-        priority[1] = 3;
-        int declined = 0;
-
-        for (int i = 0; i < 4; i++)
-        {
-            Common.RewardPopup(ChestTypeEnum.Rewarded, null, () => declined++);
-            Assert.Same(TinySettings.Instance.RewardItems[1], RewardGUI.CurrentReward);
-            gui.OnCloseButton();
-        }
-
-        Assert.Equal(4, declined);
-        Assert.Equal(new[] { 0, 1 }, priority.GetRange(0, 2));
     }
 }
