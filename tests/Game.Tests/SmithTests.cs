@@ -201,4 +201,25 @@ public class SmithTests
         Assert.Equal(11, data.ChestPriorty[0]);
         Assert.Equal(1, data.ChestPriorty[1]);
     }
+
+    [Fact]
+    public void RewardedChestPicksOnlyRewardsWithPriorityAndDecliningItLowersThatPriority()
+    {
+        ShopTests.BootWithData();
+        var gui = RewardGUI.Instance;
+        var priority = TinyData.Instance.ChestPriorty;
+        priority[0] = 0;
+        priority[1] = 3;
+        int declined = 0;
+
+        for (int i = 0; i < 4; i++)
+        {
+            Common.RewardPopup(ChestTypeEnum.Rewarded, null, () => declined++);
+            Assert.Same(TinySettings.Instance.RewardItems[1], RewardGUI.CurrentReward);
+            gui.OnCloseButton();
+        }
+
+        Assert.Equal(4, declined);
+        Assert.Equal(new[] { 0, 1 }, priority.GetRange(0, 2));
+    }
 }
