@@ -24,6 +24,7 @@ public static class GameHost
         if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
         Player.PersistentDataPath = SaveFolder;
         ForgetSaves();
+        LoadingHandler.Interface = null; // a new process has not met a loading scene's mask yet
         Log.Clear();
         Application.logMessageReceived += (condition, stackTrace, type) => Log.Add(type + ": " + condition);
         Player.Boot(() => new GameObject("ApplicationStateManager").AddComponent<Managers.ApplicationStateManager>(),

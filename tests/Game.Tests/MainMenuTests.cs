@@ -1,35 +1,132 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MainMenuTests
 {
-    [Fact]
-    public void StartGameNeedsAnArrowThenLoadsTheStorysSceneAndALockedStoryStaysClosed()
+    /// <summary>
+    /// The main menu scene's missions and achievements screens (they have no PrefabName: the
+    /// scene holds them), placed as its load would.
+    /// </summary>
+    internal static void MenuScreens()
     {
-        ShopTests.BootWithData();
-        var td = TinyData.Instance;
+        Object.Instantiate(Resources.Load("GUI/Menu/MissionsGUI"));
+        Object.Instantiate(Resources.Load("GUI/Menu/AchievementsGUI"));
+    }
+
+    /// <summary>
+    /// Builds the main menu scene's own objects as its load would; MainMenuControl awakes last.
+    /// </summary>
+    internal static MainMenuWorldGUI MainMenuScene()
+    {
+        var world = LevelTests.FromScene<MainMenuWorldGUI>(w => w.InputRects = new List<GameObject>(), "ManBubble", "ManText", "DwarfBubble", "DwarfText",
+            "ElfBubble", "ElfText", "ManCompletedText", "DwarfCompletedText", "DwarfLock", "ElfCompletedText", "ElfLock");
+        LevelTests.FromScene<MainMenuAnimationController>("ManAnimation", "DwarfAnimation", "ManBows", "DwarfBows", "ElfBows");
+        LevelTests.FromScene<MenuCamera>(c =>
+        {
+            c.CameraTransforms = new[] { new GameObject("CharactersCameraPosition").transform, new GameObject("BlackSmithCameraPosition").transform };
+            c.LookAtTransforms = new[] { new GameObject("CharactersLookAt").transform, new GameObject("BlackSmithLookAt").transform };
+        }, "ParallaxScript");
+        LevelTests.FromScene<PostEffectManager>(p => p.PanelSettings = new PostEffectSetting(), "SourceCameras", "RenderCamera", "BackgroundTextures", "CanvasGO");
+        MenuScreens();
+        LevelTests.FromScene<MainMenuControl>();
+        return world;
+    }
+
+    static TinyData NewGameAfterTheFirstTutorials()
+    {
+        GameHost.Boot();
+        GameHost.Frames(3);
+        for (int i = 0; i < 3; i++) TinyData.MarkTutorialCompleted(i);
+        MainMenuControl.FirstScreenSmith = false;
+        return TinyData.Instance;
+    }
+
+    static void NoErrorLogged()
+    {
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
+    }
+
+    [Fact]
+    public void TheMenuOpensWithItsButtonsAndTheSavesGoldGemsAndLevelWhoseButtonOpensTheExperience()
+    {
+        var td = NewGameAfterTheFirstTutorials();
+        td.Gold = 1234;
+        td.Premium = 56;
+        td.XP = TinyData.TotalXPForLevel(0) + 7;
+
+        MainMenuScene();
+        GameHost.Seconds(1f);
+
+        var stat = MenuStatGUI.Instance;
+        Assert.Equal("1234", stat.GoldText.text);
+        Assert.Equal("56", stat.PremiumText.text);
+        Assert.Equal("2", stat.LevelLevelText.text);
+        Assert.Equal("7", stat.LevelNumberText.text);
+        Assert.True(MenuGUI.Instance.SmithButton.activeSelf);
+        Assert.False(MenuGUI.Instance.MenuButton.activeSelf);
+        Assert.True(MenuGUI.Instance.BottomPanel.OpenInputField.activeSelf);
+
+        stat.ShowExperience();
+        GameHost.Seconds(1f);
+        Assert.True(ExperienceGUI.Instance.IsActive);
+        Assert.Equal("2", ExperienceGUI.Instance.LevelText.text);
+        Assert.Equal("7", ExperienceGUI.Instance.CurrentXPText.text);
+        Assert.Equal(TinyData.XPForLevel(1).ToString(), ExperienceGUI.Instance.NextLevelText.text);
+        NoErrorLogged();
+    }
+
+    [Fact]
+    public void ChoosingTheManOpensHisTwentyFourDaysWithTheFirstOpenAndItsDayStartsTheLevel()
+    {
+        NewGameAfterTheFirstTutorials();
+        MainMenuScene();
+
+        MainMenuControl.Instance.OpenStoryAsMan();
+        MainMenuAnimationController.Instance.OnExplosion(); // the powder animation's event
+        GameHost.Seconds(2f);
+
+        var story = StoryGUI.Instance;
+        Assert.True(story.BackAllowed);
+        Assert.Equal(24, story.DayFragments.Count);
+        Assert.Equal("Day 1", story.DayFragments[0].DayText.text);
+        Assert.Equal("Day 24", story.DayFragments[23].DayText.text);
+        Assert.NotSame(story.LockSprite, story.DayFragments[0].LevelImage.sprite);
+        Assert.Same(story.LockSprite, story.DayFragments[1].LevelImage.sprite);
+        Assert.False(story.DayFragments[1].Stars[0].gameObject.activeSelf);
+
+        story.DayFragments[0].OnClick();
+        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        NoErrorLogged();
+    }
+
+    [Fact]
+    public void StartGameNeedsAnArrowThenLoadsTheStorysSceneBehindTheLoadingMaskAndALockedStoryStaysClosed()
+    {
+        var td = NewGameAfterTheFirstTutorials();
         td.Arrows.ForEach(a => a.Quantity = 0);
+        var world = MainMenuScene();
 
         MenuGUI.Instance.OnStartGame();
-        Assert.Equal(LanguageManager.Get("no_normal_arrow"), ShopTests.Notification);
+        Assert.Equal(LanguageManager.Get("no_normal_arrow"), NotificationGUI.Instance.Text.text);
         Assert.False(GameManager.isLoadingLevel);
 
-        var world = LevelTests.FromScene<MainMenuWorldGUI>("ManBubble", "ManText", "DwarfBubble", "DwarfText", "ElfBubble", "ElfText",
-            "ManCompletedText", "DwarfCompletedText", "DwarfLock", "ElfCompletedText", "ElfLock");
-        LevelTests.FromScene<MainMenuAnimationController>("ManAnimation", "DwarfAnimation", "ManBows", "DwarfBows", "ElfBows");
-        // Its RalroRoAwake stops at MenuGUI.Show without the MenuGUI prefab, so it is left unawoken.
-        var go = new GameObject("MainMenuControl");
-        go.SetActive(false);
-        var control = go.AddComponent<MainMenuControl>();
-        control.OpenStoryAsDwarf();
+        MainMenuControl.Instance.OpenStoryAsDwarf();
         Assert.Equal(0, td.SelectedSetting);
         Assert.Equal(LanguageManager.Get("menu_error_onlymanavailable"), world.DwarfText.text);
 
         td.Arrows[0].Quantity = 1;
         MenuGUI.Instance.OnStartGame();
+        while (SceneManager.GetActiveScene().name != "Loading") GameHost.Frames(1);
+        var mask = ((GameObject)Object.Instantiate(Resources.Load("GUI/Menu/LoadingMaskGUI"))).GetComponent<LoadingGUIInternal>(); // the Loading scene's own object
         for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
+        Assert.Same(mask, LoadingHandler.Interface);
+        Assert.Equal("Loading...", mask.LoadingText.text);
+        Assert.True(mask.CGroup.alpha <= 0f);
+        NoErrorLogged();
     }
 }

@@ -75,38 +75,54 @@ public class MissionTests : IDisposable
         Assert.True(TinyData.HasClaimableDailMission);
     }
 
+    static MissionElementGUI RowOf(ID4 type)
+    {
+        return MissionsGUI.Instance.MissionElements[TinyData.Instance.DailyMission.Missions.IndexOf(MissionOf(type))];
+    }
+
     [Fact]
-    public void ClaimingACompleteMissionPaysItsGemsOnceAndSaves()
+    public void TheMissionsScreenShowsEachMissionsProgressAndClaimingACompleteOnePaysItsGemsOnceAndSaves()
     {
         var td = NewGame();
         for (int i = 0; i < 3; i++) Consume(AchievementCategoryType.Complete_Level);
+        Consume(AchievementCategoryType.Shoot_Normal);
         int premium = td.Premium;
         var mission = MissionOf(AchievementCategoryType.Complete_Level);
+        MainMenuTests.MenuScreens();
 
-        mission.Claim();
-        mission.Claim();
+        MissionsGUI.Show();
+        var row = RowOf(AchievementCategoryType.Complete_Level);
+        Assert.Equal("Complete 3 days", row.MissionText.text);
+        Assert.True(row.MissionClaimButton.gameObject.activeSelf);
+        Assert.Equal(mission.Reward.ToString(), row.MissionReward.text);
+        Assert.Equal("1/50", RowOf(AchievementCategoryType.Shoot).MissionValue.text);
+        Assert.StartsWith("Resets in ", MissionsGUI.Instance.ResetText.text);
+        row.Claim();
+        row.Claim();
 
+        Assert.True(row.MissionClaimedTick.activeSelf);
+        Assert.False(row.MissionClaimButton.gameObject.activeSelf);
         GameHost.ForgetSaves();
         Assert.Equal(premium + mission.Reward, TinyData.Instance.Premium);
         Assert.True(MissionOf(AchievementCategoryType.Complete_Level).Claimed);
         Assert.False(TinyData.HasClaimableDailMission);
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
     }
 
     [Fact]
     public void MissionResetCostsTheSetGemsAndIsRefusedWithoutThem()
     {
         var td = NewGame();
-        var note = NotificationGUI.Instance;
-        note.Text = note.gameObject.AddComponent<UnityEngine.UI.Text>();
-        note.BasePanel = note.gameObject.AddComponent<UnityEngine.UI.Image>();
-        note.Content = note.gameObject.AddComponent<UnityEngine.UI.HerpElement>();
         int price = ProtoLoader<TinySettings>.Instance.DailyRewardResetGem;
         Consume(AchievementCategoryType.Shoot_Normal);
         td.Premium = price;
+        MainMenuTests.MenuScreens();
+        MissionsGUI.Show();
 
-        Assert.True(Store.TryPurchaseMissionReset());
+        MissionsGUI.Instance.ResetMissions();
         Assert.Equal(0, TinyData.Instance.Premium);
         Assert.Equal(0, MissionOf(AchievementCategoryType.Shoot).CurrentValue);
+        Assert.Equal("0/50", RowOf(AchievementCategoryType.Shoot).MissionValue.text);
 
         Consume(AchievementCategoryType.Shoot_Normal);
         TinyData.Instance.Premium = price - 1;
@@ -121,13 +137,11 @@ public class MissionTests : IDisposable
     public void AnAchievementCompletesOnceWhenItsCategoryOrAChildReachesItsValueAndPaysGems()
     {
         var td = NewGame();
-        var kill = new Achievement { ID = "kill_2", ID4 = (int)AchievementCategoryType.Kill, Value = 2, Reward = 3 };
+        var kill = new Achievement { ID = "kill_2", ID4 = (int)AchievementCategoryType.Kill, Value = 2, Reward = 3, Name = new LanguageKey("kill_2"), Description = new LanguageKey("kill_2_description") };
         var mage = new Achievement { ID = "mage_5", ID4 = (int)AchievementCategoryType.Kill_Goblin_Mage, Value = 5, Reward = 1 };
         Achievements.Instance.AchievementList.Clear();
         Achievements.Instance.AchievementList.AddRange(new[] { kill, mage });
         int premium = td.Premium;
-
-        typeof(AchievementNotificationGUI).GetField("isActive", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(AchievementNotificationGUI.Instance, true);
 
         Consume(AchievementCategoryType.Kill_Goblin_Mage, 2);
         GameHost.ForgetSaves();
@@ -141,5 +155,27 @@ public class MissionTests : IDisposable
         Assert.Equal(new[] { "kill_2" }, td.CompletedAchievements.ToArray());
         Assert.Equal(premium + 3, td.Premium);
         Assert.DoesNotContain(GameHost.Log, l => l.Contains("kill_2:"));
+        var note = AchievementNotificationGUI.Instance.AchievementGUI;
+        Assert.Equal("kill_2", note.AchievementNameText.text);
+        Assert.Equal("3", note.AchievementRewardText.text);
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
+    }
+
+    [Fact]
+    public void TheAchievementsScreenListsTheAchievementsInView()
+    {
+        NewGame();
+        Consume(AchievementCategoryType.Kill_Goblin_Scout, 3);
+        MainMenuTests.MenuScreens();
+
+        AchievementsGUI.Show();
+        GameHost.Seconds(2f);
+
+        var rows = AchievementsGUI.Instance.ScrollRect.content.GetComponentsInChildren<AchievementElementGUI>();
+        Assert.Equal(4, rows.Length); // the rows that fit the 480-high view, 120 each
+        Assert.Equal(LanguageManager.Get("ach_kill_100"), rows[0].AchievementNameText.text);
+        Assert.Equal("3/100", rows[0].AchievementValueText.text);
+        Assert.Equal("5", rows[0].AchievementRewardText.text);
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
     }
 }

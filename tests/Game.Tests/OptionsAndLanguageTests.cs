@@ -1,25 +1,36 @@
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class OptionsAndLanguageTests
 {
-    [Fact]
-    public void MusicAndSoundSlidersSetAudioManagerVolumesAndAreSaved()
+    static void Boot()
     {
-        ShopTests.BootWithData();
+        GameHost.Boot();
+        GameHost.Frames(3);
+    }
+
+    [Fact]
+    public void TheOptionsOpenWithTheSavesSettingsAndTheMusicAndSoundSlidersSetTheVolumesAndAreSaved()
+    {
+        Boot();
+        TinyData.Instance.Music = 0.75f;
+
+        OptionsGUI.Show();
         var options = OptionsGUI.Instance;
-        options.MusicValue = new GameObject("MusicValue").AddComponent<Text>();
-        options.SoundValue = new GameObject("SoundValue").AddComponent<Text>();
+        Assert.Equal(0.75f, options.MusicSlider.value);
+        Assert.Equal("0.8", options.MusicValue.text);
+        Assert.True(options.GameCenter.activeSelf);
+        Assert.Equal(LanguageManager.GetFormat("sign_in_warning", GameCenterProxy.ProviderName, GameCenterProxy.DeviceType), options.GameCenterWarning.text);
 
         options.OnMusicChanged(0.25f);
         options.OnSoundChanged(0.5f);
 
+        Assert.Equal("0.5", options.SoundValue.text);
         Assert.Equal(0.25f, AudioManager.MusicVolume);
         Assert.Equal(0.5f, AudioManager.SoundEffectsVolume);
         GameHost.ForgetSaves();
         Assert.Equal(0.25f, TinyData.Instance.Music);
         Assert.Equal(0.5f, TinyData.Instance.Sound);
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
     }
 
     [Fact]
@@ -48,7 +59,7 @@ public class OptionsAndLanguageTests
     [Fact]
     public void ResetProgressStartsANewSaveAtOnce()
     {
-        ShopTests.BootWithData();
+        Boot();
         string oldUser = TinyData.Instance.UserID;
         TinyData.Instance.Gold = 12345;
         TinyData.Save();
@@ -60,13 +71,13 @@ public class OptionsAndLanguageTests
         Assert.Equal(TinySettings.Instance.StartGoldByPlatform, TinyData.Instance.Gold);
         GameHost.ForgetSaves();
         Assert.Equal(TinySettings.Instance.StartGoldByPlatform, TinyData.Instance.Gold);
-        Assert.Equal("Progress reset successful!", ShopTests.Notification);
+        Assert.Equal("Progress reset successful!", NotificationGUI.Instance.Text.text);
     }
 
     [Fact]
     public void UnlockAllLevelsGivesSeventyTwoThreeStarLevelsAllTutorialsAndXP()
     {
-        ShopTests.BootWithData();
+        Boot();
 
         OptionsGUI.Instance.OnUnlockAllLevels();
 
