@@ -8,7 +8,7 @@ public class PlayTests
     {
         GameHost.Boot();
         GameManager.LoadLevel("Main_menu");
-        for (int i = 0; i < 300 && GameManager.isLoadingLevel; i++) GameHost.Frames(1);
+        GameHost.Loaded();
         Assert.NotNull(Object.FindObjectOfType<AndroidInputChecker>());
         Assert.False(AndroidExitGUI.Initialized);
 

@@ -131,8 +131,7 @@ public class SaveTests
         var gui = Version4CompensationGUI.Instance;
         Assert.True(gui.IsActive);
 
-        // The reward animation after the payment needs MenuStatGUI's prefab fields.
-        Record.Exception(gui.OnYesButton);
+        gui.OnYesButton();
         GameHost.ForgetSaves();
         Assert.Equal(premium + Version4CompensationGUI.Amount, TinyData.Instance.Premium);
         Assert.True(TinyData.Instance.IsCompensationCollected(Version4CompensationGUI.COMPENSATION_ID));
@@ -142,5 +141,6 @@ public class SaveTests
         Assert.False(gui.IsActive);
         gui.OnYesButton();
         Assert.Equal(premium + Version4CompensationGUI.Amount, TinyData.Instance.Premium);
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
     }
 }
