@@ -56,7 +56,7 @@ public class OptionsAndLanguageTests
     }
 
     [Fact]
-    public void ResetProgressStartsANewSaveAtOnce()
+    public void ResetProgressStartsANewSaveAtOnceWhoseNextChestPicksAReward()
     {
         Boot();
         string oldUser = TinyData.Instance.UserID;
@@ -68,6 +68,9 @@ public class OptionsAndLanguageTests
 
         Assert.NotEqual(oldUser, TinyData.Instance.UserID);
         Assert.Equal(TinySettings.Instance.StartGoldByPlatform, TinyData.Instance.Gold);
+        Common.RewardPopup(ChestTypeEnum.Rewarded, null, null);
+        Assert.Contains(RewardGUI.CurrentReward, TinySettings.Instance.RewardItems);
+        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
         GameHost.ForgetSaves();
         Assert.Equal(TinySettings.Instance.StartGoldByPlatform, TinyData.Instance.Gold);
         Assert.Equal("Progress reset successful!", NotificationGUI.Instance.Text.text);
