@@ -126,6 +126,8 @@ namespace UnityEngine
                 {
                     MonoBehaviour mb = c as MonoBehaviour;
                     if (mb != null) SyncBehaviour(mb);
+                    Animation animation = c as Animation;
+                    if (animation != null && go.m_Scene != null) animation.Sync();
                 }
             }
         }
@@ -613,6 +615,7 @@ namespace UnityEngine
             RunUpdates("Update");
             RunInvokes();
             RunCoroutines(false);
+            Animation.Tick();
             RunUpdates("LateUpdate");
             RunCoroutines(true);
             RunDestroys();
@@ -641,6 +644,7 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Destroys.Clear();
             s_SceneRequests.Clear();
+            Animation.Reset();
             s_Scenes.Clear();
             s_ActiveScene = null;
             s_DontDestroyScene = null;

@@ -13,7 +13,7 @@
 // A UnityEngine.Object field takes a string: "Resources/<path>" loads that asset (for a component type, the component
 // on the loaded prefab's root), any other string is a path inside the same prefab ("" the root, "Panel/Text" a child),
 // whose object or component of the field's type it names; or an object {..}: a blank placeholder of the field's type
-// (a sprite, material, font, clip...) with those fields. No other assets exist.
+// (a sprite, material, font, clip...) with those fields and its "name". No other assets exist.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -268,6 +268,8 @@ namespace UnityEngine
                 if (json.ValueKind != JsonValueKind.Object || typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)) return null;
                 object blank = Blank(type);
                 if (blank != null) FillFields(blank, json, depth, root);
+                JsonElement name;
+                if (blank != null && json.TryGetProperty("name", out name)) ((Object)blank).name = name.GetString();
                 return blank;
             }
             if (type == typeof(string)) return json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText();

@@ -1,4 +1,7 @@
 // Stand-in for Unity's legacy Animation component: plays its clips by name; nothing is posed, but states, times and isPlaying follow UnityEngine.Time.
+// A prefab gives its clips in "m_Animations" (Unity's serialized clip list): one state per clip, named as the clip; the
+// clip named by "m_Animation" is its default clip, which plays when the object becomes active. Each frame the events of
+// the clips that played past them are sent to the object's scripts, as Unity sends animation events.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,14 +9,40 @@ namespace UnityEngine
 {
 	public sealed class Animation : Behaviour, IEnumerable
 	{
-		private List<AnimationState> m_States = new List<AnimationState>();
+		private List<AnimationState> m_StateList;
 
-		// No prefab sets a default clip here.
+		private AnimationClip[] m_Animations;
+
+		private AnimationClip m_Animation;
+
+		private bool m_PlayAutomatically = true;
+
+		[System.NonSerialized]
+		private bool m_Active;
+
+		private static readonly List<Animation> s_Playing = new List<Animation>();
+
+		private List<AnimationState> States
+		{
+			get
+			{
+				if (m_StateList == null)
+				{
+					m_StateList = new List<AnimationState>();
+					for (int i = 0; m_Animations != null && i < m_Animations.Length; i++)
+					{
+						m_StateList.Add(new AnimationState(m_Animations[i], m_Animations[i].name));
+					}
+				}
+				return m_StateList;
+			}
+		}
+
 		public AnimationClip clip
 		{
 			get
 			{
-				return null;
+				return m_Animation;
 			}
 		}
 
@@ -29,9 +58,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				for (int i = 0; i < m_States.Count; i++)
+				for (int i = 0; i < States.Count; i++)
 				{
-					if (m_States[i].enabled)
+					if (States[i].enabled)
 					{
 						return true;
 					}
@@ -48,7 +77,7 @@ namespace UnityEngine
 
 		public bool Play()
 		{
-			return false;
+			return m_Animation != null && Play(m_Animation.name);
 		}
 
 		// Stops the other states of its layer; a state already playing goes on without rewinding.
@@ -61,6 +90,7 @@ namespace UnityEngine
 			}
 			StopLayer(state);
 			state.Start(0f);
+			Watch();
 			return true;
 		}
 
@@ -82,14 +112,15 @@ namespace UnityEngine
 				return null;
 			}
 			float delay = 0f;
-			for (int i = 0; i < m_States.Count; i++)
+			for (int i = 0; i < States.Count; i++)
 			{
-				if (m_States[i] != state && m_States[i].layer == state.layer)
+				if (States[i] != state && States[i].layer == state.layer)
 				{
-					delay = Mathf.Max(delay, m_States[i].remaining);
+					delay = Mathf.Max(delay, States[i].remaining);
 				}
 			}
 			state.Start(delay);
+			Watch();
 			return state;
 		}
 
@@ -119,6 +150,7 @@ namespace UnityEngine
 			if (!state.enabled && targetWeight > 0f)
 			{
 				state.Start(0f);
+				Watch();
 			}
 			state.weight = targetWeight;
 		}
@@ -126,9 +158,9 @@ namespace UnityEngine
 		// Stopping also rewinds.
 		public void Stop()
 		{
-			for (int i = 0; i < m_States.Count; i++)
+			for (int i = 0; i < States.Count; i++)
 			{
-				m_States[i].Halt();
+				States[i].Halt();
 			}
 		}
 
@@ -143,9 +175,9 @@ namespace UnityEngine
 
 		public void Rewind()
 		{
-			for (int i = 0; i < m_States.Count; i++)
+			for (int i = 0; i < States.Count; i++)
 			{
-				m_States[i].time = 0f;
+				States[i].time = 0f;
 			}
 		}
 
@@ -159,29 +191,95 @@ namespace UnityEngine
 			AnimationState state = GetState(newName);
 			if (state != null)
 			{
-				m_States.Remove(state);
+				States.Remove(state);
 			}
-			m_States.Add(new AnimationState(clip, newName));
+			States.Add(new AnimationState(clip, newName));
 		}
 
 		public void RemoveClip(AnimationClip clip)
 		{
-			m_States.RemoveAll((AnimationState s) => s.clip == clip);
+			States.RemoveAll((AnimationState s) => s.clip == clip);
 		}
 
 		// Enumerates a snapshot, so clips may be added or removed while iterating.
 		public IEnumerator GetEnumerator()
 		{
-			return new List<AnimationState>(m_States).GetEnumerator();
+			return new List<AnimationState>(States).GetEnumerator();
+		}
+
+		// Plays the default clip when the object becomes active.
+		internal void Sync()
+		{
+			bool active = m_Enabled && !m_Destroyed && m_GameObject.activeInHierarchy;
+			if (active && !m_Active && m_PlayAutomatically && m_Animation != null)
+			{
+				Play(m_Animation.name);
+			}
+			m_Active = active;
+		}
+
+		// Sends the events of the clips that played on since the last frame to the scripts of the object.
+		internal static void Tick()
+		{
+			foreach (Animation animation in s_Playing.ToArray())
+			{
+				bool playing = false;
+				foreach (AnimationState state in animation.States.ToArray())
+				{
+					playing |= state.enabled;
+					foreach (string function in state.TakeEvents())
+					{
+						if (animation && animation.m_GameObject.activeInHierarchy)
+						{
+							animation.SendEvent(function);
+						}
+					}
+				}
+				if (!playing || !animation)
+				{
+					s_Playing.Remove(animation);
+				}
+			}
+		}
+
+		internal static void Reset()
+		{
+			s_Playing.Clear();
+		}
+
+		private void SendEvent(string function)
+		{
+			bool received = false;
+			foreach (Component c in m_GameObject.m_Components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null && Engine.FindMethod(mb.GetType(), function) != null)
+				{
+					received = true;
+					Engine.Send(mb, function);
+				}
+			}
+			if (!received)
+			{
+				Debug.LogError("'" + m_GameObject.name + "' AnimationEvent '" + function + "' has no receiver! Are you missing a component?");
+			}
+		}
+
+		private void Watch()
+		{
+			if (!s_Playing.Contains(this))
+			{
+				s_Playing.Add(this);
+			}
 		}
 
 		private AnimationState GetState(string name)
 		{
-			for (int i = 0; i < m_States.Count; i++)
+			for (int i = 0; i < States.Count; i++)
 			{
-				if (m_States[i].name == name)
+				if (States[i].name == name)
 				{
-					return m_States[i];
+					return States[i];
 				}
 			}
 			return null;
@@ -189,11 +287,11 @@ namespace UnityEngine
 
 		private void StopLayer(AnimationState except)
 		{
-			for (int i = 0; i < m_States.Count; i++)
+			for (int i = 0; i < States.Count; i++)
 			{
-				if (m_States[i] != except && m_States[i].layer == except.layer)
+				if (States[i] != except && States[i].layer == except.layer)
 				{
-					m_States[i].Halt();
+					States[i].Halt();
 				}
 			}
 		}

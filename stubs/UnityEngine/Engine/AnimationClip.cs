@@ -1,4 +1,5 @@
-// Stand-in for Unity's AnimationClip: holds the curves set on it; its length is the last key time of those curves.
+// Stand-in for Unity's AnimationClip: holds the curves set on it; its length is the last key time of those curves, or the
+// length a prefab gives it ("m_Length"), and the events a prefab gives it ("m_Events").
 using System;
 using System.Collections.Generic;
 
@@ -8,13 +9,17 @@ namespace UnityEngine
 	{
 		private List<AnimationCurve> m_Curves = new List<AnimationCurve>();
 
+		private float m_Length;
+
+		internal AnimationEvent[] m_Events;
+
 		public bool legacy;
 
 		public float length
 		{
 			get
 			{
-				float result = 0f;
+				float result = m_Length;
 				for (int i = 0; i < m_Curves.Count; i++)
 				{
 					Keyframe[] keys = m_Curves[i].keys;

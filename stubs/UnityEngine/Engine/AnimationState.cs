@@ -1,4 +1,5 @@
-// Stand-in for Unity's legacy AnimationState: one clip's playback state on an Animation; its time runs on UnityEngine.Time while enabled.
+// Stand-in for Unity's legacy AnimationState: one clip's playback state on an Animation; its time runs on UnityEngine.Time while
+// enabled, and it notes the clip's events that it passes.
 using System;
 using System.Collections.Generic;
 
@@ -21,6 +22,9 @@ namespace UnityEngine
 		private float m_QueueDelay;
 
 		private float m_Speed = 1f;
+
+		[NonSerialized]
+		private List<string> m_Events;
 
 
 		public float weight = 1f;
@@ -154,6 +158,32 @@ namespace UnityEngine
 			m_Time = 0f;
 		}
 
+		// The functions of the clip's events passed since the last call.
+		internal List<string> TakeEvents()
+		{
+			Advance();
+			List<string> events = m_Events ?? new List<string>();
+			m_Events = null;
+			return events;
+		}
+
+		// Notes the clip's events whose time lies in (from, to].
+		private void Pass(float from, float to)
+		{
+			AnimationEvent[] events = (m_Clip != null) ? m_Clip.m_Events : null;
+			for (int i = 0; events != null && i < events.Length; i++)
+			{
+				if (events[i].time > from && events[i].time <= to)
+				{
+					if (m_Events == null)
+					{
+						m_Events = new List<string>();
+					}
+					m_Events.Add(events[i].functionName);
+				}
+			}
+		}
+
 		// Brings time up to UnityEngine.Time; a clip that has run to its end stops and rewinds.
 		private void Advance()
 		{
@@ -170,7 +200,9 @@ namespace UnityEngine
 				m_QueueDelay -= used;
 				elapsed -= used;
 			}
+			float from = m_Time;
 			m_Time += elapsed * m_Speed;
+			Pass(from, Mathf.Min(m_Time, length));
 			if ((m_Speed >= 0f && m_Time >= length) || (m_Speed < 0f && m_Time <= 0f))
 			{
 				m_Enabled = false;
