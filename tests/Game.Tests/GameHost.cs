@@ -20,6 +20,9 @@ public static class GameHost
     /// </summary>
     public static void Boot()
     {
+        GameControl.GameArrows.Clear(); // a new process has mapped no arrows and runs no tutorial yet
+        TutorialManager.ActiveTutorialID = -1;
+        TutorialManager.DisableAutoContinue = false;
         Player.Reset();
         if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
         Player.PersistentDataPath = SaveFolder;

@@ -20,28 +20,66 @@ public class ProgressTests
         StoryData.Seed();
         Assert.False(TinyData.HasClaimableDailMission);
         GameControl.CurrentStat = LevelStat.GetNew;
-        // A notification already showing queues the next one: its prefab, which would show it, is not here.
-        typeof(AchievementNotificationGUI).GetField("isActive", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(AchievementNotificationGUI.Instance, true);
         return TinyData.Instance;
     }
 
+    /// <summary>
+    /// The chosen day's GameControl as its level scene holds it, once the day was played: its arrows
+    /// mapped, two goblins killed for 7 gold and 3 XP. It is disabled, so its Start (the day hint
+    /// that starts the level) does not run again.
+    /// </summary>
+    internal static void PlayedDay(TinyData td, int day)
+    {
+        while (td.CompletedLevels.Count <= day) td.CompletedLevels.Add(new CompletedLevel());
+        td.SelectedLevel = day;
+        LevelTests.FromScene<GameControl>(c => c.enabled = false).MapArrows();
+        GameControl.CurrentStat.EnemiesKilled.AddRange(new[] { 0, 1 });
+        GameControl.CurrentStat.RewardStats.Add(new LevelReward { Gold = 7, XP = 3, RewardSourceType = LevelRewardSourceType.Enemy });
+    }
+
+    internal static void AssertNoErrorLogged()
+    {
+        Assert.Empty(GameHost.Log.Where(l => l.StartsWith("Exception") || l.Contains(": Resources: ")));
+    }
+
     [Fact]
-    public void WinOpensTheNextDayPaysFirstCompletionAndStarsCountsTheMissionAndSaves()
+    public void AWonDayShowsItsStarsAndRewardsThenTheEnemiesOnTheVictoryScreenPaysThemAndOffersTheNextDay()
     {
         var td = NewGame();
+        PlayedDay(td, 1);
+        var level = GameControl.CurrentLevel;
         int gold = td.Gold, premium = td.Premium;
+        int starXP = level.StarRewards.Sum(r => r.XP), starGold = level.StarRewards.Sum(r => r.Gold), starGems = level.StarRewards.Sum(r => r.Premium);
 
-        TinyData.Win(NewLevel(), 3);
+        TinyData.Win(level, 3);
+        VictoryGUI.Show();
+        var victory = VictoryGUI.Instance;
+
+        GameHost.Seconds(2);
+        Assert.Equal(3, victory.BottomStars.Count(s => s.gameObject.activeSelf));
+        Assert.Equal(string.Format(LanguageManager.Get("day_completed"), 2), victory.FlagText.text);
+        Assert.Equal(new[] { starXP, starGold, starGems }.Select(n => n.ToString()), new[] { victory.XPText.text, victory.GoldText.text, victory.GemText.text });
+        GameHost.Seconds(4);
+        Assert.Equal((starXP + level.FinishReward.XP).ToString(), victory.XPText.text);
+        Assert.Equal((starGold + level.FinishReward.Gold).ToString(), victory.GoldText.text);
+        GameHost.Seconds(5);
+        Assert.Equal(new[] { LanguageManager.Get("enemies_defeated"), "2", "3", "7" }, new[] { victory.FlagText.text, victory.SkullText.text, victory.XPText.text, victory.GoldText.text });
+        GameHost.Seconds(8);
+        Assert.Equal(LanguageManager.Get("arrows_remaining"), victory.RemainingArrowsText.text);
+        Assert.True(victory.NextLevelButton.activeSelf);
+        Assert.True(victory.NextDayPulse.enabled);
+        Assert.Equal(TinyData.Instance.Gold.ToString(), MenuStatGUI.Instance.GoldText.text);
 
         GameHost.ForgetSaves();
         td = TinyData.Instance;
-        Assert.Equal(2, td.CompletedLevels.Count);
-        Assert.Equal(3, td.CompletedLevels[0].StarCount);
-        Assert.Equal(LevelStat.EndTypeEnum.Win, td.CompletedLevels[0].LevelStats.Single().EndType);
-        Assert.Equal(gold + 130, td.Gold);
-        Assert.Equal(premium + 2, td.Premium);
-        Assert.Equal(22, td.XP);
+        Assert.Equal(3, td.CompletedLevels.Count);
+        Assert.Equal(3, td.CompletedLevels[1].StarCount);
+        Assert.Equal(LevelStat.EndTypeEnum.Win, td.CompletedLevels[1].LevelStats.Single().EndType);
+        Assert.Equal(gold + level.FinishReward.Gold + starGold + 7, td.Gold);
+        Assert.Equal(premium + level.FinishReward.Premium + starGems, td.Premium);
+        Assert.Equal(level.FinishReward.XP + starXP + 3, td.XP);
         Assert.Equal(1, td.DailyMission.Missions.Single(m => m.Type == (int)AchievementCategoryType.Complete_Level).CurrentValue);
+        AssertNoErrorLogged();
     }
 
     [Fact]
@@ -91,16 +129,28 @@ public class ProgressTests
         Assert.Equal(1, counts[(int)AchievementCategoryType.Finish_Level_Man]);
         Assert.Equal(1, counts[(int)AchievementCategoryType.Finish_Level]);
         Assert.False(counts.ContainsKey((int)AchievementCategoryType.Finish_Level_Dwarf));
+        AssertNoErrorLogged();
     }
 
     [Fact]
-    public void DefeatRecordsGameOverPaysEnemyRewardsAndOpensNoDay()
+    public void ALostDayShowsTheEnemiesRewardsOnTheGameOverScreenPaysThemAndOffersARefill()
     {
         var td = NewGame();
+        td.Arrows[0].Quantity -= 10;
+        PlayedDay(td, 0);
         int gold = td.Gold;
-        GameControl.CurrentStat.RewardStats.Add(new LevelReward { Gold = 7, XP = 3, RewardSourceType = LevelRewardSourceType.Enemy });
 
-        TinyData.Defeat(NewLevel());
+        TinyData.Defeat(GameControl.CurrentLevel);
+        GameOverGUI.Show();
+        var gameOver = GameOverGUI.Instance;
+
+        GameHost.Seconds(2);
+        Assert.Equal(new[] { "2", "3", "7" }, new[] { gameOver.SkullText.text, gameOver.XPText.text, gameOver.GoldText.text });
+        GameHost.Seconds(8);
+        Assert.Equal(LanguageManager.Get("arrows_remaining"), gameOver.RemainingArrowsText.text);
+        Assert.Equal(Store.RefillPrice.ToString(), gameOver.RefillGemText.text);
+        Assert.True(gameOver.RefillPulse.enabled);
+        Assert.Equal(TinyData.Instance.Gold.ToString(), MenuStatGUI.Instance.GoldText.text);
 
         GameHost.ForgetSaves();
         td = TinyData.Instance;
@@ -109,6 +159,7 @@ public class ProgressTests
         Assert.Equal(LevelStat.EndTypeEnum.GameOver, td.CompletedLevels[0].LevelStats.Single().EndType);
         Assert.Equal(gold + 7, td.Gold);
         Assert.Equal(3, td.XP);
+        AssertNoErrorLogged();
     }
 
     [Fact]
@@ -126,24 +177,43 @@ public class ProgressTests
     }
 
     [Fact]
-    public void AWinThatCrossesALevelsXPLevelsUpAndNamesTheArrowItUnlocks()
+    public void AWinThatCrossesALevelShowsTheLevelUpScreenThenGivesArrowsAndPointsAtTheSmithForTheNewArrow()
     {
         var td = NewGame();
+        TutorialManager.MarkTutorialCompleted(TutorialManager.Tutorial_Bow_ID);
         int arrowLevel = Arrows.Instance.ArrowInfos[1].LevelRequirement;
         td.XP = TinyData.TotalXPForLevel(arrowLevel - 1) - 1;
-        var level = NewLevel();
-        level.FinishReward = new LevelReward { XP = 1 };
-        level.StarRewards.ForEach(r => r.XP = 0);
+        PlayedDay(td, 1);
+        int normal = td.Arrows[0].Quantity, special = td.Arrows[1].Quantity;
+        var settings = ProtoLoader<TinySettings>.Instance;
 
-        TinyData.Win(level, 1);
-
+        TinyData.Win(GameControl.CurrentLevel, 3);
         Assert.Equal(arrowLevel, TinyData.CurrentLevel);
-        Assert.True(TinyData.DidLevelUpWithLastWin);
         Assert.True(TinyData.HasNewContent);
         Assert.Equal(1, TinyData.NewArrowIndex);
+        VictoryGUI.Show();
+        GameHost.Seconds(18);
+        var levelUp = LevelUpGUI.Instance;
+        Assert.True(levelUp.IsActive);
+        Assert.Equal((arrowLevel + 1).ToString(), levelUp.LevelText.text);
+        Assert.True(VictoryGUI.Instance.SmithMessage[0].activeSelf);
+
+        levelUp.OnHideButton();
+        GameHost.Seconds(1);
+        int normalGift = settings.NormalArrowBase + (int)((arrowLevel + 1) * settings.NormalArrowLVLFactor);
+        int specialGift = settings.SpecialArrowBase + (int)((arrowLevel + 1) * settings.SpecialArrowLVLFactor);
+        var gift = ArrowRewardGUI.Instance;
+        Assert.Equal(new[] { normalGift, specialGift }.Select(n => n.ToString()), gift.ArrowQuantities.Select(t => t.text));
+        Assert.Equal(normal + normalGift, td.Arrows[0].Quantity);
+        Assert.Equal(special + specialGift, td.Arrows[1].Quantity);
+        GameHost.Seconds(6);
+        Assert.Equal(25, TutorialManager.ActiveTutorialID);
+        Assert.Equal(1f, FingerHintGUI.Instance.Group.alpha);
+        Assert.Equal(Arrows.Instance.ArrowInfos[1].TutorialMessage.Key, Tutorials.GetCachedInfo(25).Messages[1].Text.Key);
+        AssertNoErrorLogged();
 
         GameControl.CurrentStat = LevelStat.GetNew;
-        TinyData.Win(level, 1);
+        TinyData.Win(GameControl.CurrentLevel, 1);
         Assert.False(TinyData.DidLevelUpWithLastWin);
         Assert.Equal(-1, TinyData.NewArrowIndex);
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class TutorialTests
@@ -63,9 +64,77 @@ public class TutorialTests
         Assert.False(TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Frost_ID));
 
         TutorialManager.Completed(Element(4, isFinal: true));
-        TutorialManager.DisableAutoContinue = false;
         Assert.Equal(-1, TutorialManager.ActiveTutorialID);
         GameHost.ForgetSaves();
         Assert.True(TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Frost_ID));
+    }
+
+    [Fact]
+    public void TheFirstDaysVictoryPointsTheFingerAtTheMenuButtonForTheSmithTutorialAndATapOnItGoesOn()
+    {
+        var td = SaveTests.BootWithNewSave();
+        GameControl.CurrentStat = LevelStat.GetNew;
+        ProgressTests.PlayedDay(td, 0);
+        Assert.Equal(TutorialManager.Tutorial_Smith_ID, GameControl.CurrentLevel.PostTutorial);
+
+        TinyData.Win(GameControl.CurrentLevel, 3);
+        VictoryGUI.Show();
+        GameHost.Seconds(20);
+
+        var menuButton = VictoryGUI.Instance.MenuButton;
+        var finger = FingerHintGUI.Instance;
+        Assert.Equal(TutorialManager.Tutorial_Smith_ID, TutorialManager.ActiveTutorialID);
+        Assert.False(VictoryGUI.Instance.NextDayPulse.enabled);
+        Assert.Equal(1f, finger.Group.alpha);
+        Assert.True(finger.Finger.color.a >= 1f);
+        Assert.Equal(menuButton.GetComponent<TutorialElement>().GetViewPort, finger.cachedRectTransform.anchorMin);
+
+        menuButton.GetComponent<Button>().onClick.Invoke();
+        GameHost.Seconds(1);
+        Assert.Equal(1, TutorialManager.CurrentStep);
+        Assert.True(finger.Group.alpha <= 0f);
+        ProgressTests.AssertNoErrorLogged();
+    }
+
+    [Fact]
+    public void TheFrostArrowTutorialShowsItsMessagesPointsAtTheArrowSlotAndThenShowsTheAimHint()
+    {
+        var td = SaveTests.BootWithNewSave();
+        TinyData.MarkTutorialCompleted(0);
+        TinyData.MarkTutorialCompleted(1);
+        GameControl.CurrentStat = LevelStat.GetNew;
+        ProgressTests.PlayedDay(td, 0);
+        // The level scene's own objects that the tutorial uses.
+        LevelTests.FromScene<ArrowSpawner>(s => { s.Line.material = new Material((Shader)null); s.TutorialLine.material = new Material((Shader)null); }, "Line", "TutorialLine");
+        LevelTests.FromScene<Shooter>();
+        LevelTests.FromScene<CameraRotator>(c => c.Rotations = new[] { Quaternion.identity });
+        var ingame = LevelTests.FromScene<IngameGUI>(g =>
+        {
+            g.Pulsing = LevelTests.FromScene<UIAlphaPulsing>(p => p.Target = new GameObject("Target").AddComponent<Image>());
+            g.ArrowButtons[1].transform.SetParent(new GameObject("Canvas").AddComponent<Canvas>().transform);
+        }, "ArrowSprites", "ArrowSpritesSelection", "ArrowQuantities", "ArrowQuantityBackgrounds", "ArrowButtons", "ArrowPulseScripts", "BuyIcons", "WarningText", "IngameRewardRT");
+        var messages = Tutorials.GetCachedInfo(TutorialManager.Tutorial_Frost_ID).Messages;
+
+        TutorialControl.Instance.StartTutorial(TutorialManager.Tutorial_Frost_ID);
+        GameHost.Seconds(1);
+        var tutorial = TutorialGUI.Instance;
+        var message = MessageGUI.Instance;
+        Assert.Equal(new[] { 0f, 0f }, new[] { tutorial.AimGroup.alpha, tutorial.ShootGroup.alpha });
+        Assert.Equal(messages[0].Text.Value, message.Description.text);
+        Assert.True(message.InputPanel.activeSelf);
+
+        message.InputButton.onClick.Invoke();
+        GameHost.Seconds(1);
+        Assert.Equal(messages[1].Text.Value, message.Description.text);
+        Assert.False(message.InputPanel.activeSelf);
+        Assert.Equal(TutorialManager.Tutorial_Frost_ID, TutorialManager.ActiveTutorialID);
+        Assert.Equal(1f, FingerHintGUI.Instance.Group.alpha);
+        Assert.Equal(ingame.ArrowButtons[1].GetComponent<TutorialElement>().GetViewPort, FingerHintGUI.Instance.cachedRectTransform.anchorMin);
+
+        TutorialManager.CompleteCurrentElement();
+        GameHost.Seconds(1);
+        Assert.Equal(1f, tutorial.AimGroup.alpha);
+        Assert.Equal(messages[2].Text.Value, message.Description.text);
+        ProgressTests.AssertNoErrorLogged();
     }
 }
