@@ -21,6 +21,9 @@ public static class GameHost
     /// </summary>
     public static void Boot()
     {
+        GameControl.GameArrows.Clear(); // a new process has mapped no arrows and runs no tutorial yet
+        TutorialManager.ActiveTutorialID = -1;
+        TutorialManager.DisableAutoContinue = false;
         Player.Reset();
         GameManager.s_isLoadingLevel = false;
         if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
