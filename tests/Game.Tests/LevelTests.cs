@@ -44,19 +44,47 @@ public class LevelTests
     }
 
     /// <summary>
-    /// Builds a level scene's own objects as its load would, after the pools are cleared as a level load does.
+    /// Builds a level scene's own objects as its load would, after the pools are cleared as a level load does:
+    /// the tower at the origin with the shooter on it, the ground, the cameras turned to the paths, the
+    /// pools, the abilities and the screens; and the project's physics settings, by which the goblins'
+    /// projectiles (layers 9, 10) pass through goblins (8, 10, 13) and one another.
     /// </summary>
     internal static GameControl LevelScene()
     {
         ObjectPool.ClearCache();
+        foreach (var (a, b) in new[] { (9, 8), (9, 9), (9, 10), (9, 13), (10, 8), (10, 10), (10, 13) }) Physics.IgnoreLayerCollision(a, b);
         var control = FromScene<GameControl>();
-        FromScene<SafeFrameManagment.SceneManager>(s => s.CameraPositions = new Vector3[5]);
-        FromScene<CameraRotator>(c => c.Rotations = new Quaternion[5]);
+        FromScene<SafeFrameManagment.SceneManager>(s =>
+        {
+            s.CameraPositions = new Vector3[5];
+            s.HitManager = s.gameObject.AddComponent<HitManager>();
+            s.TowerAbility = new GameObject("Tar").AddComponent<Tar>();
+            ((Tar)s.TowerAbility).TarEffect = new GameObject("TarEffect");
+            s.NonTowerAbility = new GameObject("Ballista").AddComponent<NonTowerAbility>();
+            s.NonTowerAbility.BallistaPrefab = Resources.Load<GameObject>("Ballista");
+            s.NonTowerAbility.LaunchPoint = s.NonTowerAbility.transform;
+            s.NonTowerAbility.LaunchPoint.position = new Vector3(0, 8, 0);
+            s.TowerDestroy = new GameObject("TowerDestroy").AddComponent<TowerDestroy>();
+            s.TowerDestroy.Effects = new[] { new GameObject("Normal"), new GameObject("Orc"), new GameObject("Bomber") };
+        });
+        FromScene<CameraRotator>(c => c.Rotations = Enumerable.Range(0, 5).Select(k => Quaternion.Euler(0, (k - 2) * 30, 0)).ToArray());
         FromScene<PathManager>(m => Array.ForEach(m.Paths, p => p.Renderers = new Renderer[0]), "Paths");
+        var ground = new GameObject("Ground") { layer = 11 }.AddComponent<BoxCollider>();
+        ground.size = new Vector3(200, 1, 200);
+        ground.center = new Vector3(0, -0.5f, 0);
+        FromScene<ScenePool>(p => p.Arrow = new ArrowPoolHolder { ReferenceObject = Resources.Load<GameObject>("Arrow") });
         FromScene<Shooter>(s =>
         {
+            s.transform.position = new Vector3(0, 7, 0);
             s.Target = new GameObject("Target").transform;
             s.HPTransform = new GameObject("HPTransform").transform;
+            s.Target.parent = s.HPTransform.parent = s.transform;
+            s.Target.localPosition = new Vector3(0, 1, 0);
+            s.HPTransform.localPosition = new Vector3(0, 2.2f, 0);
+            // The shooter's hit box, around the Target the goblins aim at, as far as they miss it (MissRange).
+            var body = s.Target.gameObject.AddComponent<BoxCollider>();
+            body.size = new Vector3(1, 3.4f, 1);
+            s.Target.gameObject.AddComponent<HitEvent>();
             s.Anim = s.gameObject.AddComponent<Animation>();
             foreach (var clip in new[] { "shooting", "idle", "fall", "death", "pain", "aim", "pulling" }) s.Anim.AddClip(new AnimationClip(), clip);
         });
@@ -67,7 +95,11 @@ public class LevelTests
             g.CorpseFlies = new CorpseFliesPoolHolder { ReferenceObject = Resources.Load<GameObject>("Effects/CorpseFlies") };
             g.LightningKill = new LightningKillPoolHolder { ReferenceObject = Resources.Load<GameObject>("Effects/LightningKill") };
         });
-        FromScene<ArrowSpawner>(s => s.Line.material = new Material((Shader)null), "Line");
+        FromScene<ArrowSpawner>(s =>
+        {
+            s.transform.position = new Vector3(0, 8, 0);
+            s.Line.material = new Material((Shader)null);
+        }, "Line");
         FromScene<MiniMapGUI>("Minimap", "Path0", "Path1", "Path2", "Path3", "Path4", "StartPath");
         FromScene<EnemiesGUI>("Icon", "CounterText").FormatString = "{0}/{1}";
         FromScene<IngameGUI>(g =>
@@ -81,15 +113,18 @@ public class LevelTests
     }
 
     /// <summary>
-    /// Starts day 4 of the first story in its scene and plays on until its day hint is over and the shooter can shoot.
+    /// Starts a day of the first story in its scene, as a player who has come to day 4 and seen the given
+    /// tutorials, and plays on until its day hint is over and the shooter can shoot.
     /// </summary>
-    static GameControl PlayDay4()
+    internal static GameControl PlayDay(int day, params int[] tutorialsSeen)
     {
         GameHost.Boot();
         GameHost.Frames(3);
         var td = TinyData.Instance;
         while (td.CompletedLevels.Count < 4) td.CompletedLevels.Add(new CompletedLevel());
-        td.SelectedLevel = 3;
+        td.SelectedLevel = day - 1;
+        foreach (int tutorial in tutorialsSeen) td.TutorialsSeen = td.TutorialsSeen.AddBit(tutorial);
+        Assert.False(TinyData.HasClaimableDailMission); // the main menu's look, which makes today's missions
 
         var control = LevelScene();
         GameHost.Frames(1);
@@ -98,10 +133,67 @@ public class LevelTests
         return control;
     }
 
-    [Fact]
-    public void AChosenDayStartsAfterItsDayHintSpawnsItsGoblinsFromTheirPrefabsCountsKillsAndIsWonWhenAllItsEnemiesAreFinished()
+    static float FromTower(Vector3 point)
     {
-        var control = PlayDay4();
+        return new Vector2(point.x, point.z).magnitude;
+    }
+
+    /// <summary>
+    /// How far from the tower the tip of an arrow let go now comes down to the height, and when (ArrowPhysic, the
+    /// flight the arrow takes).
+    /// </summary>
+    static float Landing(float height, out float time)
+    {
+        var flight = new ArrowPhysic();
+        flight.Setup(ArrowSpawner.Instance.transform.position, 6, ArrowSpawner.Instance.Force, CameraRotator.CurrentRotation, Vector3.zero, Vector3.zero, Vector3.zero);
+        for (int i = 1; i <= 200; i++)
+        {
+            var at = TerrainInfo.Interpolation(flight.Points, i / 200f);
+            var tip = at + (at - TerrainInfo.Interpolation(flight.Points, (i - 1) / 200f)).normalized * 0.5f;
+            time = flight.TimeOfFlight * i / 200f;
+            if (tip.y <= height) return FromTower(tip);
+        }
+        time = 0;
+        return 0;
+    }
+
+    /// <summary>
+    /// Shoots at a goblin on the path the camera faces as a player does: a finger touches the screen and drags
+    /// (down raises the aim) until the arrow would come down to the goblin's head a little in front of it, and
+    /// lifts when the goblin, walking on in view, will be there as the arrow is; then the arrow flies until it
+    /// strikes something. Returns whether it struck the goblin.
+    /// </summary>
+    internal static bool ShootAt(BaseEnemy goblin)
+    {
+        for (int i = 0; i < 600 && !ArrowSpawner.Instance.CanShoot; i++) GameHost.Frames(1);
+        var path = GameControl.Instance.PathList[goblin.PathIndex];
+        float head = goblin.HeadCollider.bounds.center.y, last = goblin.TimeDelta;
+        var finger = new Vector2(700, 400);
+        Device.Touch(0, finger);
+        Device.Touch(0, finger += new Vector2(0, -1));
+        GameHost.Frames(1);
+        for (int i = 0; i < 600 && goblin.IsAlive && GameControl.IsPlaying; i++)
+        {
+            GameHost.Frames(1);
+            float rate = goblin.TimeDelta - last;
+            last = goblin.TimeDelta;
+            float landing = Landing(head, out float time);
+            float gap = FromTower(TerrainInfo.Interpolation(path, goblin.TimeDelta + rate * (time / Time.deltaTime + 2))) - landing;
+            bool walking = goblin.CurrentAction == BaseEnemy.ActionEnum.None && goblin.TimeDelta > GameControl.CurrentPathways.OffScreenPoints[goblin.PathIndex];
+            if (walking && gap <= 0 && gap > -0.2f) break;
+            if (gap < 0 || gap > 2) Device.Touch(0, finger += new Vector2(0, gap < 0 ? 4 : -4));
+        }
+        Device.Lift(0);
+        var stats = GameControl.CurrentStat.ArrowsStats;
+        int shots = stats.Count;
+        for (int i = 0; i < 300 && stats.Count == shots && GameControl.IsPlaying; i++) GameHost.Frames(1);
+        return stats.Count > shots && stats.Last().DidHit;
+    }
+
+    [Fact]
+    public void AChosenDayStartsAfterItsDayHintSpawnsItsGoblinsFromTheirPrefabsAndIsWonByShootingThemAll()
+    {
+        var control = PlayDay(4);
         var td = TinyData.Instance;
 
         Assert.Equal("level_3", GameControl.CurrentLevel.Pattern.Name);
@@ -113,39 +205,39 @@ public class LevelTests
         Assert.NotEmpty(spawns);
         Assert.Equal(spawns.Count + "/" + spawns.Count, EnemiesGUI.Instance.CounterText.text);
 
-        var killed = new List<BaseEnemy>();
-        for (int i = 0; i < 6000 && GameControl.IsPlaying; i++)
+        var seen = new HashSet<BaseEnemy>();
+        for (int i = 0; i < 20000 && GameControl.IsPlaying; i++)
         {
-            GameHost.Frames(1);
             var alive = UnityEngine.Object.FindObjectsOfType<BaseEnemy>().Where(g => g.IsAlive).ToArray();
             Assert.Equal(alive.Length, UnityEngine.Object.FindObjectsOfType<EnemyNode>().Length);
-            foreach (var goblin in alive.Where(g => g.TimeDelta > 0.05f))
+            foreach (var goblin in alive.Where(g => g.TimeDelta > 0.05f && seen.Add(g)))
             {
                 var info = Enemies.Instance.EnemyInfos[goblin.EnemyId];
                 Assert.Equal(info.Name, goblin.name);
                 Assert.Equal(info.EnemyType.ToString(), goblin.GetType().Name);
                 Assert.Equal(0f, Vector3.Distance(TerrainInfo.Interpolation(control.PathList[goblin.PathIndex], goblin.TimeDelta), goblin.cachedTransform.position), 1);
-                while (goblin.IsAlive) goblin.Hit(HitTypeEnum.Head, ArrowType.Normal, 0);
-                killed.Add(goblin);
             }
+            var target = alive.Where(g => g.PathIndex == control.CurrentIndex).OrderByDescending(g => g.TimeDelta).FirstOrDefault();
+            if (target != null) ShootAt(target);
+            else GameHost.Frames(1);
         }
 
         td = TinyData.Instance;
         Assert.False(GameControl.IsPlaying);
         Assert.Equal(5, td.CompletedLevels.Count);
         Assert.Equal(3, td.CompletedLevels[3].StarCount);
-        Assert.Equal(spawns.Select(s => s.EnemyID), killed.Select(g => g.EnemyId));
-        Assert.Equal(spawns.Select(s => s.PathID), killed.Select(g => g.PathIndex));
         Assert.Equal("0/" + spawns.Count, EnemiesGUI.Instance.CounterText.text);
-        // OnEnemyKilled records no kill once the last enemy has come out.
-        Assert.Equal(spawns.SkipLast(1).Select(s => s.EnemyID), td.CompletedLevels[3].LevelStats.Single().EnemiesKilled);
+        // OnEnemyKilled records no kill once the last enemy has come out, so never the last one's.
+        var killed = td.CompletedLevels[3].LevelStats.Single().EnemiesKilled;
+        Assert.InRange(killed.Count, 1, spawns.Count - 1);
+        Assert.All(killed, id => Assert.Contains(spawns, s => s.EnemyID == id));
         Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources:"));
     }
 
     [Fact]
     public void AMinerDigsOutOfItsHoleThrowsRocksAndThenRunsForTheTower()
     {
-        var control = PlayDay4();
+        var control = PlayDay(4);
 
         control.SpawnEnemy(new SpawnInfo { EnemyID = 6, PathID = 2 });
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<GoblinMiner>());

@@ -121,11 +121,12 @@ namespace UnityEngine
             Engine.SendToAll("OnApplicationQuit");
         }
 
-        // For tests: destroys every object and scene, clears DontDestroyOnLoad and the log handlers, and sets time back to 0.
+        // For tests: destroys every object and scene, clears DontDestroyOnLoad, the log handlers, the device and the physics settings, and sets time back to 0.
         public static void Reset()
         {
             Engine.Reset();
             Device.Reset();
+            Physics.Reset();
             Resources.ClearCache();
             Application.ClearLogHandlers();
             Debug.logger.logEnabled = true;

@@ -2,7 +2,8 @@
 // active objects in loaded scenes (a box turns with its transform; scale is the lossy scale); a ray
 // that starts inside a collider does not hit it, as in Unity. After each frame's updates the player
 // sends OnTriggerEnter when a trigger begins to overlap another collider and one of the two has a
-// Rigidbody. No dynamics: forces and gravity move nothing.
+// Rigidbody, unless the layer collision matrix (IgnoreLayerCollision, the project's physics
+// settings) keeps their layers apart. No dynamics: forces and gravity move nothing.
 using System;
 using System.Collections.Generic;
 
@@ -30,6 +31,14 @@ namespace UnityEngine
 
 		// The trigger pairs that overlapped after the last frame.
 		private static readonly HashSet<(Collider, Collider)> s_Overlaps = new HashSet<(Collider, Collider)>();
+
+		// The layer collision matrix: pairs of layers whose colliders never touch.
+		private static readonly bool[,] s_IgnoredLayers = new bool[32, 32];
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			s_IgnoredLayers[layer1, layer2] = s_IgnoredLayers[layer2, layer1] = ignore;
+		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
@@ -229,7 +238,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < shapes.Count; j++)
 				{
 					Collider a = shapes[i].collider, b = shapes[j].collider;
-					if ((!a.isTrigger && !b.isTrigger) || (object)bodies[i] == bodies[j] || !Overlap(shapes[i], shapes[j])) continue;
+					if ((!a.isTrigger && !b.isTrigger) || (object)bodies[i] == bodies[j] || s_IgnoredLayers[a.gameObject.layer, b.gameObject.layer] || !Overlap(shapes[i], shapes[j])) continue;
 					overlaps.Add((a, b));
 					if (!s_Overlaps.Contains((a, b)) && !s_Overlaps.Contains((b, a))) entered.Add((a, b));
 				}
@@ -241,6 +250,12 @@ namespace UnityEngine
 				SendTrigger(a, b);
 				SendTrigger(b, a);
 			}
+		}
+
+		internal static void Reset()
+		{
+			s_Overlaps.Clear();
+			Array.Clear(s_IgnoredLayers, 0, s_IgnoredLayers.Length);
 		}
 
 		private static void SendTrigger(Collider target, Collider other)

@@ -39,11 +39,12 @@ namespace RalroRo.Helpers
         }
 
         /// <summary>
-        /// value kept between min and max.
+        /// value kept between the bounds a and b, given in either order (a bow's negative force
+        /// turns ArrowSpawner's bounds around).
         /// </summary>
-        public static float MinMax(float value, float max, float min)
+        public static float MinMax(float value, float a, float b)
         {
-            return Mathf.Min(Mathf.Max(value, min), max);
+            return Mathf.Clamp(value, Mathf.Min(a, b), Mathf.Max(a, b));
         }
 
         /// <summary>
