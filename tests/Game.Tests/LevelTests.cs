@@ -52,7 +52,6 @@ public class LevelTests
     internal static GameControl LevelScene()
     {
         ObjectPool.ClearCache();
-        foreach (var (a, b) in new[] { (9, 8), (9, 9), (9, 10), (9, 13), (10, 8), (10, 10), (10, 13) }) Physics.IgnoreLayerCollision(a, b);
         var control = FromScene<GameControl>();
         FromScene<SafeFrameManagment.SceneManager>(s =>
         {
@@ -89,6 +88,7 @@ public class LevelTests
             foreach (var clip in new[] { "shooting", "idle", "fall", "death", "pain", "aim", "pulling" }) s.Anim.AddClip(new AnimationClip(), clip);
         });
         FromScene<BillboardManager>();
+        FromScene<PostEffectManager>(p => p.PanelSettings = p.EndGameSettings = new PostEffectSetting(), "SourceCameras", "RenderCamera", "BackgroundTextures", "CanvasGO");
         FromScene<GlobalPool>(g =>
         {
             g.Dandelion = new DandelionPoolHolder { ReferenceObject = Resources.Load<GameObject>("Effects/Dandelion") };

@@ -84,6 +84,8 @@ public class PlayTests
         var stat = TinyData.Instance.CompletedLevels[3].LevelStats.Single();
         Assert.Equal(LevelStat.EndTypeEnum.GameOver, stat.EndType);
         Assert.Equal("GoblinArcher", stat.KillerName);
+        GameHost.Seconds(4);
+        Assert.True(GameOverGUI.Instance.IsActive);
         Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources:"));
     }
 

@@ -2,10 +2,12 @@
 // active objects in loaded scenes (a box turns with its transform; scale is the lossy scale); a ray
 // that starts inside a collider does not hit it, as in Unity. After each frame's updates the player
 // sends OnTriggerEnter when a trigger begins to overlap another collider and one of the two has a
-// Rigidbody, unless the layer collision matrix (IgnoreLayerCollision, the project's physics
-// settings) keeps their layers apart. No dynamics: forces and gravity move nothing.
+// Rigidbody, unless the layer collision matrix keeps their layers apart: the project's physics
+// settings (ProjectSettings/Physics.json next to the build) set it. No dynamics: forces and gravity move nothing.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -35,10 +37,26 @@ namespace UnityEngine
 		// The layer collision matrix: pairs of layers whose colliders never touch.
 		private static readonly bool[,] s_IgnoredLayers = new bool[32, 32];
 
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		static Physics()
 		{
-			s_IgnoredLayers[layer1, layer2] = s_IgnoredLayers[layer2, layer1] = ignore;
+			LoadProjectSettings();
 		}
+
+		// {"IgnoreLayerCollision": [[layer1, layer2], ...]}
+		private static void LoadProjectSettings()
+		{
+			string file = Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Physics.json");
+			if (!File.Exists(file)) return;
+			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+			{
+				foreach (JsonElement pair in doc.RootElement.GetProperty("IgnoreLayerCollision").EnumerateArray())
+				{
+					int a = pair[0].GetInt32(), b = pair[1].GetInt32();
+					s_IgnoredLayers[a, b] = s_IgnoredLayers[b, a] = true;
+				}
+			}
+		}
+
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
@@ -256,6 +274,7 @@ namespace UnityEngine
 		{
 			s_Overlaps.Clear();
 			Array.Clear(s_IgnoredLayers, 0, s_IgnoredLayers.Length);
+			LoadProjectSettings();
 		}
 
 		private static void SendTrigger(Collider target, Collider other)
