@@ -169,7 +169,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void RewardedChestShowsItsRewardAndTheWatchedVideoMakesItClaimable()
+    public void RewardedChestShowsItsRewardAndTheWatchedVideoMakesItClaimableAndClaimedItPays()
     {
         BootWithData();
         TinyData.Instance.ChestPriorty[0] = 0;
@@ -181,6 +181,10 @@ public class ShopTests
 
         chest.OnMiddleButton();
         Assert.Equal(new[] { "Claim", "Your reward is ready." }, new[] { chest.ButtonText.text, chest.ContentText.text });
+        int gems = TinyData.Instance.Premium;
+        chest.OnMiddleButton();
+        GameHost.Seconds(3);
+        Assert.Equal(gems + 2, TinyData.Instance.Premium);
         AssertClean();
     }
 }
