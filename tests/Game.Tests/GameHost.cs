@@ -45,6 +45,14 @@ public static class GameHost
         TinyData.RecacheInstance();
     }
 
+    /// <summary>
+    /// Asserts that the game logged no exception and the stand-in's Resources no missing asset.
+    /// </summary>
+    public static void AssertNoErrorLogged()
+    {
+        Xunit.Assert.DoesNotContain(Log, l => l.StartsWith("Exception") || l.StartsWith("Error: Resources"));
+    }
+
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++) Player.Frame();

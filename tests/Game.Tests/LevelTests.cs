@@ -231,7 +231,7 @@ public class LevelTests
         var killed = td.CompletedLevels[3].LevelStats.Single().EnemiesKilled;
         Assert.InRange(killed.Count, 1, spawns.Count - 1);
         Assert.All(killed, id => Assert.Contains(spawns, s => s.EnemyID == id));
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources:"));
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]

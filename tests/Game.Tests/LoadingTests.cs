@@ -26,7 +26,7 @@ public class LoadingTests
         Assert.Equal("Main_menu", GameManager.NextScene);
         Assert.Contains("Log: Finished: TinySettings", GameHost.Log);
         Assert.Contains(GameHost.Log, l => l.StartsWith("Log: Finished: " + TinyCloud.Instance));
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
+        GameHost.AssertNoErrorLogged();
         GameHost.ForgetSaves();
         Assert.Equal(999, TinyData.Instance.Gold);
         Assert.Equal(userId, TinyData.Instance.UserID);

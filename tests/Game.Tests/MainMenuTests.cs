@@ -43,10 +43,6 @@ public class MainMenuTests
         return TinyData.Instance;
     }
 
-    static void NoErrorLogged()
-    {
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
-    }
 
     [Fact]
     public void TheMenuOpensWithItsButtonsAndTheSavesGoldGemsAndLevelWhoseButtonOpensTheExperience()
@@ -74,7 +70,7 @@ public class MainMenuTests
         Assert.Equal("2", ExperienceGUI.Instance.LevelText.text);
         Assert.Equal("7", ExperienceGUI.Instance.CurrentXPText.text);
         Assert.Equal(TinyData.XPForLevel(1).ToString(), ExperienceGUI.Instance.NextLevelText.text);
-        NoErrorLogged();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -99,7 +95,7 @@ public class MainMenuTests
         story.DayFragments[0].OnClick();
         GameHost.Loaded();
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        NoErrorLogged();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -127,6 +123,6 @@ public class MainMenuTests
         Assert.Same(mask, LoadingHandler.Interface);
         Assert.Equal("Loading...", mask.LoadingText.text);
         Assert.True(mask.CGroup.alpha <= 0f);
-        NoErrorLogged();
+        GameHost.AssertNoErrorLogged();
     }
 }

@@ -106,7 +106,7 @@ public class MissionTests : IDisposable
         Assert.Equal(premium + mission.Reward, TinyData.Instance.Premium);
         Assert.True(MissionOf(AchievementCategoryType.Complete_Level).Claimed);
         Assert.False(TinyData.HasClaimableDailMission);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -158,7 +158,7 @@ public class MissionTests : IDisposable
         var note = AchievementNotificationGUI.Instance.AchievementGUI;
         Assert.Equal("kill_2", note.AchievementNameText.text);
         Assert.Equal("3", note.AchievementRewardText.text);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -176,6 +176,6 @@ public class MissionTests : IDisposable
         Assert.Equal(LanguageManager.Get("ach_kill_100"), rows[0].AchievementNameText.text);
         Assert.Equal("3/100", rows[0].AchievementValueText.text);
         Assert.Equal("5", rows[0].AchievementRewardText.text);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
+        GameHost.AssertNoErrorLogged();
     }
 }

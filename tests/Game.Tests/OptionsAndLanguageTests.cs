@@ -29,7 +29,7 @@ public class OptionsAndLanguageTests
         GameHost.ForgetSaves();
         Assert.Equal(0.25f, TinyData.Instance.Music);
         Assert.Equal(0.5f, TinyData.Instance.Sound);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -70,7 +70,7 @@ public class OptionsAndLanguageTests
         Assert.Equal(TinySettings.Instance.StartGoldByPlatform, TinyData.Instance.Gold);
         Common.RewardPopup(ChestTypeEnum.Rewarded, null, null);
         Assert.Contains(RewardGUI.CurrentReward, TinySettings.Instance.RewardItems);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
+        GameHost.AssertNoErrorLogged();
         GameHost.ForgetSaves();
         Assert.Equal(TinySettings.Instance.StartGoldByPlatform, TinyData.Instance.Gold);
         Assert.Equal("Progress reset successful!", NotificationGUI.Instance.Text.text);

@@ -24,7 +24,7 @@ public class PlayTests
         exit.OnCancelButton();
         Assert.False(exit.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
+        GameHost.AssertNoErrorLogged();
     }
 
     static BaseEnemy NextGoblin()
@@ -61,7 +61,7 @@ public class PlayTests
         Assert.Equal(spawns - 1 + "/" + spawns, EnemiesGUI.Instance.CounterText.text);
         Assert.Equal(new[] { goblin.EnemyId }, GameControl.CurrentStat.EnemiesKilled);
         Assert.Equal(1, KillGoblinMission());
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources:"));
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -86,7 +86,7 @@ public class PlayTests
         Assert.Equal("GoblinArcher", stat.KillerName);
         GameHost.Seconds(4);
         Assert.True(GameOverGUI.Instance.IsActive);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources:"));
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -115,6 +115,6 @@ public class PlayTests
         Assert.All(goblins, g => Assert.False(g.IsAlive));
         Assert.Equal(killed + goblins.Length, KillGoblinMission());
         Assert.True(slots.SpecialAbility.Image.IsGray);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources:"));
+        GameHost.AssertNoErrorLogged();
     }
 }

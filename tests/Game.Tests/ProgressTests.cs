@@ -37,10 +37,6 @@ public class ProgressTests
         GameControl.CurrentStat.RewardStats.Add(new LevelReward { Gold = 7, XP = 3, RewardSourceType = LevelRewardSourceType.Enemy });
     }
 
-    internal static void AssertNoErrorLogged()
-    {
-        Assert.Empty(GameHost.Log.Where(l => l.StartsWith("Exception") || l.Contains(": Resources: ")));
-    }
 
     [Fact]
     public void AWonDayShowsItsStarsAndRewardsThenTheEnemiesOnTheVictoryScreenPaysThemAndOffersTheNextDay()
@@ -79,7 +75,7 @@ public class ProgressTests
         Assert.Equal(premium + level.FinishReward.Premium + starGems, td.Premium);
         Assert.Equal(level.FinishReward.XP + starXP + 3, td.XP);
         Assert.Equal(1, td.DailyMission.Missions.Single(m => m.Type == (int)AchievementCategoryType.Complete_Level).CurrentValue);
-        AssertNoErrorLogged();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -129,7 +125,7 @@ public class ProgressTests
         Assert.Equal(1, counts[(int)AchievementCategoryType.Finish_Level_Man]);
         Assert.Equal(1, counts[(int)AchievementCategoryType.Finish_Level]);
         Assert.False(counts.ContainsKey((int)AchievementCategoryType.Finish_Level_Dwarf));
-        AssertNoErrorLogged();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -159,7 +155,7 @@ public class ProgressTests
         Assert.Equal(LevelStat.EndTypeEnum.GameOver, td.CompletedLevels[0].LevelStats.Single().EndType);
         Assert.Equal(gold + 7, td.Gold);
         Assert.Equal(3, td.XP);
-        AssertNoErrorLogged();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -210,7 +206,7 @@ public class ProgressTests
         Assert.Equal(25, TutorialManager.ActiveTutorialID);
         Assert.Equal(1f, FingerHintGUI.Instance.Group.alpha);
         Assert.Equal(Arrows.Instance.ArrowInfos[1].TutorialMessage.Key, Tutorials.GetCachedInfo(25).Messages[1].Text.Key);
-        AssertNoErrorLogged();
+        GameHost.AssertNoErrorLogged();
 
         GameControl.CurrentStat = LevelStat.GetNew;
         TinyData.Win(GameControl.CurrentLevel, 1);

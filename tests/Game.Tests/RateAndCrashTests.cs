@@ -94,6 +94,6 @@ public class RateAndCrashTests
 
         warning.OnButton(0);
         Assert.False(warning.gameObject.activeSelf);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.StartsWith("Error: Resources"));
+        GameHost.AssertNoErrorLogged();
     }
 }

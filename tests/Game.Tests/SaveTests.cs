@@ -141,6 +141,6 @@ public class SaveTests
         Assert.False(gui.IsActive);
         gui.OnYesButton();
         Assert.Equal(premium + Version4CompensationGUI.Amount, TinyData.Instance.Premium);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
+        GameHost.AssertNoErrorLogged();
     }
 }

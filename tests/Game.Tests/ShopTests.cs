@@ -33,10 +33,6 @@ public class ShopTests
         Items[slot].OnClickHandler.OnPointerClick(new PointerEventData(EventSystem.current));
     }
 
-    static void AssertClean()
-    {
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.StartsWith("Error: Resources"));
-    }
 
     [Fact]
     public void ShopListsTheGoldThenTheGemItemsWithTheirPrices()
@@ -59,7 +55,7 @@ public class ShopTests
         // A real-money price is the store's localized string: none from the stand-in ("failed" for a product it lacks).
         Assert.Equal(new[] { "Watch a video", "", "", "", "", "" }, Texts(i => i.PriceText));
         Assert.All(shop.RemoveAds, o => Assert.True(o.activeSelf));
-        AssertClean();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -87,7 +83,7 @@ public class ShopTests
         GameHost.Seconds(1);
         Assert.Equal("Gems", ShopGUI.Instance.LabelText.text);
         Assert.Equal(gems - 10, TinyData.Instance.Premium);
-        AssertClean();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -112,7 +108,7 @@ public class ShopTests
         Assert.Equal(gems + 5, TinyData.Instance.Premium);
         Assert.False(TinyData.Instance.AdDisabled);
         Assert.Equal("The purchase did not go through.", Notification);
-        AssertClean();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -185,6 +181,6 @@ public class ShopTests
         chest.OnMiddleButton();
         GameHost.Seconds(3);
         Assert.Equal(gems + 2, TinyData.Instance.Premium);
-        AssertClean();
+        GameHost.AssertNoErrorLogged();
     }
 }

@@ -36,10 +36,6 @@ public class SmithTests
         return SmithGUI.Instance;
     }
 
-    static void AssertNothingLogged()
-    {
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception") || l.Contains("Resources: "));
-    }
 
     [Fact]
     public void TheSmithScreenQueuesArrowsClaimsThemByTheClockAndSpeedsUpTheRest()
@@ -83,7 +79,7 @@ public class SmithTests
         Assert.False(gui.MiddlePanelTransform.activeSelf);
         Assert.Equal("0/" + Smith.MaxQuantityBasedOnLevel, gui.StoreLimitQuantity.text);
         Assert.Equal(info.ProductionQuantity.ToString(), gui.ArrowItems[0].QuantityText.text);
-        AssertNothingLogged();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -136,7 +132,7 @@ public class SmithTests
         td = TinyData.Instance;
         Assert.True(td.BowList[1].Bought && td.BowList[0].Equipped && !td.BowList[1].Equipped);
         Assert.Equal(new[] { -1, -1 }, td.SelectedArrows);
-        AssertNothingLogged();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class StartTests
 
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.NotNull(StorageManager.Serializers);
-        Assert.DoesNotContain(GameHost.Log, l => l.StartsWith("Exception"));
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]

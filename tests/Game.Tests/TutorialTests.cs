@@ -93,7 +93,7 @@ public class TutorialTests
         GameHost.Seconds(1);
         Assert.Equal(1, TutorialManager.CurrentStep);
         Assert.True(finger.Group.alpha <= 0f);
-        ProgressTests.AssertNoErrorLogged();
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]
@@ -135,6 +135,6 @@ public class TutorialTests
         GameHost.Seconds(1);
         Assert.Equal(1f, tutorial.AimGroup.alpha);
         Assert.Equal(messages[2].Text.Value, message.Description.text);
-        ProgressTests.AssertNoErrorLogged();
+        GameHost.AssertNoErrorLogged();
     }
 }
