@@ -1,8 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -26,23 +24,12 @@ public class CloudSaveTests : IDisposable
     {
         server.Dispose();
         foreach (var client in WebSocketProxy.ClientPool) client.DisposeWS();
-        WaitFor(() => WebSocketProxy.ClientPool.All(c => c.RemainingMessageCount == 0));
+        GameHost.WaitFor(() => WebSocketProxy.ClientPool.All(c => c.RemainingMessageCount == 0));
         WebSocketProxy.ClientPool.Clear();
         Directory.Delete(settingsFolder, true);
         ProtoLoader<WebSocketProxySettings>.RecacheInstance();
         ProtoLoader<TinySettings>.RecacheInstance();
         NetworkHandler.Instance = null;
-    }
-
-    static void WaitFor(Func<bool> done)
-    {
-        var clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed < TimeSpan.FromSeconds(10))
-        {
-            GameHost.Frames(1);
-            Thread.Sleep(2);
-        }
-        if (!done()) Assert.Fail("timed out; log:\n" + string.Join("\n", GameHost.Log.ToArray().TakeLast(20)));
     }
 
     [Fact]
@@ -54,12 +41,12 @@ public class CloudSaveTests : IDisposable
         TinyData.Save(true);
 
         var userId = TinyData.Instance.UserID;
-        WaitFor(() => server.Saves.ContainsKey(userId));
+        GameHost.WaitFor(() => server.Saves.ContainsKey(userId));
         var stored = server.Saves[userId];
         Assert.Equal("TinyData", stored.TypeName);
         Assert.Equal(TinyData.Instance.TimeStamp, stored.TimeStamp);
         Assert.Equal(userId, BasicSingleton<ProtobufSerializer>.Instance.DeserializeObject<TinyData>(stored.Data).UserID);
-        WaitFor(() => { GameHost.ForgetSaves(); return TinyData.Instance.TimeStamp == stored.TimeStamp; });
+        GameHost.WaitFor(() => { GameHost.ForgetSaves(); return TinyData.Instance.TimeStamp == stored.TimeStamp; });
     }
 
     [Fact]
@@ -75,16 +62,16 @@ public class CloudSaveTests : IDisposable
 
         var finished = 0;
         TinyCloud.Login(() => finished++, force: true);
-        WaitFor(() => finished == 1);
+        GameHost.WaitFor(() => finished == 1);
         Assert.Equal(gcId, TinyData.Instance.UserID);
         Assert.True(TinyData.Instance.GCAutoSignIn);
-        WaitFor(() => !server.Saves.ContainsKey(oldId));
+        GameHost.WaitFor(() => !server.Saves.ContainsKey(oldId));
 
         TinyData.Save(true);
-        WaitFor(() => server.Saves.ContainsKey(gcId));
-        WaitFor(() => { GameHost.ForgetSaves(); return TinyData.Instance.TimeStamp == server.Saves[gcId].TimeStamp; });
+        GameHost.WaitFor(() => server.Saves.ContainsKey(gcId));
+        GameHost.WaitFor(() => { GameHost.ForgetSaves(); return TinyData.Instance.TimeStamp == server.Saves[gcId].TimeStamp; });
         TinyCloud.Login(() => finished++, force: true);
-        WaitFor(() => finished == 2);
+        GameHost.WaitFor(() => finished == 2);
         Assert.Equal(gcId, TinyData.Instance.UserID);
         Assert.Contains(GameHost.Log.ToArray(), l => l.EndsWith(" server: " + server.Saves[gcId].TimeStamp));
         Assert.Equal(new byte[] { 3, 2, 1, 3 }, server.Requests.Select(r => r.Key).ToArray());
@@ -103,7 +90,7 @@ public class CloudSaveTests : IDisposable
         GameHost.Frames(3);
         ProtoLoader<TinySettings>.Instance.Fetch();
 
-        WaitFor(() => ProtoLoader<TinySettings>.Instance.StartGoldAndroid == 4321);
+        GameHost.WaitFor(() => ProtoLoader<TinySettings>.Instance.StartGoldAndroid == 4321);
         Assert.Equal(served.m_Version, ProtoLoader<TinySettings>.Instance.Version);
         Assert.Equal(new byte[] { 0x64, 0x65 }, server.Requests.Select(r => r.Key).Where(k => k >= 0x64).ToArray());
     }

@@ -59,17 +59,25 @@ public static class GameHost
     }
 
     /// <summary>
-    /// Runs frames until a level load has ended, or 10 s have passed: the load's cloud sync waits on a
-    /// socket, in real time.
+    /// Runs frames until done, failing after 10 s: the game's sockets answer in real time.
+    /// </summary>
+    public static void WaitFor(Func<bool> done)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.Elapsed < TimeSpan.FromSeconds(10))
+        {
+            Frames(1);
+            System.Threading.Thread.Sleep(2);
+        }
+        if (!done()) Xunit.Assert.Fail("timed out; log:\n" + string.Join("\n", Log.ToArray()[Math.Max(0, Log.Count - 20)..]));
+    }
+
+    /// <summary>
+    /// Runs frames until a level load has ended: the load's cloud sync waits on a socket.
     /// </summary>
     public static void Loaded()
     {
-        var clock = System.Diagnostics.Stopwatch.StartNew();
-        while (GameManager.isLoadingLevel && clock.Elapsed < TimeSpan.FromSeconds(10))
-        {
-            Frames(1);
-            System.Threading.Thread.Sleep(1);
-        }
+        WaitFor(() => !GameManager.isLoadingLevel);
     }
 
     public static void Seconds(float seconds)

@@ -121,7 +121,7 @@ namespace UnityEngine
             Engine.SendToAll("OnApplicationQuit");
         }
 
-        // For tests: destroys every object and scene, clears DontDestroyOnLoad, the log handlers, the device and the physics settings, and sets time back to 0.
+        // For tests: destroys every object and scene, clears DontDestroyOnLoad, the log handlers, the device and the trigger overlaps, and sets time back to 0.
         public static void Reset()
         {
             Engine.Reset();

@@ -35,26 +35,23 @@ namespace UnityEngine
 		private static readonly HashSet<(Collider, Collider)> s_Overlaps = new HashSet<(Collider, Collider)>();
 
 		// The layer collision matrix: pairs of layers whose colliders never touch.
-		private static readonly bool[,] s_IgnoredLayers = new bool[32, 32];
+		private static readonly bool[,] s_IgnoredLayers = ProjectLayerMatrix();
 
-		static Physics()
+		// From {"IgnoreLayerCollision": [[layer1, layer2], ...]}.
+		private static bool[,] ProjectLayerMatrix()
 		{
-			LoadProjectSettings();
-		}
-
-		// {"IgnoreLayerCollision": [[layer1, layer2], ...]}
-		private static void LoadProjectSettings()
-		{
+			bool[,] ignored = new bool[32, 32];
 			string file = Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Physics.json");
-			if (!File.Exists(file)) return;
+			if (!File.Exists(file)) return ignored;
 			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
 			{
 				foreach (JsonElement pair in doc.RootElement.GetProperty("IgnoreLayerCollision").EnumerateArray())
 				{
 					int a = pair[0].GetInt32(), b = pair[1].GetInt32();
-					s_IgnoredLayers[a, b] = s_IgnoredLayers[b, a] = true;
+					ignored[a, b] = ignored[b, a] = true;
 				}
 			}
+			return ignored;
 		}
 
 
@@ -273,8 +270,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Overlaps.Clear();
-			Array.Clear(s_IgnoredLayers, 0, s_IgnoredLayers.Length);
-			LoadProjectSettings();
 		}
 
 		private static void SendTrigger(Collider target, Collider other)
