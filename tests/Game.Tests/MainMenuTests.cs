@@ -16,6 +16,19 @@ public class MainMenuTests
     }
 
     /// <summary>
+    /// The main menu scene's camera and the blur that its screens start.
+    /// </summary>
+    internal static void CameraAndBlur()
+    {
+        LevelTests.FromScene<MenuCamera>(c =>
+        {
+            c.CameraTransforms = new[] { new GameObject("CharactersCameraPosition").transform, new GameObject("BlackSmithCameraPosition").transform };
+            c.LookAtTransforms = new[] { new GameObject("CharactersLookAt").transform, new GameObject("BlackSmithLookAt").transform };
+        }, "ParallaxScript");
+        LevelTests.FromScene<PostEffectManager>(p => p.PanelSettings = new PostEffectSetting(), "SourceCameras", "RenderCamera", "BackgroundTextures", "CanvasGO");
+    }
+
+    /// <summary>
     /// Builds the main menu scene's own objects as its load would; MainMenuControl awakes last.
     /// </summary>
     internal static MainMenuWorldGUI MainMenuScene()
@@ -23,12 +36,7 @@ public class MainMenuTests
         var world = LevelTests.FromScene<MainMenuWorldGUI>(w => w.InputRects = new List<GameObject>(), "ManBubble", "ManText", "DwarfBubble", "DwarfText",
             "ElfBubble", "ElfText", "ManCompletedText", "DwarfCompletedText", "DwarfLock", "ElfCompletedText", "ElfLock");
         LevelTests.FromScene<MainMenuAnimationController>("ManAnimation", "DwarfAnimation", "ManBows", "DwarfBows", "ElfBows");
-        LevelTests.FromScene<MenuCamera>(c =>
-        {
-            c.CameraTransforms = new[] { new GameObject("CharactersCameraPosition").transform, new GameObject("BlackSmithCameraPosition").transform };
-            c.LookAtTransforms = new[] { new GameObject("CharactersLookAt").transform, new GameObject("BlackSmithLookAt").transform };
-        }, "ParallaxScript");
-        LevelTests.FromScene<PostEffectManager>(p => p.PanelSettings = new PostEffectSetting(), "SourceCameras", "RenderCamera", "BackgroundTextures", "CanvasGO");
+        CameraAndBlur();
         MenuScreens();
         LevelTests.FromScene<MainMenuControl>();
         return world;

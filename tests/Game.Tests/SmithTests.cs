@@ -28,9 +28,7 @@ public class SmithTests
     static SmithGUI OpenSmith()
     {
         LevelTests.FromScene<MenuControl>();
-        var places = new[] { new GameObject("Characters").transform, new GameObject("BlackSmith").transform };
-        LevelTests.FromScene<MenuCamera>(c => c.CameraTransforms = c.LookAtTransforms = places, "ParallaxScript");
-        LevelTests.FromScene<PostEffectManager>(p => p.PanelSettings = new PostEffectSetting(), "SourceCameras", "CanvasGO", "RenderCamera", "BackgroundTextures");
+        MainMenuTests.CameraAndBlur();
         FadeableGUI<SmithGUI>.Show();
         GameHost.Frames(1);
         return SmithGUI.Instance;
