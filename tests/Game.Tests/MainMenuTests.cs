@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using ParallaxManagement;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -24,6 +27,10 @@ public class MainMenuTests
         {
             c.CameraTransforms = new[] { new GameObject("CharactersCameraPosition").transform, new GameObject("BlackSmithCameraPosition").transform };
             c.LookAtTransforms = new[] { new GameObject("CharactersLookAt").transform, new GameObject("BlackSmithLookAt").transform };
+            c.TreeMotionRenderer = new GameObject("TreeMotion").AddComponent<Renderer>();
+            c.TreeMotionRenderer.sharedMaterial = new Material((Shader)null);
+            c.TreeMotionScroller = c.TreeMotionRenderer.gameObject.AddComponent<OffsetScroller>();
+            c.TreeMotionScroller.Renderer = c.TreeMotionRenderer;
         }, "ParallaxScript");
         LevelTests.FromScene<PostEffectManager>(p => p.PanelSettings = new PostEffectSetting(), "SourceCameras", "RenderCamera", "BackgroundTextures", "CanvasGO");
     }
@@ -33,13 +40,38 @@ public class MainMenuTests
     /// </summary>
     internal static MainMenuWorldGUI MainMenuScene()
     {
-        var world = LevelTests.FromScene<MainMenuWorldGUI>(w => w.InputRects = new List<GameObject>(), "ManBubble", "ManText", "DwarfBubble", "DwarfText",
+        var world = LevelTests.FromScene<MainMenuWorldGUI>(w => w.InputRects = new List<GameObject> { Tapped(w.gameObject.AddComponent<Canvas>(), new GameObject("ManInput"),
+            () => MainMenuControl.Instance.OpenStoryAsMan(), Step(0, 0), Step(TutorialManager.Tutorial_Smith_ID, 1)) }, "ManBubble", "ManText", "DwarfBubble", "DwarfText",
             "ElfBubble", "ElfText", "ManCompletedText", "DwarfCompletedText", "DwarfLock", "ElfCompletedText", "ElfLock");
+        LevelTests.FromScene<SmithBubbleGUI>(b => Tapped(world.GetComponent<Canvas>(), b.gameObject, () => MainMenuControl.Instance.OpenSmith(), Step(TutorialManager.Tutorial_Smith_ID, 3,
+            TutorialElementTypeEnum.Finger | TutorialElementTypeEnum.Message, 0)).GetComponent<TutorialElement>().MessageDrawer = b.gameObject,
+            "AdditionalImageObject", "AdditionalImage", "Fill", "MessageText", "Herp");
+        LevelTests.FromScene<BillboardManager>();
         LevelTests.FromScene<MainMenuAnimationController>("ManAnimation", "DwarfAnimation", "ManBows", "DwarfBows", "ElfBows");
         CameraAndBlur();
         MenuScreens();
         LevelTests.FromScene<MainMenuControl>();
         return world;
+    }
+
+    /// <summary>
+    /// A step of a menu tutorial that a scene object holds.
+    /// </summary>
+    static System.Action<TutorialElement> Step(int sequence, int step, TutorialElementTypeEnum type = TutorialElementTypeEnum.Finger, int message = -1)
+    {
+        return e => { e.SequenceID = sequence; e.Step = step; e.Type = type; e.MessageID = sequence; e.MessageIndex = message; };
+    }
+
+    /// <summary>
+    /// A scene object on the main menu's world canvas that the player taps (its button calls the handler, as the scene wires
+    /// it) and its tutorial steps.
+    /// </summary>
+    static GameObject Tapped(Canvas canvas, GameObject go, UnityAction handler, params System.Action<TutorialElement>[] steps)
+    {
+        go.transform.SetParent(canvas.transform);
+        go.AddComponent<Button>().onClick.AddListener(handler);
+        foreach (var step in steps) step(go.AddComponent<TutorialElement>());
+        return go;
     }
 
     static TinyData NewGameAfterTheFirstTutorials()

@@ -137,4 +137,36 @@ public class TutorialTests
         Assert.Equal(messages[2].Text.Value, message.Description.text);
         GameHost.AssertNoErrorLogged();
     }
+
+    static void AssertFingerOn(GameObject tapped)
+    {
+        Assert.Equal(1f, FingerHintGUI.Instance.Group.alpha);
+        Assert.Equal(tapped.GetComponent<TutorialElement>().GetViewPort, FingerHintGUI.Instance.cachedRectTransform.anchorMin);
+    }
+
+    [Fact]
+    public void ANewPlayersFirstTutorialPointsAtTheManThenAtDayOneWhoseTapStartsTheDayAndCompletesIt()
+    {
+        SaveTests.BootWithNewSave();
+        var man = MainMenuTests.MainMenuScene().InputRects[0];
+        GameHost.Seconds(1);
+        Assert.Equal(0, TutorialManager.ActiveTutorialID);
+        AssertFingerOn(man);
+
+        man.GetComponent<Button>().onClick.Invoke();
+        MainMenuAnimationController.Instance.OnExplosion(); // the powder animation's event
+        GameHost.Seconds(2);
+        var day = StoryGUI.Instance.DayFragments[0];
+        Assert.Equal(1, TutorialManager.CurrentStep);
+        AssertFingerOn(day.ButtonObject);
+
+        day.OnClick();
+        day.ButtonObject.GetComponent<Button>().onClick.Invoke();
+        GameHost.Loaded();
+        Assert.Equal("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(-1, TutorialManager.ActiveTutorialID);
+        GameHost.ForgetSaves();
+        Assert.True(TinyData.IsTutorialCompleted(0));
+        GameHost.AssertNoErrorLogged();
+    }
 }
