@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -167,6 +168,88 @@ public class TutorialTests
         Assert.Equal(-1, TutorialManager.ActiveTutorialID);
         GameHost.ForgetSaves();
         Assert.True(TinyData.IsTutorialCompleted(0));
+        GameHost.AssertNoErrorLogged();
+    }
+
+    [Fact]
+    public void AfterDayOnesVictoryTheSmithTutorialLeadsThroughTheSmithsStepsToTheNextDayAndThenTheSmithButtonShows()
+    {
+        var td = SaveTests.BootWithNewSave();
+        TinyData.MarkTutorialCompleted(0);
+        TinyData.MarkTutorialCompleted(1);
+        GameControl.CurrentStat = LevelStat.GetNew;
+        ProgressTests.PlayedDay(td, 0);
+        TinyData.Win(GameControl.CurrentLevel, 3);
+        var man = MainMenuTests.MainMenuScene().InputRects[0];
+        GameHost.Seconds(1);
+        Assert.Equal(1, TutorialManager.CurrentStep);
+        AssertFingerOn(man);
+
+        man.GetComponent<Button>().onClick.Invoke();
+        MainMenuAnimationController.Instance.OnExplosion();
+        GameHost.Seconds(2);
+        var day = StoryGUI.Instance.DayFragments[1];
+        AssertFingerOn(day.ButtonObject);
+        day.OnClick();
+        day.ButtonObject.GetComponent<Button>().onClick.Invoke();
+        GameHost.Seconds(2);
+        var bubble = SmithBubbleGUI.Instance;
+        Assert.Equal(LanguageManager.Get("tutorial_2_0"), bubble.MessageText.text);
+        AssertFingerOn(bubble.gameObject);
+
+        bubble.GetComponent<Button>().onClick.Invoke();
+        var smith = SmithGUI.Instance;
+        var message = MessageGUI.Instance;
+        foreach (int index in new[] { 1, 9, 2 })
+        {
+            GameHost.Seconds(1);
+            Assert.Equal(LanguageManager.Get("tutorial_2_" + index), message.Description.text);
+            message.InputButton.onClick.Invoke();
+        }
+        GameHost.Seconds(1);
+        Assert.Equal(string.Format(LanguageManager.Get("tutorial_2_3"), 10), message.Description.text);
+        AssertFingerOn(smith.ArrowItems[0].gameObject);
+        var e = new PointerEventData(EventSystem.current);
+        smith.ArrowItems[0].OnPointerDown(e);
+        smith.ArrowItems[0].OnPointerUp(e);
+        Assert.Equal(10, td.SmithJobs.Count);
+
+        GameHost.Seconds(1);
+        AssertFingerOn(smith.SpeedUpButtonNode);
+        smith.OnSpeedUp();
+        smith.SpeedUpButtonNode.GetComponent<Button>().onClick.Invoke();
+        Assert.Empty(td.SmithJobs);
+        GameHost.Seconds(1);
+        Assert.Equal(LanguageManager.Get("tutorial_2_5"), message.Description.text);
+        message.InputButton.onClick.Invoke();
+
+        GameHost.Seconds(1);
+        AssertFingerOn(smith.StorePlusSignNode);
+        smith.OnStoreLimitUpgrade();
+        smith.StorePlusSignNode.GetComponent<Button>().onClick.Invoke();
+        GameHost.Seconds(1);
+        var buy = PurchaseGUI.Instance.BuyButton;
+        AssertFingerOn(buy);
+        PurchaseGUI.Instance.OnBuyButton();
+        buy.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(1, td.SmithLevel);
+
+        GameHost.Seconds(1);
+        Assert.Equal(LanguageManager.Get("tutorial_2_7"), message.Description.text);
+        message.InputButton.onClick.Invoke();
+        GameHost.Seconds(1);
+        var next = MenuGUI.Instance.NextButton;
+        AssertFingerOn(next);
+        MenuGUI.Instance.OnStartGame();
+        next.GetComponent<Button>().onClick.Invoke();
+        GameHost.Loaded();
+        Assert.Equal("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        GameHost.ForgetSaves();
+        Assert.True(TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Smith_ID));
+
+        MainMenuTests.MainMenuScene();
+        GameHost.Seconds(1);
+        Assert.True(MenuGUI.Instance.SmithButton.activeSelf);
         GameHost.AssertNoErrorLogged();
     }
 }
