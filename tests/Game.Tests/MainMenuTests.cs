@@ -40,6 +40,8 @@ public class MainMenuTests
     /// </summary>
     internal static MainMenuWorldGUI MainMenuScene()
     {
+        // The man's input (a tap opens his story) holds tutorial 0's step 0, which starts it, and the smith tutorial's step 1;
+        // the smith's bubble (a tap opens the smith) draws the smith tutorial's step 3.
         var world = LevelTests.FromScene<MainMenuWorldGUI>(w => w.InputRects = new List<GameObject> { Tapped(w.gameObject.AddComponent<Canvas>(), new GameObject("ManInput"),
             () => MainMenuControl.Instance.OpenStoryAsMan(), Step(0, 0), Step(TutorialManager.Tutorial_Smith_ID, 1)) }, "ManBubble", "ManText", "DwarfBubble", "DwarfText",
             "ElfBubble", "ElfText", "ManCompletedText", "DwarfCompletedText", "DwarfLock", "ElfCompletedText", "ElfLock");

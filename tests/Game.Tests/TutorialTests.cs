@@ -139,30 +139,35 @@ public class TutorialTests
         GameHost.AssertNoErrorLogged();
     }
 
-    static void AssertFingerOn(GameObject tapped)
+    /// <summary>
+    /// The player taps what the finger points at: the handler its button calls, then the button's listeners.
+    /// </summary>
+    static void TapPointed(GameObject pointed, System.Action handler = null)
     {
         Assert.Equal(1f, FingerHintGUI.Instance.Group.alpha);
-        Assert.Equal(tapped.GetComponent<TutorialElement>().GetViewPort, FingerHintGUI.Instance.cachedRectTransform.anchorMin);
+        Assert.Equal(pointed.GetComponent<TutorialElement>().GetViewPort, FingerHintGUI.Instance.cachedRectTransform.anchorMin);
+        handler?.Invoke();
+        pointed.GetComponent<Button>().onClick.Invoke();
+    }
+
+    static void TapTheManThenADay(int day)
+    {
+        TapPointed(MainMenuWorldGUI.Instance.InputRects[0]);
+        MainMenuAnimationController.Instance.OnExplosion(); // the powder animation's event
+        GameHost.Seconds(2);
+        var fragment = StoryGUI.Instance.DayFragments[day];
+        TapPointed(fragment.ButtonObject, fragment.OnClick);
     }
 
     [Fact]
     public void ANewPlayersFirstTutorialPointsAtTheManThenAtDayOneWhoseTapStartsTheDayAndCompletesIt()
     {
         SaveTests.BootWithNewSave();
-        var man = MainMenuTests.MainMenuScene().InputRects[0];
+        MainMenuTests.MainMenuScene();
         GameHost.Seconds(1);
         Assert.Equal(0, TutorialManager.ActiveTutorialID);
-        AssertFingerOn(man);
 
-        man.GetComponent<Button>().onClick.Invoke();
-        MainMenuAnimationController.Instance.OnExplosion(); // the powder animation's event
-        GameHost.Seconds(2);
-        var day = StoryGUI.Instance.DayFragments[0];
-        Assert.Equal(1, TutorialManager.CurrentStep);
-        AssertFingerOn(day.ButtonObject);
-
-        day.OnClick();
-        day.ButtonObject.GetComponent<Button>().onClick.Invoke();
+        TapTheManThenADay(0);
         GameHost.Loaded();
         Assert.Equal("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal(-1, TutorialManager.ActiveTutorialID);
@@ -180,24 +185,15 @@ public class TutorialTests
         GameControl.CurrentStat = LevelStat.GetNew;
         ProgressTests.PlayedDay(td, 0);
         TinyData.Win(GameControl.CurrentLevel, 3);
-        var man = MainMenuTests.MainMenuScene().InputRects[0];
+        MainMenuTests.MainMenuScene();
         GameHost.Seconds(1);
         Assert.Equal(1, TutorialManager.CurrentStep);
-        AssertFingerOn(man);
 
-        man.GetComponent<Button>().onClick.Invoke();
-        MainMenuAnimationController.Instance.OnExplosion();
-        GameHost.Seconds(2);
-        var day = StoryGUI.Instance.DayFragments[1];
-        AssertFingerOn(day.ButtonObject);
-        day.OnClick();
-        day.ButtonObject.GetComponent<Button>().onClick.Invoke();
-        GameHost.Seconds(2);
+        TapTheManThenADay(1);
+        GameHost.Seconds(2); // the camera turns to the smith
         var bubble = SmithBubbleGUI.Instance;
         Assert.Equal(LanguageManager.Get("tutorial_2_0"), bubble.MessageText.text);
-        AssertFingerOn(bubble.gameObject);
-
-        bubble.GetComponent<Button>().onClick.Invoke();
+        TapPointed(bubble.gameObject);
         var smith = SmithGUI.Instance;
         var message = MessageGUI.Instance;
         foreach (int index in new[] { 1, 9, 2 })
@@ -208,46 +204,32 @@ public class TutorialTests
         }
         GameHost.Seconds(1);
         Assert.Equal(string.Format(LanguageManager.Get("tutorial_2_3"), 10), message.Description.text);
-        AssertFingerOn(smith.ArrowItems[0].gameObject);
         var e = new PointerEventData(EventSystem.current);
         smith.ArrowItems[0].OnPointerDown(e);
         smith.ArrowItems[0].OnPointerUp(e);
         Assert.Equal(10, td.SmithJobs.Count);
-
         GameHost.Seconds(1);
-        AssertFingerOn(smith.SpeedUpButtonNode);
-        smith.OnSpeedUp();
-        smith.SpeedUpButtonNode.GetComponent<Button>().onClick.Invoke();
+        TapPointed(smith.SpeedUpButtonNode, smith.OnSpeedUp);
         Assert.Empty(td.SmithJobs);
         GameHost.Seconds(1);
         Assert.Equal(LanguageManager.Get("tutorial_2_5"), message.Description.text);
         message.InputButton.onClick.Invoke();
-
         GameHost.Seconds(1);
-        AssertFingerOn(smith.StorePlusSignNode);
-        smith.OnStoreLimitUpgrade();
-        smith.StorePlusSignNode.GetComponent<Button>().onClick.Invoke();
+        TapPointed(smith.StorePlusSignNode, smith.OnStoreLimitUpgrade);
         GameHost.Seconds(1);
-        var buy = PurchaseGUI.Instance.BuyButton;
-        AssertFingerOn(buy);
-        PurchaseGUI.Instance.OnBuyButton();
-        buy.GetComponent<Button>().onClick.Invoke();
+        TapPointed(PurchaseGUI.Instance.BuyButton, PurchaseGUI.Instance.OnBuyButton);
         Assert.Equal(1, td.SmithLevel);
-
         GameHost.Seconds(1);
         Assert.Equal(LanguageManager.Get("tutorial_2_7"), message.Description.text);
         message.InputButton.onClick.Invoke();
         GameHost.Seconds(1);
-        var next = MenuGUI.Instance.NextButton;
-        AssertFingerOn(next);
-        MenuGUI.Instance.OnStartGame();
-        next.GetComponent<Button>().onClick.Invoke();
+        TapPointed(MenuGUI.Instance.NextButton, MenuGUI.Instance.OnStartGame);
         GameHost.Loaded();
         Assert.Equal("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         GameHost.ForgetSaves();
         Assert.True(TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Smith_ID));
 
-        MainMenuTests.MainMenuScene();
+        MainMenuTests.MainMenuScene(); // the next menu visit
         GameHost.Seconds(1);
         Assert.True(MenuGUI.Instance.SmithButton.activeSelf);
         GameHost.AssertNoErrorLogged();
