@@ -1,3 +1,7 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 public class OptionsAndLanguageTests
@@ -44,6 +48,17 @@ public class OptionsAndLanguageTests
         Assert.Equal("Reward", LanguageManagerGenerated.get_reward_header);
         Assert.Contains(new LanguageKey("smith_message") { pattern = true }.Value, LanguageManager.GetPattern("smith_message"));
         Assert.Equal(5, LanguageManager.GetPattern("smith_message").Length);
+        var keys = new List<LanguageKey>();
+        foreach (string data in new[] { "ItemSettings", "Bows", "Achievements", "Missions", "Tutorials", "Arrows" }) KeysIn(Resources.Load<ScriptableObject>(data), keys, true);
+        Assert.Equal(new string[0], keys.FindAll(k => k.Key != "" && k.Value == k.Key).ConvertAll(k => k.Key));
+    }
+
+    static void KeysIn(object data, List<LanguageKey> keys, bool asset = false)
+    {
+        if (data is LanguageKey key) keys.Add(key);
+        else if (data is IEnumerable list && !(data is string)) foreach (object item in list) KeysIn(item, keys);
+        else if (data != null && (asset || !(data is Object)) && data.GetType().IsClass && !(data is string))
+            foreach (var field in data.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) KeysIn(field.GetValue(data), keys);
     }
 
     [Fact]

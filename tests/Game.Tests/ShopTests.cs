@@ -73,7 +73,7 @@ public class ShopTests
         confirm.OnBuyButton();
 
         Assert.False(confirm.gameObject.activeSelf);
-        Assert.Equal("Gems purchased!", Notification);
+        Assert.Equal("Purchase successful!", Notification);
         GameHost.ForgetSaves();
         Assert.Equal(gold + 100, TinyData.Instance.Gold);
         Assert.Equal(gems - 10, TinyData.Instance.Premium);
