@@ -98,8 +98,9 @@ public class LevelTests
         FromScene<ArrowSpawner>(s =>
         {
             s.transform.position = new Vector3(0, 8, 0);
-            s.Line.material = new Material((Shader)null);
-        }, "Line");
+            s.Line.material = s.TutorialLine.material = new Material((Shader)null);
+        }, "Line", "TutorialLine");
+        FromScene<GameCamera>(c => c.gameObject.AddComponent<Camera>());
         FromScene<MiniMapGUI>("Minimap", "Path0", "Path1", "Path2", "Path3", "Path4", "StartPath");
         FromScene<EnemiesGUI>("Icon", "CounterText").FormatString = "{0}/{1}";
         FromScene<IngameGUI>(g =>

@@ -137,4 +137,75 @@ public class TutorialTests
         Assert.Equal(messages[2].Text.Value, message.Description.text);
         GameHost.AssertNoErrorLogged();
     }
+
+    /// <summary>
+    /// Touches the screen, drags down until the aim goes no further, then up until ready, and lifts.
+    /// </summary>
+    static void Shoot(System.Func<bool> ready)
+    {
+        var finger = new Vector2(700, 400);
+        float step = -2f;
+        Device.Touch(0, finger);
+        GameHost.Frames(1);
+        for (int i = 0; i < 1200 && (i < 3 || !ready()); i++)
+        {
+            float force = ArrowSpawner.Instance.Force.y;
+            Device.Touch(0, finger += new Vector2(0, step));
+            GameHost.Frames(1);
+            if (i > 2 && ArrowSpawner.Instance.Force.y == force) step = 2f;
+        }
+        Device.Lift(0);
+        GameHost.Frames(2);
+    }
+
+    /// <summary>
+    /// Aims as the tutorial's hint asks: once the aim hint shows, until it says to release.
+    /// </summary>
+    static void ShootAsTheHintAsks()
+    {
+        for (int i = 0; i < 1200 && TutorialGUI.Instance.AimGroup.alpha < 1; i++) GameHost.Frames(1);
+        Shoot(() => MessageGUI.Instance.Description.text == LanguageManager.Get("release_to_shoot"));
+    }
+
+    /// <summary>
+    /// Waits for the first tutorial's message to ask for a tap, checks its English text and taps it away.
+    /// </summary>
+    static void CloseMessage(int index)
+    {
+        var message = MessageGUI.Instance;
+        var text = Tutorials.GetCachedInfo(1).Messages[index].Text;
+        for (int i = 0; i < 1200 && !(message.InputPanel.activeSelf && message.Description.text == text.Value); i++) GameHost.Frames(1);
+        Assert.NotEqual(text.Key, message.Description.text);
+        message.InputButton.onClick.Invoke();
+    }
+
+    [Fact]
+    public void ANewPlayersFirstDayRunsItsTutorialFromTheScarecrowThroughTheIntroToTheGoblinsAndThenTheDay()
+    {
+        SaveTests.BootWithNewSave();
+        LevelTests.LevelScene();
+        CloseMessage(0);
+        ShootAsTheHintAsks();
+        GameHost.Seconds(1);
+        var scareCrow = Object.FindObjectOfType<ScareCrow>();
+        Assert.Equal(2, scareCrow.Health);
+
+        CloseMessage(2);
+        float aim = ArrowSpawner.Instance.Force.y;
+        for (int i = 0; i < 6 && scareCrow.IsAlive; i++, GameHost.Seconds(1)) Shoot(() => Mathf.Abs(ArrowSpawner.Instance.Force.y - aim) < 0.2f);
+        Assert.False(scareCrow.IsAlive);
+
+        CloseMessage(3); // after the intro
+        ShootAsTheHintAsks();
+        PurchaseGUI.Instance.OnCancelButton(); // no blood
+        for (int i = 0; i < 3; i++) ShootAsTheHintAsks();
+        CloseMessage(8);
+        Assert.DoesNotContain(Object.FindObjectsOfType<BaseEnemy>(), g => g.IsAlive);
+
+        GameHost.Seconds(10);
+        Assert.Contains(Object.FindObjectsOfType<BaseEnemy>(), g => g.IsAlive);
+        GameHost.ForgetSaves();
+        Assert.True(TinyData.IsTutorialCompleted(1));
+        GameHost.AssertNoErrorLogged();
+    }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's AnimationClip: holds the curves set on it; its length is the last key time of those curves, or the
-// length a prefab gives it ("m_Length"), and the events a prefab gives it ("m_Events").
+// length a prefab gives it ("m_Length"), and the events a prefab gives it ("m_Events"); a clip that a prefab marks as
+// looping ("m_Loop": true, as a clip's loop setting does) plays on from its start when it comes to its end.
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +13,8 @@ namespace UnityEngine
 		private float m_Length;
 
 		internal AnimationEvent[] m_Events;
+
+		internal bool m_Loop;
 
 		public bool legacy;
 

@@ -184,7 +184,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Brings time up to UnityEngine.Time; a clip that has run to its end stops and rewinds.
+		// Brings time up to UnityEngine.Time; a clip that has run to its end loops, or else stops and rewinds.
 		private void Advance()
 		{
 			float now = Time.time;
@@ -203,6 +203,11 @@ namespace UnityEngine
 			float from = m_Time;
 			m_Time += elapsed * m_Speed;
 			Pass(from, Mathf.Min(m_Time, length));
+			while (m_Clip != null && m_Clip.m_Loop && m_Speed > 0f && length > 0f && m_Time >= length)
+			{
+				m_Time -= length;
+				Pass(0f, Mathf.Min(m_Time, length));
+			}
 			if ((m_Speed >= 0f && m_Time >= length) || (m_Speed < 0f && m_Time <= 0f))
 			{
 				m_Enabled = false;
