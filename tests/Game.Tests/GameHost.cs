@@ -24,6 +24,7 @@ public static class GameHost
         GameControl.GameArrows.Clear(); // a new process has mapped no arrows and runs no tutorial yet
         TutorialManager.ActiveTutorialID = -1;
         TutorialManager.DisableAutoContinue = false;
+        TutorialControl.AdditionalTutorial = 0;
         Player.Reset();
         GameManager.s_isLoadingLevel = false;
         if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
