@@ -18,17 +18,9 @@ public class SmithTests
         return (int)CallInternal(typeof(Smith), null, "MaxQuantityThatCanBeProduced", type);
     }
 
-    // The main-menu scene's objects that the smith screen reaches: its control (left unawoken: its awake opens MenuGUI and
-    // MenuStatGUI, shipped by the main-menu work), the camera and the blur that the screen starts.
-    class MenuControl : MainMenuControl
-    {
-        public override void RalroRoAwake() { }
-    }
-
     static SmithGUI OpenSmith()
     {
-        LevelTests.FromScene<MenuControl>();
-        MainMenuTests.CameraAndBlur();
+        MainMenuTests.MainMenuScene();
         FadeableGUI<SmithGUI>.Show();
         GameHost.Frames(1);
         return SmithGUI.Instance;
@@ -86,6 +78,7 @@ public class SmithTests
         ShopTests.BootWithData();
         var td = TinyData.Instance;
         var bow = Bows.Instance.BowInfos[1];
+        TutorialManager.MarkTutorialCompleted(TutorialManager.Tutorial_Bow_ID);
         td.XP = bow.XPRequired;
         td.Gold = bow.PriceInt + 10;
         td.Arrows[1].Quantity = 3;
@@ -121,7 +114,7 @@ public class SmithTests
         Assert.False(slot.Empty.activeSelf);
         Assert.Equal("3", slot.CurrentQuantityText.text);
 
-        var menu = LevelTests.FromScene<MainMenuAnimationController>("ManBows", "DwarfBows", "ElfBows");
+        var menu = MainMenuAnimationController.Instance;
         gui.ShowBowGUI();
         gui.BowItems[0].OnEquipButton();
         Assert.True(gui.BowItems[0].Tick.activeSelf);
