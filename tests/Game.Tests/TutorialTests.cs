@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -16,42 +15,6 @@ public class TutorialTests
         element.NextStep = nextStep;
         element.IsFinal = isFinal;
         return element;
-    }
-
-    /// <summary>
-    /// After the first tutorials, wins day 2 with the level up that enables arrow 1, taps the victory
-    /// screen's smith button that the finger points at and builds the main menu scene that it loads.
-    /// </summary>
-    private static TinyData LevelUpAndTapTheSmith(bool bowTutorialDone)
-    {
-        var td = SaveTests.BootWithNewSave();
-        foreach (int id in bowTutorialDone ? new[] { 0, 1, 2, 5 } : new[] { 0, 1, 2 }) TinyData.MarkTutorialCompleted(id);
-        td.XP = TinyData.TotalXPForLevel(Arrows.Instance.ArrowInfos[1].LevelRequirement - 1) - 1;
-        GameControl.CurrentStat = LevelStat.GetNew;
-        ProgressTests.PlayedDay(td, 1);
-        TinyData.Win(GameControl.CurrentLevel, 3);
-        VictoryGUI.Show();
-        GameHost.Seconds(18);
-        LevelUpGUI.Instance.OnHideButton();
-        GameHost.Seconds(7);
-        Tap(VictoryGUI.Instance.SmithButton.transform, VictoryGUI.Instance.OnSmithButton);
-        GameHost.Loaded();
-        MainMenuTests.MainMenuScene();
-        GameHost.Seconds(2);
-        return td;
-    }
-
-    /// <summary>
-    /// A tap on a button that the tutorial lets through: as its click does, the handler that the prefab's
-    /// button calls, then the listeners added to its onClick.
-    /// </summary>
-    private static void Tap(Component button, Action handler)
-    {
-        var b = button.GetComponent<Button>();
-        Assert.True(b.IsActive() && b.IsInteractable());
-        handler();
-        b.onClick.Invoke();
-        GameHost.Seconds(1);
     }
 
     [Fact]
@@ -161,7 +124,7 @@ public class TutorialTests
         Assert.Equal(messages[0].Text.Value, message.Description.text);
         Assert.True(message.InputPanel.activeSelf);
 
-        message.InputButton.OnPointerClick(new PointerEventData(EventSystem.current));
+        message.InputButton.onClick.Invoke();
         GameHost.Seconds(1);
         Assert.Equal(messages[1].Text.Value, message.Description.text);
         Assert.False(message.InputPanel.activeSelf);
@@ -176,6 +139,40 @@ public class TutorialTests
         GameHost.AssertNoErrorLogged();
     }
 
+    /// <summary>
+    /// The player taps what the finger points at: the handler its button calls, then the button's listeners.
+    /// </summary>
+    static void TapPointed(GameObject pointed, System.Action handler = null)
+    {
+        Assert.Equal(1f, FingerHintGUI.Instance.Group.alpha);
+        Assert.Equal(pointed.GetComponent<TutorialElement>().GetViewPort, FingerHintGUI.Instance.cachedRectTransform.anchorMin);
+        handler?.Invoke();
+        pointed.GetComponent<Button>().onClick.Invoke();
+    }
+
+    /// <summary>
+    /// After the first tutorials, wins day 2 with the level up that enables arrow 1, taps the victory
+    /// screen's smith button that the finger points at and builds the main menu scene that it loads.
+    /// </summary>
+    static TinyData LevelUpAndTapTheSmith(bool bowTutorialDone)
+    {
+        var td = SaveTests.BootWithNewSave();
+        foreach (int id in bowTutorialDone ? new[] { 0, 1, 2, 5 } : new[] { 0, 1, 2 }) TinyData.MarkTutorialCompleted(id);
+        td.XP = TinyData.TotalXPForLevel(Arrows.Instance.ArrowInfos[1].LevelRequirement - 1) - 1;
+        GameControl.CurrentStat = LevelStat.GetNew;
+        ProgressTests.PlayedDay(td, 1);
+        TinyData.Win(GameControl.CurrentLevel, 3);
+        VictoryGUI.Show();
+        GameHost.Seconds(18);
+        LevelUpGUI.Instance.OnHideButton();
+        GameHost.Seconds(7);
+        TapPointed(VictoryGUI.Instance.SmithButton, VictoryGUI.Instance.OnSmithButton);
+        GameHost.Loaded();
+        MainMenuTests.MainMenuScene();
+        GameHost.Seconds(2);
+        return td;
+    }
+
     [Fact]
     public void TheBowTutorialBuysTheSecondBowMakesAndEquipsFiveArmorPiercingArrowsAndTheBowIsKeptOnTheNextMenuVisit()
     {
@@ -185,28 +182,34 @@ public class TutorialTests
         Assert.Equal(TutorialManager.Tutorial_Bow_ID, TutorialManager.ActiveTutorialID);
         Assert.False(td.BowList[1].Bought);
 
-        Tap(smith.LeftPanelTopImage, smith.SwitchGUI);
-        Tap(smith.BowItems[1], smith.BowItems[1].OnSelect);
-        Tap(smith.BowInformation.BuyButton.transform, smith.BowInformation.Buy);
-        Tap(smith.LeftPanelTopImage, smith.SwitchGUI);
+        TapPointed(smith.LeftPanelTopImage.gameObject, smith.SwitchGUI);
+        GameHost.Seconds(1);
+        TapPointed(smith.BowItems[1].gameObject, smith.BowItems[1].OnSelect);
+        GameHost.Seconds(1);
+        TapPointed(smith.BowInformation.BuyButton, smith.BowInformation.Buy);
+        GameHost.Seconds(1);
+        TapPointed(smith.LeftPanelTopImage.gameObject, smith.SwitchGUI);
+        GameHost.Seconds(1);
         Assert.True(TutorialManager.Tutorial_Bow_Produce);
         Assert.Equal(string.Format(LanguageManager.Get("tutorial_5_0"), 5), MessageGUI.Instance.Description.text);
         var e = new PointerEventData(EventSystem.current);
         smith.ArrowItems[1].OnPointerDown(e);
         smith.ArrowItems[1].OnPointerUp(e);
         GameHost.Seconds(1);
-        Tap(smith.SpeedUpButtonNode.transform, smith.OnSpeedUp);
-        Tap(smith.SlotItems[1], () => smith.SlotItems[1].OnPointerClick(e));
+        TapPointed(smith.SpeedUpButtonNode, smith.OnSpeedUp);
+        GameHost.Seconds(1);
+        TapPointed(smith.SlotItems[1].gameObject, () => smith.SlotItems[1].OnPointerClick(e));
+        GameHost.Seconds(1);
         EquipmentGUI.Instance.SlotItems[0].OnPointerClick(e);
         GameHost.Seconds(1);
-        Tap(MenuGUI.Instance.NextButton.transform, MenuGUI.Instance.OnStartGame);
+        TapPointed(MenuGUI.Instance.NextButton, MenuGUI.Instance.OnStartGame);
         GameHost.Loaded();
 
         Assert.True(TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Bow_ID));
         Assert.Equal(TutorialManager.Tutorial_ArmorPiercing_ID, TutorialControl.AdditionalTutorial);
         CommonButtonActions.OnMenuButton();
         GameHost.Loaded();
-        MainMenuTests.MainMenuScene();
+        MainMenuTests.MainMenuScene(); // the next menu visit
         GameHost.ForgetSaves();
         td = TinyData.Instance;
         Assert.True(td.BowList[1].Bought && td.BowList[1].Equipped);
@@ -224,7 +227,7 @@ public class TutorialTests
         var message = MessageGUI.Instance;
         Assert.Equal(LanguageManager.Get(Arrows.Instance.ArrowInfos[1].TutorialMessage.Key), message.Description.text);
 
-        message.InputButton.OnPointerClick(new PointerEventData(EventSystem.current));
+        message.InputButton.onClick.Invoke();
         Assert.Equal(-1, TutorialManager.ActiveTutorialID);
         GameHost.ForgetSaves();
         Assert.True(TinyData.IsTutorialCompleted(25));
