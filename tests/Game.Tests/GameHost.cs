@@ -21,10 +21,11 @@ public static class GameHost
     /// </summary>
     public static void Boot()
     {
-        GameControl.GameArrows.Clear(); // a new process has mapped no arrows and runs no tutorial yet
+        GameControl.GameArrows.Clear(); // a new process has mapped no arrows, runs no tutorial yet and opens the menu at the characters
         TutorialManager.ActiveTutorialID = -1;
         TutorialManager.DisableAutoContinue = false;
         TutorialControl.AdditionalTutorial = 0;
+        MainMenuControl.FirstScreenSmith = false;
         Player.Reset();
         GameManager.s_isLoadingLevel = false;
         if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
