@@ -305,4 +305,89 @@ public class TutorialTests
         Assert.True(TinyData.IsTutorialCompleted(1));
         GameHost.AssertNoErrorLogged();
     }
+
+
+    /// <summary>
+    /// After the first tutorials, wins day 2 with the level up that enables arrow 1, taps the victory
+    /// screen's smith button that the finger points at and builds the main menu scene that it loads.
+    /// </summary>
+    static TinyData LevelUpAndTapTheSmith(bool bowTutorialDone)
+    {
+        var td = SaveTests.BootWithNewSave();
+        foreach (int id in bowTutorialDone ? new[] { 0, 1, 2, 5 } : new[] { 0, 1, 2 }) TinyData.MarkTutorialCompleted(id);
+        td.XP = TinyData.TotalXPForLevel(Arrows.Instance.ArrowInfos[1].LevelRequirement - 1) - 1;
+        GameControl.CurrentStat = LevelStat.GetNew;
+        ProgressTests.PlayedDay(td, 1);
+        TinyData.Win(GameControl.CurrentLevel, 3);
+        VictoryGUI.Show();
+        GameHost.Seconds(18);
+        LevelUpGUI.Instance.OnHideButton();
+        GameHost.Seconds(7);
+        TapPointed(VictoryGUI.Instance.SmithButton, VictoryGUI.Instance.OnSmithButton);
+        GameHost.Loaded();
+        MainMenuTests.MainMenuScene();
+        GameHost.Seconds(2);
+        return td;
+    }
+
+    [Fact]
+    public void TheBowTutorialBuysTheSecondBowMakesAndEquipsFiveArmorPiercingArrowsAndTheBowIsKeptOnTheNextMenuVisit()
+    {
+        var td = LevelUpAndTapTheSmith(false);
+        var smith = SmithGUI.Instance;
+        Assert.True(smith.IsActive);
+        Assert.Equal(TutorialManager.Tutorial_Bow_ID, TutorialManager.ActiveTutorialID);
+        Assert.False(td.BowList[1].Bought);
+
+        TapPointed(smith.LeftPanelTopImage.gameObject, smith.SwitchGUI);
+        GameHost.Seconds(1);
+        TapPointed(smith.BowItems[1].gameObject, smith.BowItems[1].OnSelect);
+        GameHost.Seconds(1);
+        TapPointed(smith.BowInformation.BuyButton, smith.BowInformation.Buy);
+        GameHost.Seconds(1);
+        TapPointed(smith.LeftPanelTopImage.gameObject, smith.SwitchGUI);
+        GameHost.Seconds(1);
+        Assert.True(TutorialManager.Tutorial_Bow_Produce);
+        Assert.Equal(string.Format(LanguageManager.Get("tutorial_5_0"), 5), MessageGUI.Instance.Description.text);
+        var e = new PointerEventData(EventSystem.current);
+        smith.ArrowItems[1].OnPointerDown(e);
+        smith.ArrowItems[1].OnPointerUp(e);
+        GameHost.Seconds(1);
+        TapPointed(smith.SpeedUpButtonNode, smith.OnSpeedUp);
+        GameHost.Seconds(1);
+        TapPointed(smith.SlotItems[1].gameObject, () => smith.SlotItems[1].OnPointerClick(e));
+        GameHost.Seconds(1);
+        EquipmentGUI.Instance.SlotItems[0].OnPointerClick(e);
+        GameHost.Seconds(1);
+        TapPointed(MenuGUI.Instance.NextButton, MenuGUI.Instance.OnStartGame);
+        GameHost.Loaded();
+
+        Assert.True(TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Bow_ID));
+        Assert.Equal(TutorialManager.Tutorial_ArmorPiercing_ID, TutorialControl.AdditionalTutorial);
+        CommonButtonActions.OnMenuButton();
+        GameHost.Loaded();
+        MainMenuTests.MainMenuScene(); // the next menu visit
+        GameHost.ForgetSaves();
+        td = TinyData.Instance;
+        Assert.True(td.BowList[1].Bought && td.BowList[1].Equipped);
+        Assert.Equal(1, td.SelectedArrows[0]);
+        Assert.Equal(5, td.Arrows[1].Quantity);
+        GameHost.AssertNoErrorLogged();
+    }
+
+    [Fact]
+    public void AfterALevelUpTheNewArrowTutorialShowsTheArrowsMessageAtTheSmithAndEnds()
+    {
+        LevelUpAndTapTheSmith(true);
+        Assert.True(SmithGUI.Instance.IsActive);
+        Assert.Equal(25, TutorialManager.ActiveTutorialID);
+        var message = MessageGUI.Instance;
+        Assert.Equal(LanguageManager.Get(Arrows.Instance.ArrowInfos[1].TutorialMessage.Key), message.Description.text);
+
+        message.InputButton.onClick.Invoke();
+        Assert.Equal(-1, TutorialManager.ActiveTutorialID);
+        GameHost.ForgetSaves();
+        Assert.True(TinyData.IsTutorialCompleted(25));
+        GameHost.AssertNoErrorLogged();
+    }
 }
