@@ -108,6 +108,8 @@ public class LevelTests
             g.Pulsing = FromScene<UIAlphaPulsing>(p => p.Target = new GameObject("Target").AddComponent<UnityEngine.UI.Image>());
             g.TarAbility = FromScene<SpecialSlotItemGUI>("Image", "PlusSign", "Circle", "OnClickHandler");
             g.SpecialAbility = FromScene<SpecialSlotItemGUI>("Image", "PlusSign", "Circle", "OnClickHandler");
+            g.gameObject.AddComponent<Canvas>(); // the screen's canvas, which holds its arrow slots
+            foreach (var button in g.ArrowButtons) button.transform.SetParent(g.transform);
         }, "ArrowSprites", "ArrowSpritesSelection", "ArrowQuantities", "ArrowQuantityBackgrounds", "ArrowButtons", "ArrowPulseScripts",
             "BuyIcons", "WarningText", "IngameRewardRT");
         return control;

@@ -390,4 +390,26 @@ public class TutorialTests
         Assert.True(TinyData.IsTutorialCompleted(25));
         GameHost.AssertNoErrorLogged();
     }
+
+    [Fact]
+    public void TheArmourPiercingTutorialPointsAtItsSlotThenAimsAtAWarriorsHeadAndEnds()
+    {
+        var td = SaveTests.BootWithNewSave();
+        TinyData.MarkTutorialCompleted(1);
+        td.BowList[0].Equipped = false;
+        td.BowList[1].Bought = td.BowList[1].Equipped = true; // as tutorial 5 leaves the player: bow 1, five armour-piercing arrows in slot 0
+        td.Arrows[1].Quantity = 5;
+        td.SelectedArrows[0] = 1;
+        TutorialControl.AdditionalTutorial = TutorialManager.Tutorial_ArmorPiercing_ID; // as tutorial 5's last step sets it
+        LevelTests.LevelScene();
+        var message = MessageGUI.Instance;
+        for (int i = 0; i < 600 && !message.InputPanel.activeSelf; i++) GameHost.Frames(1);
+        message.InputButton.onClick.Invoke();
+        GameHost.Seconds(1);
+        TapPointed(IngameGUI.Instance.ArrowButtons[1].gameObject);
+        ShootAsTheHintAsks();
+        GameHost.Seconds(3);
+        Assert.True(TinyData.IsTutorialCompleted(TutorialManager.Tutorial_ArmorPiercing_ID));
+        GameHost.AssertNoErrorLogged();
+    }
 }
