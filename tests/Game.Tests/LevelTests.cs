@@ -106,10 +106,11 @@ public class LevelTests
         FromScene<IngameGUI>(g =>
         {
             g.Pulsing = FromScene<UIAlphaPulsing>(p => p.Target = new GameObject("Target").AddComponent<UnityEngine.UI.Image>());
-            g.TarAbility = FromScene<SpecialSlotItemGUI>("Image", "PlusSign", "Circle", "OnClickHandler");
-            g.SpecialAbility = FromScene<SpecialSlotItemGUI>("Image", "PlusSign", "Circle", "OnClickHandler");
+            g.TarAbility = FromScene<SpecialSlotItemGUI>(a => a.gameObject.AddComponent<RectTransform>(), "Image", "PlusSign", "Circle", "OnClickHandler");
+            g.SpecialAbility = FromScene<SpecialSlotItemGUI>(a => a.gameObject.AddComponent<RectTransform>(), "Image", "PlusSign", "Circle", "OnClickHandler");
             g.gameObject.AddComponent<Canvas>(); // the screen's canvas, which holds its arrow slots
             foreach (var button in g.ArrowButtons) button.transform.SetParent(g.transform);
+            foreach (var slot in new[] { g.TarAbility, g.SpecialAbility }) slot.OnClickHandler.transform.SetParent(slot.transform.parent = g.transform);
         }, "ArrowSprites", "ArrowSpritesSelection", "ArrowQuantities", "ArrowQuantityBackgrounds", "ArrowButtons", "ArrowPulseScripts",
             "BuyIcons", "WarningText", "IngameRewardRT");
         return control;

@@ -412,4 +412,29 @@ public class TutorialTests
         Assert.True(TinyData.IsTutorialCompleted(TutorialManager.Tutorial_ArmorPiercing_ID));
         GameHost.AssertNoErrorLogged();
     }
+
+    [Fact]
+    public void TheTarTutorialPointsTwiceAtTheTarSlotThenAtTheRechargesBuyButtonAndTheDayGoesOn()
+    {
+        var td = SaveTests.BootWithNewSave();
+        while (td.CompletedLevels.Count < 2) td.CompletedLevels.Add(new CompletedLevel());
+        td.SelectedLevel = 2; // day 3, whose tutorial is the tar's
+        foreach (int seen in new[] { 0, 1, 2 }) TinyData.MarkTutorialCompleted(seen);
+        LevelTests.LevelScene();
+        var message = MessageGUI.Instance;
+        for (int i = 0; i < 900 && !message.InputPanel.activeSelf; i++) GameHost.Frames(1);
+        message.InputButton.onClick.Invoke();
+        var slot = IngameGUI.Instance.TarAbility.OnClickHandler.gameObject;
+        for (int step = 0; step < 2; step++)
+        {
+            GameHost.Seconds(step == 0 ? 3 : 4);
+            TapPointed(slot);
+        }
+        GameHost.Seconds(1);
+        TapPointed(PurchaseGUI.Instance.BuyButton, PurchaseGUI.Instance.OnBuyButton);
+        GameHost.Seconds(2);
+        Assert.True(TinyData.IsTutorialCompleted(3));
+        Assert.True(ArrowSpawner.Instance.CanShoot);
+        GameHost.AssertNoErrorLogged();
+    }
 }
