@@ -265,12 +265,12 @@ public class TutorialTests
     }
 
     /// <summary>
-    /// Waits for the first tutorial's message to ask for a tap, checks its English text and taps it away.
+    /// Waits for an in-level tutorial's message (the first tutorial's by default) to ask for a tap, checks its English text and taps it away.
     /// </summary>
-    static void CloseMessage(int index)
+    static void CloseMessage(int index, int tutorial = 1)
     {
         var message = MessageGUI.Instance;
-        var text = Tutorials.GetCachedInfo(1).Messages[index].Text;
+        var text = Tutorials.GetCachedInfo(tutorial).Messages[index].Text;
         for (int i = 0; i < 1200 && !(message.InputPanel.activeSelf && message.Description.text == text.Value); i++) GameHost.Frames(1);
         Assert.NotEqual(text.Key, message.Description.text);
         message.InputButton.onClick.Invoke();
@@ -402,9 +402,7 @@ public class TutorialTests
         td.SelectedArrows[0] = 1;
         TutorialControl.AdditionalTutorial = TutorialManager.Tutorial_ArmorPiercing_ID; // as tutorial 5's last step sets it
         LevelTests.LevelScene();
-        var message = MessageGUI.Instance;
-        for (int i = 0; i < 600 && !message.InputPanel.activeSelf; i++) GameHost.Frames(1);
-        message.InputButton.onClick.Invoke();
+        CloseMessage(0, TutorialManager.Tutorial_ArmorPiercing_ID);
         GameHost.Seconds(1);
         TapPointed(IngameGUI.Instance.ArrowButtons[1].gameObject);
         ShootAsTheHintAsks();
@@ -421,17 +419,14 @@ public class TutorialTests
         td.SelectedLevel = 2; // day 3, whose tutorial is the tar's
         foreach (int seen in new[] { 0, 1, 2 }) TinyData.MarkTutorialCompleted(seen);
         LevelTests.LevelScene();
-        var message = MessageGUI.Instance;
-        for (int i = 0; i < 900 && !message.InputPanel.activeSelf; i++) GameHost.Frames(1);
-        message.InputButton.onClick.Invoke();
+        CloseMessage(0, 3);
         var slot = IngameGUI.Instance.TarAbility.OnClickHandler.gameObject;
-        for (int step = 0; step < 2; step++)
+        for (int step = 0; step < 3; step++)
         {
-            GameHost.Seconds(step == 0 ? 3 : 4);
-            TapPointed(slot);
+            GameHost.WaitFor(() => TutorialManager.CurrentStep == step && FingerHintGUI.Instance.Group.alpha >= 1);
+            if (step < 2) TapPointed(slot);
+            else TapPointed(PurchaseGUI.Instance.BuyButton, PurchaseGUI.Instance.OnBuyButton);
         }
-        GameHost.Seconds(1);
-        TapPointed(PurchaseGUI.Instance.BuyButton, PurchaseGUI.Instance.OnBuyButton);
         GameHost.Seconds(2);
         Assert.True(TinyData.IsTutorialCompleted(3));
         Assert.True(ArrowSpawner.Instance.CanShoot);
