@@ -551,7 +551,7 @@ public class SmithGUI : FadeableGUI<SmithGUI>
     #endregion
 
 
-    [System.NonSerialized, HierarchyResolve] public GameObject SurpriseBox;
+    [HierarchyResolve] public GameObject SurpriseBox;
 
     public Transform StoreLimitPanel;
 
