@@ -26,6 +26,7 @@ public static class GameHost
         TutorialManager.DisableAutoContinue = false;
         TutorialControl.AdditionalTutorial = 0;
         MainMenuControl.FirstScreenSmith = false;
+        ScriptableObjectBase<Shooters>.instance = null; // nor used an ability, whose cooldown the loaded asset keeps
         Player.Reset();
         GameManager.s_isLoadingLevel = false;
         if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
