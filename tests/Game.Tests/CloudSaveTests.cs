@@ -78,7 +78,7 @@ public class CloudSaveTests : IDisposable
     }
 
     [Fact]
-    public void FetchReplacesServerSideSettingsWithTheServersNewerVersion()
+    public void ALevelLoadReplacesServerSideSettingsWithTheServersNewerVersion()
     {
         var served = BasicSingleton<ProtobufSerializer>.Instance.DeserializeObject<TinySettings>(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "TinySettings_proto.bytes")));
         served.m_Version += 1;
@@ -88,9 +88,10 @@ public class CloudSaveTests : IDisposable
 
         GameHost.Boot();
         GameHost.Frames(3);
-        ProtoLoader<TinySettings>.Instance.Fetch();
+        GameManager.LoadLevel("Main_menu");
 
-        GameHost.WaitFor(() => ProtoLoader<TinySettings>.Instance.StartGoldAndroid == 4321);
+        GameHost.Loaded();
+        Assert.Equal(4321, ProtoLoader<TinySettings>.Instance.StartGoldAndroid);
         Assert.Equal(served.m_Version, ProtoLoader<TinySettings>.Instance.Version);
         Assert.Equal(new byte[] { 0x64, 0x65 }, server.Requests.Select(r => r.Key).Where(k => k >= 0x64).ToArray());
     }

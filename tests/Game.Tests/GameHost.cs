@@ -29,6 +29,8 @@ public static class GameHost
         if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
         Player.PersistentDataPath = SaveFolder;
         ForgetSaves();
+        ProtoLoader<TinySettings>.RecacheInstance(); // a new process reads its settings afresh and has fetched none
+        LoadingHandlerGenerated.IPreloadSingletons[0] = ProtoLoader<TinySettings>.Instance;
         LoadingHandler.Interface = null; // a new process has not met a loading scene's mask yet
         Log.Clear();
         Application.logMessageReceived += (condition, stackTrace, type) => Log.Add(type + ": " + condition);

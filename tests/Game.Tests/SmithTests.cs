@@ -87,28 +87,21 @@ public class SmithTests
         TinyData.MarkTutorialCompleted(5);
         TinyData.Instance.ChestPriorty[0] = 0;
         ProtoLoader<TinySettings>.Instance.RewardedChestPercentage = 100;
-        try
-        {
-            var gui = OpenSmith();
-            Assert.True(gui.SurpriseBox.activeSelf);
-            Assert.Equal("0/" + Smith.MaxQuantityBasedOnLevel, gui.StoreLimitQuantity.text);
+        var gui = OpenSmith();
+        Assert.True(gui.SurpriseBox.activeSelf);
+        Assert.Equal("0/" + Smith.MaxQuantityBasedOnLevel, gui.StoreLimitQuantity.text);
 
-            gui.OnSurpriseBoxClick();
-            Assert.False(gui.SurpriseBox.activeSelf);
-            var chest = RewardGUI.Instance;
-            Assert.Equal(Vector3.one, chest.transform.localScale);
-            Assert.Same(TinySettings.Instance.RewardItems[1], RewardGUI.CurrentReward);
-            int gems = TinyData.Instance.Premium;
-            chest.OnMiddleButton();
-            chest.OnMiddleButton();
-            GameHost.Seconds(3);
-            Assert.Equal(gems + RewardGUI.CurrentReward.RewardInt, TinyData.Instance.Premium);
-            GameHost.AssertNoErrorLogged();
-        }
-        finally
-        {
-            ProtoLoader<TinySettings>.RecacheInstance();
-        }
+        gui.OnSurpriseBoxClick();
+        Assert.False(gui.SurpriseBox.activeSelf);
+        var chest = RewardGUI.Instance;
+        Assert.Equal(Vector3.one, chest.transform.localScale);
+        Assert.Same(TinySettings.Instance.RewardItems[1], RewardGUI.CurrentReward);
+        int gems = TinyData.Instance.Premium;
+        chest.OnMiddleButton();
+        chest.OnMiddleButton();
+        GameHost.Seconds(3);
+        Assert.Equal(gems + RewardGUI.CurrentReward.RewardInt, TinyData.Instance.Premium);
+        GameHost.AssertNoErrorLogged();
     }
 
     [Fact]

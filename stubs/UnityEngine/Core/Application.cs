@@ -27,7 +27,7 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static int targetFrameRate { set { } }
         public static string bundleIdentifier { get { return "com.example.game"; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }
 

@@ -3,6 +3,7 @@ namespace UnityEngine
 {
     public enum NetworkReachability
     {
-        NotReachable = 0
+        NotReachable = 0,
+        ReachableViaLocalAreaNetwork = 2
     }
 }
