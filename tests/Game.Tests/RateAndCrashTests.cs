@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using RalroRo;
 using UnityEngine;
@@ -17,30 +16,31 @@ public class RateAndCrashTests
     }
 
     [Fact]
-    public void RatingDialogShowsAtTheSixthEventAndCancelAsksAgainLater()
+    public void RatingDialogOpensAtTheSixthEventRemindMeLaterAsksAgainLaterAndRatingSilencesItForThisBuild()
     {
         Forget(typeof(RateHelper));
         GameHost.Boot();
         GameHost.Frames(3);
-        var shown = new List<bool>();
 
-        for (int i = 0; i < 7; i++) RateHelper.TryToFire(b => shown.Add(b));
-
-        Assert.Equal(new[] { false, false, false, false, false, true, false }, shown);
-        Assert.Single(GameHost.Log, "Log: NativeDialogResult.Cancel");
-        Assert.Equal(2, RateHelper.Instance.CurrentEventCount);
-        var saved = ProtobufSerializerV2.Instance.DeserializeObject<RateHelper>(System.IO.File.ReadAllBytes(StorageManager.GetFileName(typeof(RateHelper))));
-        Assert.Equal(2, saved.CurrentEventCount);
+        for (int i = 0; i < 5; i++) RateHelper.TryToFire();
+        Assert.False(NativeDialogManager.IsOpen);
+        RateHelper.TryToFire();
+        Assert.True(NativeDialogManager.IsOpen);
+        NativeDialogManager.Answer(NativeDialogResult.Button3); // "Remind me later"
+        Assert.Equal(0, RateHelper.Instance.CurrentEventCount);
+        RateHelper.TryToFire();
         RateHelper.Init();
         Assert.Equal(0, RateHelper.Instance.CurrentEventCount);
 
-        RateHelper.Instance.RatedVersion = ComponentSettings.Instance.AppBuild.ToString();
-        RateHelper.Instance.CurrentEventCount = 10;
-        RateHelper.TryToFire(b => shown.Add(b));
+        for (int i = 0; i < 6; i++) RateHelper.TryToFire();
+        NativeDialogManager.Answer(NativeDialogResult.Button1); // "Rate it now"
+        for (int i = 0; i < 6; i++) RateHelper.TryToFire();
         RateHelper.Init();
-        Assert.False(shown[7]);
-        Assert.Equal(11, RateHelper.Instance.CurrentEventCount);
-        Assert.Single(GameHost.Log, "Log: NativeDialogResult.Cancel");
+        Assert.False(NativeDialogManager.IsOpen);
+        Assert.Equal(12, RateHelper.Instance.CurrentEventCount);
+        var saved = ProtobufSerializerV2.Instance.DeserializeObject<RateHelper>(System.IO.File.ReadAllBytes(StorageManager.GetFileName(typeof(RateHelper))));
+        Assert.Equal(ComponentSettings.Instance.AppBuild.ToString(), saved.RatedVersion);
+        Assert.Equal(12, saved.CurrentEventCount);
     }
 
     [Fact]
