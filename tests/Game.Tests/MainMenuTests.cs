@@ -19,24 +19,8 @@ public class MainMenuTests
     }
 
     /// <summary>
-    /// The main menu scene's camera and the blur that its screens start.
-    /// </summary>
-    internal static void CameraAndBlur()
-    {
-        LevelTests.FromScene<MenuCamera>(c =>
-        {
-            c.CameraTransforms = new[] { new GameObject("CharactersCameraPosition").transform, new GameObject("BlackSmithCameraPosition").transform };
-            c.LookAtTransforms = new[] { new GameObject("CharactersLookAt").transform, new GameObject("BlackSmithLookAt").transform };
-            c.TreeMotionRenderer = new GameObject("TreeMotion").AddComponent<Renderer>();
-            c.TreeMotionRenderer.sharedMaterial = new Material((Shader)null);
-            c.TreeMotionScroller = c.TreeMotionRenderer.gameObject.AddComponent<OffsetScroller>();
-            c.TreeMotionScroller.Renderer = c.TreeMotionRenderer;
-        }, "ParallaxScript");
-        LevelTests.FromScene<PostEffectManager>(p => p.PanelSettings = new PostEffectSetting(), "SourceCameras", "RenderCamera", "BackgroundTextures", "CanvasGO");
-    }
-
-    /// <summary>
-    /// Builds the main menu scene's own objects as its load would; MainMenuControl awakes last.
+    /// Builds the main menu scene's own objects as its load would; MainMenuControl awakes before the camera, which
+    /// looks at the screen that the control chose (MainMenuControl.FirstScreenSmith).
     /// </summary>
     internal static MainMenuWorldGUI MainMenuScene()
     {
@@ -50,9 +34,18 @@ public class MainMenuTests
             "AdditionalImageObject", "AdditionalImage", "Fill", "MessageText", "Herp");
         LevelTests.FromScene<BillboardManager>();
         LevelTests.FromScene<MainMenuAnimationController>("ManAnimation", "DwarfAnimation", "ManBows", "DwarfBows", "ElfBows");
-        CameraAndBlur();
+        LevelTests.FromScene<PostEffectManager>(p => p.PanelSettings = new PostEffectSetting(), "SourceCameras", "RenderCamera", "BackgroundTextures", "CanvasGO");
         MenuScreens();
         LevelTests.FromScene<MainMenuControl>();
+        LevelTests.FromScene<MenuCamera>(c =>
+        {
+            c.CameraTransforms = new[] { new GameObject("CharactersCameraPosition").transform, new GameObject("BlackSmithCameraPosition").transform };
+            c.LookAtTransforms = new[] { new GameObject("CharactersLookAt").transform, new GameObject("BlackSmithLookAt").transform };
+            c.TreeMotionRenderer = new GameObject("TreeMotion").AddComponent<Renderer>();
+            c.TreeMotionRenderer.sharedMaterial = new Material((Shader)null);
+            c.TreeMotionScroller = c.TreeMotionRenderer.gameObject.AddComponent<OffsetScroller>();
+            c.TreeMotionScroller.Renderer = c.TreeMotionRenderer;
+        }, "ParallaxScript");
         return world;
     }
 

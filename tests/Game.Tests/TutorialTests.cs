@@ -376,6 +376,22 @@ public class TutorialTests
     }
 
     [Fact]
+    public void AMenuVisitWithTheBowTutorialDueTurnsToTheSmithAndPointsAtItsBows()
+    {
+        var td = SaveTests.BootWithNewSave();
+        foreach (int id in new[] { 0, 1, 2 }) TinyData.MarkTutorialCompleted(id);
+        td.XP = TinyData.TotalXPForLevel(Arrows.Instance.ArrowInfos[1].LevelRequirement);
+        td.BowList[1].Bought = true;
+        MainMenuTests.MainMenuScene();
+        GameHost.Seconds(2);
+        Assert.False(td.BowList[1].Bought); // taken back until the tutorial buys it
+        Assert.True(SmithGUI.Instance.IsActive);
+        Assert.Equal(1, TutorialManager.CurrentStep);
+        TapPointed(SmithGUI.Instance.LeftPanelTopImage.gameObject, SmithGUI.Instance.SwitchGUI);
+        GameHost.AssertNoErrorLogged();
+    }
+
+    [Fact]
     public void AfterALevelUpTheNewArrowTutorialShowsTheArrowsMessageAtTheSmithAndEnds()
     {
         LevelUpAndTapTheSmith(true);
