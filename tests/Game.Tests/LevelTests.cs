@@ -110,7 +110,11 @@ public class LevelTests
             g.SpecialAbility = FromScene<SpecialSlotItemGUI>(a => a.gameObject.AddComponent<RectTransform>(), "Image", "PlusSign", "Circle", "OnClickHandler");
             g.gameObject.AddComponent<Canvas>(); // the screen's canvas, which holds its arrow slots
             foreach (var button in g.ArrowButtons) button.transform.SetParent(g.transform);
-            foreach (var slot in new[] { g.TarAbility, g.SpecialAbility }) slot.OnClickHandler.transform.SetParent(slot.transform.parent = g.transform);
+            foreach (var slot in new[] { g.TarAbility, g.SpecialAbility })
+            {
+                slot.transform.SetParent(g.transform);
+                slot.OnClickHandler.transform.SetParent(slot.transform);
+            }
         }, "ArrowSprites", "ArrowSpritesSelection", "ArrowQuantities", "ArrowQuantityBackgrounds", "ArrowButtons", "ArrowPulseScripts",
             "BuyIcons", "WarningText", "IngameRewardRT");
         return control;

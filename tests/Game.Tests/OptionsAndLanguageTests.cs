@@ -53,11 +53,15 @@ public class OptionsAndLanguageTests
         Assert.Equal(new string[0], keys.FindAll(k => k.Key != "" && k.Value == k.Key).ConvertAll(k => k.Key));
     }
 
+    /// <summary>
+    /// Collects the language keys in a loaded asset's fields, its lists and nested classes (not in other assets it names).
+    /// </summary>
     static void KeysIn(object data, List<LanguageKey> keys, bool asset = false)
     {
+        if (data == null || data is string || (data is Object && !asset)) return;
         if (data is LanguageKey key) keys.Add(key);
-        else if (data is IEnumerable list && !(data is string)) foreach (object item in list) KeysIn(item, keys);
-        else if (data != null && (asset || !(data is Object)) && data.GetType().IsClass && !(data is string))
+        else if (data is IEnumerable list) foreach (object item in list) KeysIn(item, keys);
+        else if (data.GetType().IsClass)
             foreach (var field in data.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) KeysIn(field.GetValue(data), keys);
     }
 
