@@ -37,6 +37,9 @@ namespace ActionManagment
 		/// </summary>
 		public override void Cancel()
 		{
+			if (!Active)
+				return;
+			Version++;
 			Active = false;
 			worker.OnJobFinish();
 		}
