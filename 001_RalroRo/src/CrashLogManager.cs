@@ -18,6 +18,7 @@ public class CrashLogDummyClient : ICrashLogFactory
 public static class CrashLogManager
 {
     static bool quitting;
+    static bool lastSendFailed;
     readonly static CrashLogDummyClient factory = new CrashLogDummyClient();
 
     [RuntimeInitializeOnLoadMethod]
@@ -78,9 +79,9 @@ public static class CrashLogManager
             string url = $"https://a:b@perf-events.cloud.unity3d.com/api/projects/{ComponentSettings.Instance.CrashReportId}/crash_log";
             CoroutineHandler.Instance.StartCoroutine(Sendcoroutine(url, message, headers, () =>
             {
-                // Once sending completes, the stored message is cleared so it is not sent a second
-                // time.
-                LogManagerData.Instance.PreviousMessage = null;
+                // Once sending succeeds, the stored message is cleared so it is not sent a second
+                // time; if sending failed, it is stored so init can retry it on the next launch.
+                LogManagerData.Instance.PreviousMessage = lastSendFailed ? message : null;
                 LogManagerData.Save();
                 if (crashAfter)
                 {
@@ -125,6 +126,7 @@ public static class CrashLogManager
         using (WWW www = new WWW(url, body, headers))
         {
             yield return www;
+            lastSendFailed = !string.IsNullOrEmpty(www.error);
             OnFinish();
         }
     }
