@@ -371,6 +371,7 @@ public class DescriptionGUIBase<T> : RalroRoSingleton<T>, IPointerClickHandler w
 		{
 			StopCoroutine(CurrentCoroutine);
 		}
+		hiding = false;
 		CurrentCoroutine = StartCoroutine(Show(dType));
 	}
 
