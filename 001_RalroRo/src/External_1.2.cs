@@ -268,7 +268,7 @@ public class ActionTweenRunner
             tweenInfo.TweenValue(1);
             m_isRunning = false;
             tweenInfo.Finished();
-            if (fromPool)
+            if (fromPool && !m_isRunning)
                 Release(this);
         }
     }
@@ -291,7 +291,7 @@ public class ActionTweenRunner
             tweenInfo.TweenValue(0);
             m_isRunning = false;
             tweenInfo.Finished();
-            if (fromPool)
+            if (fromPool && !m_isRunning)
                 Release(this);
         }
     }
@@ -329,9 +329,13 @@ public class ActionTweenRunner
     /// </summary>
     public void StartTween(ITweenValue info)
     {
-        // Stopping a pooled runner that is still running releases it to the pool before it is
-        // reused here.
-        Stop();
+        // A runner that is still running has its job cancelled here; it is not released to the
+        // pool because it is reused at once.
+        if (isRunning)
+        {
+            token.Cancel();
+            m_isRunning = false;
+        }
 
         if (!info.ValidTarget())
             return;
