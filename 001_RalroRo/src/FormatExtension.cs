@@ -31,7 +31,7 @@ public static class FormatExtension
 
     public static string ToFixedDecimal(this float i, int dec)
     {
-        return string.Format("{{0:D{1}}}", i, dec);
+        return string.Format(string.Format("{{0:F{0}}}", dec), i);
     }
 
     public static string ToFormattedString(this float i)
@@ -42,7 +42,7 @@ public static class FormatExtension
 
     public static string ToCoinFormattedString(this float i)
     {
-        return i == 0 ? i.ToString() : String.Format("{0:###,###}", i);
+        return i == 0 ? i.ToString() : String.Format("{0:#,##0}", i);
     }
 
     public static string ToCurrencyFormattedString(this float i)
@@ -52,26 +52,32 @@ public static class FormatExtension
 
     public static string ToFixedDecimal(this int i, int dec)
     {
-        return string.Format("{{0:D{0}}}", i, dec);
+        return string.Format(string.Format("{{0:D{0}}}", dec), i);
     }
 
     public static string ToFormattedString(this string i)
     {
-        return String.Format("{0:###,###}", i);
+        return String.Format("{0:###,###}", ParseNumber(i));
     }
 
     public static string ToCoinFormattedString(this string i)
     {
-        return i == "0" ? i : String.Format("{0:###,###}", i);
+        return i == "0" ? i : String.Format("{0:#,##0}", ParseNumber(i));
     }
 
     public static string ToCurrencyFormattedString(this string i)
     {
-        return String.Format("{0:C2}", i);
+        return String.Format("{0:C2}", ParseNumber(i));
     }
 
     public static string ToFixedDecimal(this string i, int dec)
     {
-        return string.Format("{{0:D{0}}}", i, dec);
+        return string.Format(string.Format("{{0:F{0}}}", dec), ParseNumber(i));
+    }
+
+    private static object ParseNumber(string i)
+    {
+        decimal d;
+        return decimal.TryParse(i, out d) ? (object)d : i;
     }
 }
