@@ -92,11 +92,12 @@ public static class GameManager
     public static void Pause()
     {
         // Pausing twice is a no-op, so one Resume always undoes any number of Pause calls.
-        if (TimeScaleModifiers.ContainsKey(MODIFIER_PAUSE))
+        if (TimeScaleModifiers.ContainsKey(MODIFIER_PAUSE) && !pauseTweenRunner.isRunning)
         {
             return;
         }
-        TimeScaleModifiers.Add(MODIFIER_PAUSE, 0);
+        pauseTweenRunner.Stop();
+        TimeScaleModifiers[MODIFIER_PAUSE] = 0;
         UpdateTimeScale();
 
         OnPause();
@@ -182,6 +183,11 @@ public static class GameManager
         // The tween is stopped first so a pending fade cannot write the pause key back after the
         // clear.
         pauseTweenRunner.Stop();
+        if (bulletCoroutine != null)
+        {
+            CoroutineHandler.Instance.StopCoroutine(bulletCoroutine);
+            bulletCoroutine = null;
+        }
         Time.timeScale = 1f;
         pausedTimeScale = 1;
         TimeScaleModifiers.Clear();

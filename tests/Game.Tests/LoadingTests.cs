@@ -52,6 +52,22 @@ public class LoadingTests
     }
 
     [Fact]
+    public void PauseDuringAFadingResumeKeepsTheGamePaused()
+    {
+        GameHost.Boot();
+        GameHost.Frames(3);
+        GameManager.SetDefault();
+        GameManager.Pause();
+        GameManager.Resume(1f);
+        GameHost.Seconds(0.5f);
+
+        GameManager.Pause();
+        GameHost.Seconds(1f);
+        Assert.True(GameManager.IsPaused);
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
     public void PauseResumeAndTimeScaleModifiersMultiply()
     {
         GameHost.Boot();
