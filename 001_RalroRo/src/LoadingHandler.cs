@@ -240,8 +240,7 @@ public static class LoadingHandler
     }
 
     /// <summary>
-    /// Here id is a build index, while GetSceneAt takes an index among loaded scenes; the two match
-    /// only when the loaded scenes line up with the build order.
+    /// Here id is a build index, and the loaded scene is looked up by that same build index.
     /// </summary>
     public static IEnumerator LoadingCoroutine(int id, Action onFinish, bool saveContent)
     {
@@ -249,9 +248,9 @@ public static class LoadingHandler
 
         yield return LoadSceneAdditive(id, Interface);
 
-        yield return Preload(SceneManager.GetSceneAt(id), Interface);
+        yield return Preload(SceneManager.GetSceneByBuildIndex(id), Interface);
 
-        ActivateScene(SceneManager.GetSceneAt(id));
+        ActivateScene(SceneManager.GetSceneByBuildIndex(id));
 
         if (Interface != null)
         {
@@ -271,12 +270,12 @@ public static class LoadingHandler
         {
             yield return LoadSceneAdditive(ids[i], Interface);
 
-            yield return Preload(SceneManager.GetSceneAt(ids[i]), Interface);
+            yield return Preload(SceneManager.GetSceneByBuildIndex(ids[i]), Interface);
         }
 
         for (int i = 0; i < ids.Length; i++)
         {
-            ActivateScene(SceneManager.GetSceneAt(ids[i]));
+            ActivateScene(SceneManager.GetSceneByBuildIndex(ids[i]));
         }
 
         if (Interface != null)

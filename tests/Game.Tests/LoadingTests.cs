@@ -33,6 +33,17 @@ public class LoadingTests
     }
 
     [Fact]
+    public void LoadLevelByBuildIndexActivatesTheSceneOfThatIndex()
+    {
+        SaveTests.BootWithNewSave();
+
+        GameManager.LoadLevel(3);
+        GameHost.Loaded();
+
+        Assert.Equal("Main_menu", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void LoadLevelWithAWaitRunsTheActionAndLoadsAfterUnscaledSecondsEvenWhilePaused()
     {
         SaveTests.BootWithNewSave();

@@ -30,6 +30,15 @@ namespace UnityEngine.SceneManagement
             return new Scene(null);
         }
 
+        public static Scene GetSceneByBuildIndex(int buildIndex)
+        {
+            foreach (SceneData d in Engine.s_Scenes)
+            {
+                if (d.buildIndex == buildIndex) return new Scene(d);
+            }
+            return new Scene(null);
+        }
+
         public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName, -1, LoadSceneMode.Single, false); }
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(null, sceneBuildIndex, LoadSceneMode.Single, false); }
 
