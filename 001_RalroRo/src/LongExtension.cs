@@ -50,7 +50,7 @@ public static class LongExtension
                 i = -1;
             }
 
-            if (count >= target)
+            if (count > 0 && count >= target)
             {
                 break;
             }
