@@ -60,7 +60,7 @@ public struct LoopingIndex
     public static int operator -(LoopingIndex li, int i)
     {
         if (i < 0)
-            return li.NextIndex(i);
+            return li.NextIndex(-i);
         return li.PreviousIndex(i);
     }
 
