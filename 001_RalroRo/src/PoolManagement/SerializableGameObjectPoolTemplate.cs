@@ -82,7 +82,7 @@ namespace PoolManagement
 
 			Transform trans = gameObject.gameObject.transform;
 			trans.position = position;
-			trans.localRotation = rotation;
+			trans.rotation = rotation;
 
 			//Hookup interface
 			gameObject.PoolInterface.Reset( gameObject );
@@ -152,7 +152,7 @@ namespace PoolManagement
 			// Runs from the end because each Despawn swaps items toward the back of the array.
 			for( int i = size - 1; i >= 0; i-- )
 			{
-				if( array[i].gameObject.activeInHierarchy )
+				if( ( !safe || array[i].gameObject != null ) && array[i].gameObject.activeInHierarchy )
 				{
 					array[i].Despawn();
 				}
