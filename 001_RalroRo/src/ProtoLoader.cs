@@ -141,10 +141,9 @@ public abstract class ProtoLoader<T> : IPreloadSingleton, IProtoLoader
     private void VersionCheckCallback(NetworkResponse result)
     {
         Debug.Log("VersionCheckCallback: " + result.Success + " " + result.Data);
-        if (result.Success && !string.IsNullOrEmpty(result.Data))
+        int receivedVersion;
+        if (result.Success && !string.IsNullOrEmpty(result.Data) && int.TryParse(result.Data, out receivedVersion))
         {
-            var receivedVersion = Convert.ToInt32(result.Data);
-
             Debug.Log("Current Version: " + Version + " " + receivedVersion);
             if (instance.Version < receivedVersion)
             {

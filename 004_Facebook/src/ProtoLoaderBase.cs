@@ -144,13 +144,10 @@ public abstract class ProtoLoaderBase<T> : IPreloadSingleton where T : ProtoLoad
     private void VersionCheckCallback(WSCallback obj)
     {
         Debug.Log("VersionCheckCallback");
-        // On new version.
-        if (obj.code == WSResponseCodeEnum.Multipart && obj.args.Count > 0)
+        // On new version. A reply that is not a number is treated like a missing one.
+        int version;
+        if (obj.code == WSResponseCodeEnum.Multipart && obj.args.Count > 0 && int.TryParse(obj.args[0].Data, out version))
         {
-            var arg = obj.args[0];
-            // The version reply is parsed as an int. Text that is not a number throws inside this
-            // callback and the finish callback never runs.
-            var version = Convert.ToInt32(arg.Data);
             Debug.Log("Current Version: " + this.Version + " " + version);
             // Only a strictly newer server version triggers a download. An equal or lower version,
             // or a missing reply, just finishes.

@@ -95,4 +95,17 @@ public class CloudSaveTests : IDisposable
         Assert.Equal(served.m_Version, ProtoLoader<TinySettings>.Instance.Version);
         Assert.Equal(new byte[] { 0x64, 0x65 }, server.Requests.Select(r => r.Key).Where(k => k >= 0x64).ToArray());
     }
+
+    [Fact]
+    public void ALevelLoadEndsWithTheLocalSettingsWhenTheServersVersionFileIsNotANumber()
+    {
+        File.WriteAllText(Path.Combine(settingsFolder, "TinySettings_proto_version.txt"), "<html>Not Found</html>");
+
+        GameHost.Boot();
+        GameHost.Frames(3);
+        GameManager.LoadLevel("Main_menu");
+
+        GameHost.Loaded();
+        Assert.Equal(new byte[] { 0x64 }, server.Requests.Select(r => r.Key).Where(k => k >= 0x64).ToArray());
+    }
 }
