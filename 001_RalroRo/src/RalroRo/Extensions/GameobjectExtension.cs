@@ -254,7 +254,7 @@ namespace RalroRo.Extensions
                 throw new Exception("No " + name + "found in parents name. " + go.name);
             return parent.name.Contains(name)
                 ? parent
-                : FindParentWithName(go, parent.transform.parent.gameObject, name);
+                : FindParentWithName(go, parent.transform.parent ? parent.transform.parent.gameObject : null, name);
         }
 
         /// <summary>
