@@ -8,7 +8,7 @@ using UnityEngine;
 public class RalroRoWebClient : WebClient
 {
 	// these two properties are used ONLY with UploadStringAsync function , otherwise both should be false
-	public bool IsDone; // indicates if the request is DONE
+	public volatile bool IsDone; // indicates if the request is DONE
 	public string Response; // response recieved from server when IsDone == true
 
 	//These properties are sometimes needed when we want to download (big)STUFF
@@ -49,7 +49,7 @@ public class RalroRoWebClient : WebClient
 		// Each call adds another handler; reusing one client stacks them, and the client disposes
 		// itself once the upload finishes.
 		UploadStringCompleted += ( object sender, UploadStringCompletedEventArgs args ) => {
-			Response = args.Result;
+			Response = ( args.Error == null && !args.Cancelled ) ? args.Result : null;
 			IsDone = true;
 			Dispose();
 		};
@@ -69,11 +69,10 @@ public class RalroRoWebClient : WebClient
 
 		//Capture web-result as closure, set values so anyone can access it
 		DownloadDataCompleted += ( object sender, DownloadDataCompletedEventArgs e ) => {
-			// IsDone is set before error and data, so a poller may briefly see IsDone with stale
-			// values.
-			IsDone = true;
+			// error and data are set before IsDone, so a poller that sees IsDone also sees them.
 			error = e.Error;
-			data = e.Result;
+			data = ( e.Error == null && !e.Cancelled ) ? e.Result : null;
+			IsDone = true;
 		};
 		DownloadDataAsync( new Uri( address ) );
 	}
