@@ -10,7 +10,7 @@ public static class RaycastHelper
 
         public override string ToString()
         {
-            return "Didhit: " + DidHit + " it was the first? " + FirstHit + " Info: " + Hit.collider.name + " " + Hit.point;
+            return "Didhit: " + DidHit + " it was the first? " + FirstHit + " Info: " + (Hit.collider != null ? Hit.collider.name : "none") + " " + Hit.point;
         }
     }
 
