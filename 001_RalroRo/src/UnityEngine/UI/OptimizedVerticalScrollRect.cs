@@ -199,7 +199,7 @@ namespace UnityEngine.UI
 			// when the content is overscrolled.
 			if (!runner.isRunning && (Mathf.Abs(this.velocity.x) < 300 || !this.horizontalNormalizedPosition.Between(0, 1)))
 			{
-				if (Clipping)
+				if (Clipping && this.Container.Count > 0)
 				{
 					int ind = 0;
 					float elemCenter = 0;
@@ -218,9 +218,8 @@ namespace UnityEngine.UI
 						}
 						elemCenter += this.Container[i].width / 2;
 					}
-					// Pool 0 is passed, yet ScrollToCenter matches by index as well, so the snap
-					// only finds item ind when that item belongs to pool 0.
-					ScrollToCenter(0, ind);
+					// The pool and index of item ind are passed, so ScrollToCenter finds that item.
+					ScrollToCenter(this.Container[ind].poolIndex, this.Container[ind].index);
 				}
 			}
 		}
@@ -466,7 +465,7 @@ namespace UnityEngine.UI
 			// Moves the item's centre to the view's centre; the offset adds up widths even when
 			// the list is vertical.
 			float target = (elemIndex - ViewSize.x / 2) / (this.Size.x - ViewSize.x);
-			float from = this.horizontalNormalizedPosition;
+			float from = this.horizontal ? this.horizontalNormalizedPosition : this.verticalNormalizedPosition;
 			ActionTween.Start(this, ref runner, (p) =>
 		  {
 			  //Not use ScrollSpeed, but time fixed
@@ -564,7 +563,7 @@ namespace UnityEngine.UI
 				}
 				if ((itemX + item.width > leftLine && itemX < rightLine) || item.uiItem != null || pools[item.poolIndex].ForceCalculate)
 				{
-					needToRecalc |= pools[item.poolIndex].NeedElemOnBottom(item, i, itemX, horizontal, false);
+					needToRecalc |= pools[item.poolIndex].NeedElemOnBottom(item, i, itemX, horizontal, all);
 					if (!all && needToRecalc)
 						break;
 				}
