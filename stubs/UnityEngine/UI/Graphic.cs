@@ -8,6 +8,7 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         protected static Material s_DefaultUI = null;
+        private static Mesh s_Mesh;
 
         [SerializeField]
         protected Material m_Material;
@@ -22,6 +23,15 @@ namespace UnityEngine.UI
         protected Graphic()
         {
             useLegacyMeshGeneration = true;
+        }
+
+        protected static Mesh workerMesh
+        {
+            get
+            {
+                if (s_Mesh == null) s_Mesh = new Mesh();
+                return s_Mesh;
+            }
         }
 
         public static Material defaultGraphicMaterial

@@ -155,7 +155,7 @@ namespace UnityEngine.UI
                 // True from a '<' up to the character before the next '>'.
                 flag = ((flag || c2 == '<') && c2 != '>');
 
-                if (c2 == '<')
+                if (c2 == '<' && quadIndex < quads.Count && string.CompareOrdinal(text, i, "<quad", 0, 5) == 0)
                 {
                     // Each '<' is paired with the next quad in the order DrawQuad created them.
                     quads[quadIndex].CharacterPosition = num;
@@ -298,12 +298,12 @@ namespace UnityEngine.UI
                     // marker. For example, 40 visible characters start the space search at index
                     // 35.
                     int num = Mathf.Max(cachedTextGenerator.characterCountVisible - 5, 0);
-                    int num2 = text.LastIndexOf(" ", num, StringComparison.InvariantCultureIgnoreCase);
+                    int num2 = textGeneratorInput.LastIndexOf(" ", num, StringComparison.InvariantCultureIgnoreCase);
 
                     // With no space after index 0 the text is left unclipped.
                     if (num2 > 0)
                     {
-                        textGeneratorInput = text.Substring(0, num2) + " " + clipPattern;
+                        textGeneratorInput = textGeneratorInput.Substring(0, num2) + " " + clipPattern;
                     }
                 }
             }
@@ -333,10 +333,10 @@ namespace UnityEngine.UI
                 // Index of the tag's closing '>' in the processed string.
                 int num = match.Index + match.Length - 1;
                 Quad item = new Quad(sprite, spriteQuadStyle, new IndexRange(num, num));
-                item.UsedFontSize = cachedTextGenerator.GetPreferredHeight("<quad>", currentSettings) * spriteQuadStyle.SizeScalar;
+                item.UsedFontSize = new TextGenerator().GetPreferredHeight("<quad>", currentSettings) * spriteQuadStyle.SizeScalar;
                 quads.Add(item);
 
-                if (matchIndex >= quadRenderersPool.Count)
+                while (matchIndex >= quadRenderersPool.Count)
                 {
                     GameObject gameObject = new GameObject("<quad>", new Type[]
                     {
@@ -359,14 +359,14 @@ namespace UnityEngine.UI
                 rectTransform.localRotation = Quaternion.identity;
                 rectTransform.localScale = Vector3.one;
 
-                if (quads[matchIndex].Renderer)
+                if (item.Renderer)
                 {
-                    quads[matchIndex].Renderer.Clear();
+                    item.Renderer.Clear();
                 }
 
-                quads[matchIndex].Renderer = quadRenderersPool[matchIndex];
-                quads[matchIndex].Renderer.Clear();
-                quads[matchIndex].Renderer.SetMaterial(QuadMaterial, quads[matchIndex].Texture);
+                item.Renderer = quadRenderersPool[matchIndex];
+                item.Renderer.Clear();
+                item.Renderer.SetMaterial(QuadMaterial, item.Texture);
             }
         }
 
@@ -445,6 +445,12 @@ namespace UnityEngine.UI
                 uvPositions[3] = new Vector2(uVRect.min.x, uVRect.min.y);
 
                 quads[i].Vertices.Clear();
+
+                if (quads[i].CharacterPosition < 0)
+                {
+                    continue;
+                }
+
                 quads[i].RectTransform.localScale = new Vector3(num, num, 1f);
 
                 for (int j = 0; j < 4; j++)
@@ -463,7 +469,7 @@ namespace UnityEngine.UI
 
                 // A quad whose vertices lie past the end of the mesh (for example, clipped away)
                 // is blanked instead of drawn.
-                if (characterPosition + 3 > uiVertices.Count)
+                if (characterPosition < 0 || characterPosition + 3 > uiVertices.Count)
                 {
                     quads[k].Clear();
                 }
@@ -484,7 +490,7 @@ namespace UnityEngine.UI
                         vertexHelper2.AddVert(vertices[3].position, c, vertices[3].uv0);
                         vertexHelper2.AddTriangle(0, 1, 2);
                         vertexHelper2.AddTriangle(2, 3, 0);
-                        Mesh mesh = new Mesh();
+                        Mesh mesh = workerMesh;
                         vertexHelper2.FillMesh(mesh);
                         quads[k].Renderer.SetMesh(mesh);
                     }
@@ -514,6 +520,7 @@ namespace UnityEngine.UI
                 Style = style;
                 this.Sprite = sprite;
                 Vertices = new List<UIVertex>();
+                CharacterPosition = -1;
             }
 
             public float UsedFontSize { get; set; }
