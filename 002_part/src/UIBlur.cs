@@ -11,6 +11,7 @@ public class UIBlur : RalroRoSingleton<UIBlur> {
     public RenderTexture renderTexture;
     public Camera Camera;
     private int IterationOffset;
+    private float fadeDuration;
     public Material blurMaterial;
     [Range(0, 10)]
     public float blurSize = 3.0f;
@@ -77,13 +78,15 @@ public class UIBlur : RalroRoSingleton<UIBlur> {
         IterationOffset++;
     }
     public Coroutine FadeIn(float s) {
+        fadeDuration = s;
         return StartCoroutine(FadeInCoroutine());
     }
     private IEnumerator FadeInCoroutine() {
+        float d = fadeDuration;
         BackGround.gameObject.SetActive(true);
         float i = 0.0f;
         while (i < 1.0f) {
-            i += Time.unscaledDeltaTime * 2;
+            i += Time.unscaledDeltaTime / d;
             BackGround.alpha = i;
             yield return null;
         }
@@ -93,12 +96,14 @@ public class UIBlur : RalroRoSingleton<UIBlur> {
         renderTextureOriginal = null;
     }
     public Coroutine FadeOut(float s) {
+        fadeDuration = s;
         return StartCoroutine(FadeOutCoroutine());
     }
     private IEnumerator FadeOutCoroutine() {
+        float d = fadeDuration;
         float i = 1.0f;
         while (i > 0.0f) {
-            i -= Time.unscaledDeltaTime * 2;
+            i -= Time.unscaledDeltaTime / d;
             BackGround.alpha = i;
             yield return null;
         }
