@@ -43,6 +43,8 @@ public class AchievementNotificationGUI : RalroRoSingleton<AchievementNotificati
 
 	private bool isActive;
 
+	private bool hidePending;
+
 	protected Canvas mainCanvas;
 
 	protected Canvas MainCanvas
@@ -84,6 +86,7 @@ public class AchievementNotificationGUI : RalroRoSingleton<AchievementNotificati
 		AchievementGUI.AchievementDescriptionText.text = achievement.Description.Value;
 		AchievementGUI.AchievementRewardText.text = achievement.Reward.ToStringFast();
 		HideToken = ActionManager.CancelableAction(HideAction, this, Duration, true);
+		hidePending = true;
 		Herp.show();
 		isActive = true;
 	}
@@ -98,6 +101,7 @@ public class AchievementNotificationGUI : RalroRoSingleton<AchievementNotificati
 
 	private void Hide()
 	{
+		hidePending = false;
 		Herp.hide();
 		// Scheduled 0.1 seconds before Herp's animation Duration, so the next pop-up is set up
 		// just as the current one finishes hiding.
@@ -118,10 +122,19 @@ public class AchievementNotificationGUI : RalroRoSingleton<AchievementNotificati
 	}
 
 	/// <summary>
-	/// Cancels the pending Hide when the object is disabled. CheckToken is left as it is.
+	/// Cancels the pending Hide when the object is disabled and schedules it again when the object
+	/// is enabled. CheckToken is left as it is.
 	/// </summary>
 	public void OnDisable()
 	{
 		HideToken.Cancel();
+	}
+
+	public void OnEnable()
+	{
+		if (hidePending && !HideToken.isRunning)
+		{
+			HideToken = ActionManager.CancelableAction(HideAction, this, Duration, true);
+		}
 	}
 }

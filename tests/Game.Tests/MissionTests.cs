@@ -162,6 +162,22 @@ public class MissionTests : IDisposable
     }
 
     [Fact]
+    public void APopUpDisabledWhileShowingStillHidesAndTheNextQueuedAchievementShows()
+    {
+        NewGame();
+        var notifier = AchievementNotificationGUI.Instance;
+        AchievementNotificationGUI.Show(new Achievement { ID = "kill_2", Reward = 3, Name = new LanguageKey("kill_2"), Description = new LanguageKey("kill_2_description") });
+        notifier.gameObject.SetActive(false);
+        notifier.gameObject.SetActive(true);
+        AchievementNotificationGUI.Show(new Achievement { ID = "mage_5", Reward = 1, Name = new LanguageKey("mage_5"), Description = new LanguageKey("mage_5_description") });
+
+        GameHost.Seconds(notifier.Duration + notifier.Herp.Duration + 1f);
+
+        Assert.Equal("mage_5", notifier.AchievementGUI.AchievementNameText.text);
+        GameHost.AssertNoErrorLogged();
+    }
+
+    [Fact]
     public void TheAchievementsScreenListsTheAchievementsInView()
     {
         NewGame();
