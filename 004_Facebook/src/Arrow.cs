@@ -131,7 +131,7 @@ public sealed class Arrow : BaseArrow
         debugCurrent = deltaTime;
         debugAngle = Mathf.Lerp(0, 180, debugCurrent) + 90 + RalroRoSingleton<CameraRotator>.Instance.cachedTransform.localRotation.eulerAngles.y;
         debugX = start.x + radius * Mathf.Cos(debugAngle * PiHalf);
-        debugY = start.y + radius * Mathf.Sin(debugAngle * PiHalf);
+        debugY = start.z + radius * Mathf.Sin(debugAngle * PiHalf);
         RalroRoSingleton<CameraRotator>.Instance.MainCamera.transform.position = CurrentRotation * new Vector3(debugX, KillCameraY, debugY);
         RalroRoSingleton<CameraRotator>.Instance.MainCamera.transform.LookAt(start);
     }
