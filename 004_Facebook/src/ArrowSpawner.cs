@@ -141,7 +141,7 @@ public class ArrowSpawner : BaseSingleton<ArrowSpawner> {
 
         BaseY = (CurrentForceByBow + BaseReferenceX) * BaseReferenceYDelta;
 
-        ScreenDPICoefficient = Screen.dpi / 300;
+        ScreenDPICoefficient = Screen.dpi > 0 ? Screen.dpi / 300 : 1f;
     }
 
     private Color selectedColor {
