@@ -775,6 +775,7 @@ public class BaseEnemy : BaseBehaviour, IDespawn, IHit
 
         if (hpGUI != null) {
             HPBarGUI.Despawn(hpGUI);
+            hpGUI = null;
         }
 
         IsAlive = false;
@@ -810,6 +811,7 @@ public class BaseEnemy : BaseBehaviour, IDespawn, IHit
         BaseSingleton<GameControl>.Instance.CalculateWorstPath();
         if (hpGUI != null) {
             HPBarGUI.Despawn(hpGUI);
+            hpGUI = null;
         }
         if (!testMode)
         {

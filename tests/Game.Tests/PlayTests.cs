@@ -65,6 +65,25 @@ public class PlayTests
     }
 
     [Fact]
+    public void AWoundedGoblinThatDiesGivesBackItsHpBarOnceSoEveryWoundedGoblinKeepsItsOwn()
+    {
+        var control = LevelTests.PlayDay(4);
+        for (int path = 0; path < 4; path++) control.SpawnEnemy(new SpawnInfo { EnemyID = 0, PathID = path });
+        GameHost.Seconds(1);
+        var goblins = Object.FindObjectsOfType<BaseEnemy>().Where(g => g.IsAlive).Take(4).ToArray();
+        Assert.Equal(4, goblins.Length);
+
+        goblins[0].Hit(HitTypeEnum.Chest, ArrowType.Normal, 0);
+        goblins[1].Hit(HitTypeEnum.Chest, ArrowType.Normal, 0);
+        goblins[0].Hit(HitTypeEnum.Head, ArrowType.Normal, 0);
+        Assert.False(goblins[0].IsAlive);
+        goblins[2].Hit(HitTypeEnum.Chest, ArrowType.Normal, 0);
+        goblins[3].Hit(HitTypeEnum.Chest, ArrowType.Normal, 0);
+        Assert.All(goblins.Skip(1), g => Assert.Single(HPBarGUI.Instances, b => b.transform.position == g.HPTransform.position + b.Follower.Offset));
+        GameHost.AssertNoErrorLogged();
+    }
+
+    [Fact]
     public void GoblinArchersArrowsLowerTheShootersHpAndAtZeroTheDayIsLost()
     {
         var control = LevelTests.PlayDay(4);
