@@ -36,6 +36,7 @@ public class CorpseFlies : BaseBehaviourPoolable
     {
         Emission.enabled = false;
         sound.Stop(0.5f);
+        sound = null;
     }
 
     public void OnDisable()
