@@ -86,9 +86,11 @@ public static class LevelExtension{
     }
     public static void DeepClone(this Level from, Level to){
         if(from.Pattern != null){to.Pattern = from.Pattern.DeepClone();}
+        else{to.Pattern = null;}
         to.PreTutorial = from.PreTutorial;
         to.PostTutorial = from.PostTutorial;
         if(from.FinishReward != null){to.FinishReward = from.FinishReward.DeepClone();}
+        else{to.FinishReward = null;}
         if(from.StarRewards == null) to.StarRewards = null;
         else{
             var cnt = (from.StarRewards).Count;
@@ -217,6 +219,8 @@ public static class DailyMissionExtension{
             for(var i=0;i<cnt;i++){
                 if(from.Missions[i] != null){
                     to.Missions[i] = from.Missions[i].DeepClone();
+                }else{
+                    to.Missions[i] = null;
                 }
             }
         }
