@@ -289,7 +289,15 @@ public static class FacebookProxy
 			FB.API ("me/friends", HttpMethod.GET, result => {
 				// Expects a data list of dictionaries with id and name keys, read by direct cast
 				// and key lookup.
-				List<object> data = (List<object>)result.ResultDictionary ["data"];
+				object dataValue;
+				if (result.ResultDictionary == null || !result.ResultDictionary.TryGetValue ("data", out dataValue)) {
+					Debug.LogError ("GetFriends: " + (result.Error ?? "No friends data."));
+					if (OnFinish != null) {
+						OnFinish ();
+					}
+					return;
+				}
+				List<object> data = (List<object>)dataValue;
 				Friends = new List<FacebookFriend> ();
 				for (int i = 0, cacheMainCount = data.Count; i < cacheMainCount; i++) {
 					Dictionary<string,object> user = (Dictionary<string, object>)data [i];
@@ -302,13 +310,13 @@ public static class FacebookProxy
 					for (int i = 0, cacheMainCount = Friends.Count; i < cacheMainCount; i++) {
 						// Copied on each iteration so each download callback writes into its own
 						// friend.
-						int index = i;
+						FacebookFriend friend = Friends [i];
 						// OnFinish runs once for every picture response, whether or not it
 						// succeeded, and also once more right after this loop.
-						NetworkController.GET ("https://graph.facebook.com/" + Friends [index].ID + "/picture?type=large", (b, www) => {
+						NetworkController.GET ("https://graph.facebook.com/" + friend.ID + "/picture?type=large", (b, www) => {
 							if (b) {
-								Friends [index].Image = www.texture;
-								Debug.Log (Friends [index].Name + " image done!");
+								friend.Image = www.texture;
+								Debug.Log (friend.Name + " image done!");
 							}
 							if (OnFinish != null) {
 								OnFinish ();
