@@ -48,6 +48,9 @@ public class FingerHintGUI : RalroRoSingleton<FingerHintGUI>
         }
         CurrentCoroutine = Instance.StartCoroutine(Instance.Show());
 
+        if (hasText && text == null) {
+            DescriptionGUI.Close();
+        }
         hasText = text != null;
         if (hasText) {
             DescriptionGUI.OffsetRadius = 0.05f;
