@@ -71,7 +71,7 @@ public class GUIFireWork : RalroRoSingleton<GUIFireWork> {
         Pop(2); 
     }
     void PopWithDelay(int count, float delay) {
-        PopToken = ActionManager.CancelableAction(PopAction, this, delay, true);
+        PopToken = ActionManager.CancelableAction(o => ((GUIFireWork)o).Pop(count), this, delay, true);
     }
 
     public static void PopRandom(int count) {
