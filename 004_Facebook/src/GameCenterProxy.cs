@@ -77,6 +77,7 @@ public static class GameCenterProxy
 		Debug.Log("Trying to authenticate user to GameCenter.");
 
 		var timeoutToken = ActionManager.CancelableAction(() => {
+			s_IsLoggingIn = false;
 			if(OnLoggedIn != null)
 		      OnLoggedIn(false);
 			OnLoggedIn = null;
