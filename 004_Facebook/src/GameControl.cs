@@ -638,6 +638,7 @@ public class GameControl : BaseSingleton<GameControl>
     {
         if (SpawnedEnemyIndex >= SpawnInfos.Count)
         {
+            CurrentStat.EnemiesKilled.Add(enemyId);
             return;
         }
 
@@ -778,12 +779,12 @@ public class GameControl : BaseSingleton<GameControl>
         int index = 0;
         for (int i = 1, length = CurrentEnemies.Count; i < length; i++)
         {
-            if (!CurrentEnemies[index].MarkAsDead && CalculateEnemyThreat(CurrentEnemies[index]) > CalculateEnemyThreat(CurrentEnemies[i]))
+            if (CurrentEnemies[index].MarkAsDead || (!CurrentEnemies[i].MarkAsDead && CalculateEnemyThreat(CurrentEnemies[index]) > CalculateEnemyThreat(CurrentEnemies[i])))
             {
                 index = i;
             }
         }
-        if (index == 0 && CurrentEnemies[index].MarkAsDead)
+        if (CurrentEnemies[index].MarkAsDead)
         {
             return;
         }

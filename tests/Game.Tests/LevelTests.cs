@@ -235,9 +235,8 @@ public class LevelTests
         Assert.Equal(5, td.CompletedLevels.Count);
         Assert.Equal(3, td.CompletedLevels[3].StarCount);
         Assert.Equal("0/" + spawns.Count, EnemiesGUI.Instance.CounterText.text);
-        // OnEnemyKilled records no kill once the last enemy has come out, so never the last one's.
         var killed = td.CompletedLevels[3].LevelStats.Single().EnemiesKilled;
-        Assert.InRange(killed.Count, 1, spawns.Count - 1);
+        Assert.Equal(spawns.Count, killed.Count);
         Assert.All(killed, id => Assert.Contains(spawns, s => s.EnemyID == id));
         GameHost.AssertNoErrorLogged();
     }

@@ -136,4 +136,17 @@ public class PlayTests
         Assert.True(slots.SpecialAbility.Image.IsGray);
         GameHost.AssertNoErrorLogged();
     }
+
+    [Fact]
+    public void WhileTheBallistaFliesAtTheFirstGoblinTheCameraTurnsToAGoblinOnAnotherPath()
+    {
+        var control = LevelTests.PlayDay(2, 3, 6);
+        var goblin = NextGoblin();
+        IngameGUI.Instance.SpecialAbility.OnClickHandler.OnPointerClick(new PointerEventData(EventSystem.current));
+        int path = goblin.PathIndex == 1 ? 3 : 1;
+        control.SpawnEnemy(new SpawnInfo { EnemyID = 0, PathID = path });
+        GameHost.Frames(2);
+        Assert.True(goblin.MarkAsDead);
+        Assert.Equal(path, control.CurrentIndex);
+    }
 }
