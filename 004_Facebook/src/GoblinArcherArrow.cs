@@ -107,7 +107,7 @@ public class GoblinArcherArrow : BaseArrow
 
         currentTime = 0;
         currentTimeNormalized = 0;
-        currentPosition = Vector3.zero;
+        currentPosition = Points[0] - (Points[1] - Points[0]);
         OnUpdateToken = ActionManager.OnUpdate(OnUpdateAction, this, false);
     }
 
