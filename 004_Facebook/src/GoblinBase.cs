@@ -464,7 +464,7 @@ public class GoblinBase : BaseEnemy
 	{
 		Vector3 StartPosition = TerrainInfo.Interpolation(BaseSingleton<GameControl>.Instance.PathList[PathIndex], Mathf.Clamp01(TimeDelta + 0.02f));
 		Vector3 EndPosition = TerrainInfo.Interpolation(BaseSingleton<GameControl>.Instance.PathList[PathIndex], Mathf.Clamp01(TimeDelta - 0.02f));
-		Vector3 ForwardPosition = StartPosition.SetY(0f);
+		Vector3 ForwardPosition = (EndPosition - StartPosition).SetY(0f);
 		Vector3 DifferenceVector = EndPosition - StartPosition;
 		float DifferenceAngle = Vector3.Angle(ForwardPosition, DifferenceVector);
 		Quaternion startRotation = cachedTransform.rotation;
@@ -511,6 +511,7 @@ public class GoblinBase : BaseEnemy
 			Status = StatusEffect.Frozen;
 			EnsureFrozenMaterial();
 			frozenEffectStartSpeed = speed;
+			FrozenEffectEndToken.Cancel();
 			FrozenEffectStartToken = ActionManager.CancelableAction(FrozenEffectStartAction, this, 1f, true);
 		}
 	}
@@ -523,6 +524,7 @@ public class GoblinBase : BaseEnemy
 			EnsureFrozenMaterial();
 			ResetMovement();
 			frozenEffectEndSpeed = speed;
+			FrozenEffectStartToken.Cancel();
 			FrozenEffectEndToken = ActionManager.CancelableAction(FrozenEffectEndAction, this, 1f, true);
 			StartMoveAnim(crossFade: true, queued: false);
 		}
@@ -582,6 +584,7 @@ public class GoblinBase : BaseEnemy
 		{
 			return;
 		}
+		currentName = null;
 		foreach (AnimationState item in AnimationController.cachedAnimation)
 		{
 			AnimationState anim = item;
@@ -611,7 +614,7 @@ public class GoblinBase : BaseEnemy
 	public override bool PositionsSampledAtTimeDelta(float[] times, HitTypeEnum where, out Vector3[] positions)
 	{
 		FillCurrentAnim();
-		if (string.IsNullOrEmpty(currentName) || info == null)
+		if (info == null)
 		{
 			positions = null;
 			return false;
