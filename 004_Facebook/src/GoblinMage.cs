@@ -90,6 +90,9 @@ public sealed class GoblinMage : GoblinBase
         currentDelta = GameControl.CurrentPathways.GoblinMagePoints[pathIndex];
 
         offscreenMovementHandled = true;
+        isShieldActive = false;
+        shieldHPGUI = null;
+        shieldLoop = null;
         isShieldDead = false;
         FirstAttack = true;
     }
