@@ -49,7 +49,7 @@ public class HPBarGUI : RalroRoBehaviour, IPoolEvents {
 		var ret= ObjectPool.SpawnUI<HPBarGUI>("GUI/Menu/HPBar",HPCanvas.transform,hpTransform.position,Quaternion.identity);
 		ret.Follower.FollowTransform = hpTransform;
 		ret.MaxHP = maxHP;
-		ret.currentHP = maxHP;
+		ret.CurrentHP = maxHP;
 		ret.BarImageColor = color;
 		ret.RT.SetAsFirstSibling();
 		Instances.Add(ret);
