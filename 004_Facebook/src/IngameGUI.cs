@@ -96,7 +96,7 @@ public class IngameGUI : RalroRoSingleton<IngameGUI> {
 			BuyIcons[index].SetActive(true);
 		}else {
 			ArrowQuantities[index].text = CurrentQuantity.ToStringFast();
-			ArrowQuantityBackgrounds[index].SetActive(true);
+			ArrowQuantityBackgrounds[index].SetActive(arrow.Quantity <= 9999);
 			BuyIcons[index].SetActive(false);
 		}
 		if(index == 0) {
