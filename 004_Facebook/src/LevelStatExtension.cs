@@ -147,6 +147,10 @@ public static void DeepClone(this LevelStat from, LevelStat to)
 	{
 		to.Refill = RefillStatExtension.DeepClone(from.Refill);
 	}
+	else
+	{
+		to.Refill = null;
+	}
 	if(from.InGameArrowRefills == null)
 	{
 		to.InGameArrowRefills = null;
