@@ -90,6 +90,24 @@ public class LuminanceEffect : BaseSingleton<LuminanceEffect>
 		this.LuminanceFadeDownToken.Cancel();
 	}
 
+	private void OnDestroy()
+	{
+		if (this.GameCamera != null && this.GameCamera.targetTexture == this.CameraRenderTexture)
+		{
+			this.GameCamera.targetTexture = null;
+		}
+		if (this.CameraRenderTexture != null)
+		{
+			this.CameraRenderTexture.Release();
+			global::UnityEngine.Object.Destroy(this.CameraRenderTexture);
+		}
+		if (this.Buffer != null)
+		{
+			this.Buffer.Release();
+			global::UnityEngine.Object.Destroy(this.Buffer);
+		}
+	}
+
 	public static void Recheck()
 	{
 		if (BaseSingleton<LuminanceEffect>.HasInstance && BaseSingleton<LuminanceEffect>.Instance.IsActive)
