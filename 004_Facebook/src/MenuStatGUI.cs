@@ -179,9 +179,9 @@ public class MenuStatGUI : RalroRoSingleton<MenuStatGUI>
         RalroRoSingleton<MenuStatGUI>.Instance.RepaintLevel();
         RalroRoSingleton<MenuStatGUI>.Instance.RepaintStat();
         
-        if (!interactable) {
+        if (direction == 0 || direction == 2) {
             for (int i = 0; i < RalroRoSingleton<MenuStatGUI>.Instance.LeftHerps.Length; i++) {
-                RalroRoSingleton<MenuStatGUI>.Instance.LeftHerps[i].gameObject.CastOrGetOrAddComponent<CanvasGroup>().interactable = false;
+                RalroRoSingleton<MenuStatGUI>.Instance.LeftHerps[i].gameObject.CastOrGetOrAddComponent<CanvasGroup>().interactable = interactable;
             }
         }
         SetCanvas();
@@ -275,6 +275,8 @@ public class MenuStatGUI : RalroRoSingleton<MenuStatGUI>
     private bool needHide;
     
     public void ShowRewardAnimation(CurrencyType type, int amount, bool isFromRewardGUI) {
+        OnRewardToken.Cancel();
+        OnRewardAnimation(1f);
         AnimationCurrencyType = type;
         AnimationAmount = amount;
         IsFromRewardGUI = isFromRewardGUI;

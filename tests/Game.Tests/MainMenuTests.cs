@@ -109,6 +109,19 @@ public class MainMenuTests
     }
 
     [Fact]
+    public void TheLevelAndStatButtonsThatADaysEndScreenLockedWorkAgainInTheMenu()
+    {
+        NewGameAfterTheFirstTutorials();
+        MenuStatGUI.Show(false); // as the victory or game over screen shows the bars
+        GameHost.Seconds(1f);
+
+        MainMenuScene();
+        GameHost.Seconds(1f);
+        Assert.All(MenuStatGUI.Instance.LeftButtons, b => Assert.True(b.IsInteractable()));
+        GameHost.AssertNoErrorLogged();
+    }
+
+    [Fact]
     public void ChoosingTheManOpensHisTwentyFourDaysWithTheFirstOpenAndItsDayStartsTheLevel()
     {
         NewGameAfterTheFirstTutorials();
