@@ -36,6 +36,7 @@ public class MissionsGUI : FadeableGUI<MissionsGUI> {
         for (int i = 0; i < 3; i++) {
             MissionElements[ i ].Setup (TinyData.Instance.DailyMission.Missions[ i ]);
         }
+        PrintDateToken.Cancel ();
         PrintDate ();
         ResetButtonText.text = ProtoLoader<TinySettings>.Instance.DailyRewardResetGem.ToStringFast ("Reset {0}");
     }
