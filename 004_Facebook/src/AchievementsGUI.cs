@@ -15,7 +15,10 @@ public class AchievementsGUI : FadeableGUI<AchievementsGUI>
 
 	protected override bool show(System.Action onHide = null)
 	{
-		base.show(onHide);
+		if (!base.show(onHide))
+		{
+			return false;
+		}
 		InitPanel();
 		return true;
 	}

@@ -27,7 +27,9 @@ public class MissionsGUI : FadeableGUI<MissionsGUI> {
     }
 
     protected override bool show (Action onHide = null) {
-        base.show (onHide);
+        if (!base.show (onHide)) {
+            return false;
+        }
         InitPanel ();
         return true;
     }

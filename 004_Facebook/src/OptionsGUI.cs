@@ -78,7 +78,10 @@ public class OptionsGUI : FadeableGUI<OptionsGUI>
 
     protected override bool show(System.Action onHide = null)
     {
-        base.show(onHide);
+        if (!base.show(onHide))
+        {
+            return false;
+        }
         InitPanel();
         return true;
     }
