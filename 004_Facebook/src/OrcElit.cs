@@ -224,7 +224,7 @@ public sealed class OrcElit : BaseEnemy
 
     public override void OnReachedTower(bool playAnim = true)
     {
-        base.OnReachedTower();
+        base.OnReachedTower(playAnim);
 
         GameControl.Instance.AddTowerEnemy(this);
 
@@ -234,7 +234,8 @@ public sealed class OrcElit : BaseEnemy
             lastEntry.cachedAnimation.Stop(lastEntry.CurrentAnimName);
 
         }
-        AnimationController.AttackEntry.PlayAnimation(true, false, true);
+        if (playAnim)
+            AnimationController.AttackEntry.PlayAnimation(true, false, true);
     }
     #endregion
 
