@@ -6,16 +6,24 @@ public class PauseGUI : FadeableGUI<PauseGUI>
 {
     public HorizontalLayoutGroup Horizontal;
     public GameObject Smith;
+    private float? defaultSpacing;
 
     protected override int Layer { get { return 5; } }
 
     protected override bool show(System.Action onHide = null)
     {
         bool r = base.show(onHide);
+        if (r && defaultSpacing == null)
+            defaultSpacing = Horizontal.spacing;
         if (r && !TinyData.IsFirstTutorialCompleted)
         {
             Horizontal.spacing = 30;
             Smith.SetActive(false);
+        }
+        else if (r)
+        {
+            Horizontal.spacing = defaultSpacing.Value;
+            Smith.SetActive(true);
         }
         return r;
     }
