@@ -93,6 +93,7 @@ public class PostEffectManager : RalroRoSingleton<PostEffectManager>
         for (int i = 0, l = Pool.Count; i < l; i++)
         {
             Pool[i].Release();
+            Destroy(Pool[i]);
             Pool[i] = null;
         }
         Pool.Clear();
@@ -160,7 +161,7 @@ public class PostEffectManager : RalroRoSingleton<PostEffectManager>
 
         Texture sourceTexture = BackgroundTextures[sourceIndex].texture;
 
-        RenderTexture renderTexture = new RenderTexture(w, h, PostEffectDepth);
+        RenderTexture renderTexture = new RenderTexture(width, height, PostEffectDepth);
         renderTexture.Create();
         renderTexture.filterMode = FilterMode.Bilinear;
 
@@ -174,17 +175,19 @@ public class PostEffectManager : RalroRoSingleton<PostEffectManager>
             Vector4 setVector = new Vector4(setting.blurSize + iterationOffs, (-setting.blurSize - iterationOffs), 0, 0);
             blurMaterial.SetVector(SHADER_PARAMATER, setVector);
 
-            RenderTexture buffer1 = new RenderTexture(w, h, PostEffectDepth);
+            RenderTexture buffer1 = new RenderTexture(width, height, PostEffectDepth);
             buffer1.Create();
             buffer1.filterMode = FilterMode.Bilinear;
             Graphics.Blit(renderTexture, buffer1, blurMaterial, 1);
             renderTexture.Release();
+            Destroy(renderTexture);
             renderTexture = buffer1;
-            buffer1 = new RenderTexture(w, h, PostEffectDepth);
+            buffer1 = new RenderTexture(width, height, PostEffectDepth);
             buffer1.Create();
             buffer1.filterMode = FilterMode.Bilinear;
             Graphics.Blit(renderTexture, buffer1, blurMaterial, 2);
             renderTexture.Release();
+            Destroy(renderTexture);
             renderTexture = buffer1;
         }
 
