@@ -82,9 +82,9 @@ public class ProtobufSerializerV2 : BasicSingleton<ProtobufSerializerV2>, ISeria
     public bool TryLoad(Type t, ref object returnType, string fileName)
     {
         var streamData = LoadFile(t, fileName);
-        // Files of two bytes or less are treated as empty, so a blank save counts as a failed
+        // Empty files are treated as nothing to load, so a blank save counts as a failed
         // load.
-        if (streamData != null && streamData.Length > 2)
+        if (streamData != null && streamData.Length > 0)
         {
             try
             {

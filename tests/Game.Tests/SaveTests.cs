@@ -76,7 +76,7 @@ public class SaveTests
         Assert.False(ProtobufSerializerV2.Instance.TryLoad(typeof(TinyData), ref untouched, file));
         Assert.Equal("kept", untouched);
 
-        File.WriteAllBytes(file, new byte[] { 0x08, 0x01 });
+        File.WriteAllBytes(file, new byte[0]);
         GameHost.Log.Clear();
         GameHost.ForgetSaves();
         Assert.NotEqual(fresh.UserID, TinyData.Instance.UserID);
