@@ -58,13 +58,13 @@ namespace RalroRo
             {
                 if (AchievementTypeCount.ContainsKey(ID4))
                 {
-                    // Stored counts never exceed this achievement's Value; setting 15 with Value
-                    // 10 stores 10.
-                    AchievementTypeCount[ID4] = Mathf.Min(value, Value);
+                    // Stored counts are kept whole so that achievements sharing this ID4 with a
+                    // higher Value can still reach it; the getter caps what it reports.
+                    AchievementTypeCount[ID4] = value;
                 }
                 else
                 {
-                    AchievementTypeCount.Add(ID4, Mathf.Min(value, Value));
+                    AchievementTypeCount.Add(ID4, value);
                 }
             }
         }
