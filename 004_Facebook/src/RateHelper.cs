@@ -55,15 +55,16 @@ public class RateHelper
     }
 
     /// <summary>
-    /// Whenever RatedVersion differs from the current build, including when nothing has been rated
-    /// yet, the in-memory count restarts at zero at load.
+    /// When an earlier build was rated or declined, the in-memory count restarts at zero at load
+    /// and that record is cleared, so later launches keep the saved count.
     /// </summary>
     [RuntimeInitializeOnLoadMethod]
     public static void Init()
     {
-		if (Instance.RatedVersion != ProtoLoader<RalroRo.ComponentSettings>.Instance.AppBuild.ToString())
+		if (!string.IsNullOrEmpty(Instance.RatedVersion) && Instance.RatedVersion != ProtoLoader<RalroRo.ComponentSettings>.Instance.AppBuild.ToString())
 		{
 			Instance.CurrentEventCount = 0;
+			Instance.RatedVersion = null;
 		}
     }
 

@@ -30,9 +30,9 @@ public class RateAndCrashTests
         Assert.Equal(0, RateHelper.Instance.CurrentEventCount);
         RateHelper.TryToFire();
         RateHelper.Init();
-        Assert.Equal(0, RateHelper.Instance.CurrentEventCount);
+        Assert.Equal(1, RateHelper.Instance.CurrentEventCount);
 
-        for (int i = 0; i < 6; i++) RateHelper.TryToFire();
+        for (int i = 0; i < 5; i++) RateHelper.TryToFire();
         NativeDialogManager.Answer(NativeDialogResult.Button1); // "Rate it now"
         for (int i = 0; i < 6; i++) RateHelper.TryToFire();
         RateHelper.Init();
@@ -41,6 +41,20 @@ public class RateAndCrashTests
         var saved = ProtobufSerializerV2.Instance.DeserializeObject<RateHelper>(System.IO.File.ReadAllBytes(StorageManager.GetFileName(typeof(RateHelper))));
         Assert.Equal(ComponentSettings.Instance.AppBuild.ToString(), saved.RatedVersion);
         Assert.Equal(12, saved.CurrentEventCount);
+    }
+
+    [Fact]
+    public void TheRatingEventCountIsKeptOverARestart()
+    {
+        Forget(typeof(RateHelper));
+        GameHost.Boot();
+        GameHost.Frames(3);
+
+        for (int i = 0; i < 3; i++) RateHelper.TryToFire();
+        Forget(typeof(RateHelper));
+        GameHost.ForgetSaves();
+        RateHelper.Init();
+        Assert.Equal(3, RateHelper.Instance.CurrentEventCount);
     }
 
     [Fact]
