@@ -97,7 +97,7 @@ public static class Smith
         var info = Arrows.GetCachedInfo(type);
 
 
-        int duration = info.ProductionDuration * 10000000;
+        long duration = info.ProductionDuration * 10000000L;
         for (int i = 0; i < quantity; i++)
         {
             int index = TinyData.Instance.SmithJobs.FindLastIndex(p => p.InternalType == type);
