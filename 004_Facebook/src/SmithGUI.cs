@@ -563,6 +563,9 @@ public class SmithGUI : FadeableGUI<SmithGUI>
 
     int addedCount;
 
+    bool storageRewardPending;
+    bool arrowRewardPending;
+
     public void OnSurpriseBoxClick()
     {
         HideRewardBox();
@@ -582,6 +585,22 @@ public class SmithGUI : FadeableGUI<SmithGUI>
     public override void OnDisable()
     {
         RewardToken.Cancel();
+
+        if (storageRewardPending)
+        {
+            storageRewardPending = false;
+            TinyData.Instance.SmithLevel += RewardGUI.CurrentReward.BaseAmount;
+            TinyData.Save(false);
+            StoreLimitPanel.localScale = Vector3.one;
+        }
+
+        if (arrowRewardPending)
+        {
+            arrowRewardPending = false;
+            TinyData.Instance.Arrows[RewardGUI.CurrentReward.AdditionalField].Quantity += endCount - startCount;
+            startCount = endCount;
+            OnRefillEnd();
+        }
     }
 
     public void StoreLimitPanelScaleUp(float percentage)
@@ -596,6 +615,7 @@ public class SmithGUI : FadeableGUI<SmithGUI>
     public void ShowStorageRewardAnimation()
     {
         RewardGUI.Instance.OnRewardAnimationFinished();
+        storageRewardPending = true;
         RewardToken = ActionManager.CancelableAction(StoreLimitPanelScaleUpAction, StartStorageRewardAnimationAction, this, scaleDuration);
     }
 
@@ -617,6 +637,7 @@ public class SmithGUI : FadeableGUI<SmithGUI>
 
     public void StorageUpgradeRewardEnd()
     {
+        storageRewardPending = false;
         TinyData.Instance.SmithLevel += RewardGUI.CurrentReward.BaseAmount;
         TinyData.Save(false);
         Recalculate();
@@ -630,6 +651,7 @@ public class SmithGUI : FadeableGUI<SmithGUI>
         startCount = 0;
         endCount = RewardGUI.CurrentReward.RewardInt;
 
+        arrowRewardPending = true;
         RewardToken = ActionManager.CancelableRepeatAction(OnRefillAction, this, 0.02f);
     }
 
@@ -646,6 +668,7 @@ public class SmithGUI : FadeableGUI<SmithGUI>
         if (startCount == endCount)
         {
             RewardToken.Cancel();
+            arrowRewardPending = false;
             OnRefillEnd();
         }
     }
