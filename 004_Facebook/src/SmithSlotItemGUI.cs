@@ -57,11 +57,11 @@ public class SmithSlotItemGUI : UIBehaviour, IPointerClickHandler
                 {
                     if (SlotIndex == 0)
                     {
-                        CurrentQuantityText.text = current.MaxQuantityByCurrentBow.ToStringFast();
+                        CurrentQuantityText.text = Mathf.Min(current.CurrentQuantityByCurrentBow, current.MaxQuantityByCurrentBow).ToStringFast();
                     }
                     else
                     {
-                        CurrentQuantityText.text = current.CurrentQuantityByCurrentBowIfSameType.ToStringFast();
+                        CurrentQuantityText.text = Mathf.Max(0, current.CurrentQuantityByCurrentBowIfSameType).ToStringFast();
                     }
                 }
                 else
