@@ -92,6 +92,7 @@ public class TutorialGUI : RalroRoSingleton<TutorialGUI>
         ShootGroup.alpha = 0;
         AimGroup.alpha = 0;
         HintText.text = string.Empty;
+        currentShow = 0;
     }
 
     public void SetTargetCircle(Vector3 target)
