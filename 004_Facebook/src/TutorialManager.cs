@@ -74,7 +74,7 @@ public class TutorialManager : RalroRoSingleton<TutorialManager>
 
     public static bool Tutorial_Smith_Store_Upgrade
     {
-        get { return ActiveTutorialID == Tutorial_Smith_ID && CurrentStep == Tutorial_Smith_Store_Info_ID; }
+        get { return ActiveTutorialID == Tutorial_Smith_ID && CurrentStep == Tutorial_Smith_Store_Upgrade_ID; }
     }
     public static bool Tutorial_Smith_Store_Upgrade_Purchase
     {
@@ -309,13 +309,13 @@ public class TutorialManager : RalroRoSingleton<TutorialManager>
                 if (tryCounter < 15)
                 {
                     CoroutineHandler.Invoke(FindNextItem, 0.5f);
+                    tryCounter++;
                 }
                 else
                 {
                     StopCurrent();
+                    tryCounter = 0;
                 }
-
-                tryCounter++;
             }
         }
         else
