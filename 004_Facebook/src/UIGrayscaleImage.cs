@@ -9,6 +9,8 @@ public class UIGrayscaleImage : Image
 {
 	private bool isGray;
 
+	private Material grayInstance;
+
 	public bool IsGray
 	{
 		get
@@ -56,7 +58,26 @@ public class UIGrayscaleImage : Image
 		RalroRo.Helpers.ListPool<global::UnityEngine.Component>.Release(list);
 		if (this.isGray && this.material.name == "GrayscaleMaterial")
 		{
+			if (this.grayInstance == null)
+			{
+				this.grayInstance = new Material(this.material);
+				this.grayInstance.name = this.material.name;
+			}
+			if (this.material != this.grayInstance)
+			{
+				this.material = this.grayInstance;
+			}
 			this.material.color = this.material.color.SetAlpha(global::UnityEngine.Mathf.Clamp01(num));
+		}
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		if (this.grayInstance != null)
+		{
+			global::UnityEngine.Object.Destroy(this.grayInstance);
+			this.grayInstance = null;
 		}
 	}
 }
