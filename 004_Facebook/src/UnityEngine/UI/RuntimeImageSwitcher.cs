@@ -147,6 +147,8 @@ namespace UnityEngine.UI {
 						nonAtlasImageLoaded = false;
 						textureObj.LoadAssetAsync<Texture2D>((t) =>
 						{
+							if (t == null)
+								return;
 							t.filterMode = FilterMode.Point;
 							m_mainTexture = t;
 							nonAtlasImageLoaded = true;
@@ -267,8 +269,8 @@ namespace UnityEngine.UI {
 
 		/// <summary>
 		/// Walks up the hierarchy from this transform, stopping at a group that blocks interaction
-		/// or ignores its parents; m_GroupsAlpha ends as the alpha of the last group seen, not a
-		/// product of all of them.
+		/// or ignores its parents; m_GroupsAlpha ends as the product of the alphas of all groups
+		/// seen.
 		/// </summary>
 		protected override void OnCanvasGroupChanged()
 		{
@@ -281,7 +283,7 @@ namespace UnityEngine.UI {
 				bool shouldBreak = false;
 				for (int i = 0; i < m_CanvasGroupCache.Count; i++)
 				{
-					m_GroupsAlpha = m_CanvasGroupCache[i].alpha;
+					m_GroupsAlpha *= m_CanvasGroupCache[i].alpha;
 					if (!m_CanvasGroupCache[i].interactable)
 					{
 						parentGroupAllowsInteraction = false;
@@ -418,7 +420,7 @@ namespace UnityEngine.UI {
 		public Vector2 RectTransformToScreenSpace(RectTransform transform)
 		{
 			var ps = gameObject.GetComponentInParents<Canvas>();
-			Vector2 screenP = RectTransformUtility.WorldToScreenPoint(ps.worldCamera, rectTransform.rect.min.SetZ(-100));
+			Vector2 screenP = RectTransformUtility.WorldToScreenPoint(ps.worldCamera, transform.TransformPoint(transform.rect.min));
 			return screenP;
 		}
 		/// <summary>
