@@ -414,7 +414,7 @@ public class VictoryGUI : FadeableGUI<VictoryGUI>
 		{
 			GUIFireWork.PopRandom(2);
 			if (startCount > 1) { GUIFireWork.PopRandom(2, 0.3f); }
-			if (startCount > 1) { GUIFireWork.PopRandom(2, 0.6f); }
+			if (startCount > 2) { GUIFireWork.PopRandom(2, 0.6f); }
 			this.popped = true;
 		}
 		this.StartCoroutine(this.ShakeTransform.Shake(1f, 10f, 10f, 0.001f, null));
