@@ -75,6 +75,7 @@ public class VictoryStarGUI : BaseBehaviour
 	{
 		if (!this.isFinished)
 		{
+			this.MoveStarToken.Cancel();
 			this.OnEnd();
 		}
 	}
