@@ -23,6 +23,8 @@ public class WSClient
 
     Queue<WSMessage> eventQueue = new Queue<WSMessage>();
 
+    readonly object syncRoot = new object();
+
     bool isConnecting = false;
 
     public WSClient()
@@ -67,6 +69,15 @@ public class WSClient
 
         isConnecting = true;
 
+
+        if (ws != null)
+        {
+            ws.OnMessage -= OnSocketMessage;
+            ws.OnError -= OnSocketError;
+            ws.OnClose -= OnSocketClose;
+            ws.OnOpen -= OnSocketOpen;
+            DisposeWS();
+        }
 
         ws = new WebSocket(WebSocketProxy.WSUrl);
         ws.OnMessage += OnSocketMessage;
@@ -115,10 +126,13 @@ public class WSClient
 
     void TryToSendMessage()
     {
-        if (eventQueue.Count > 0 && currentMessage == null)
+        lock (syncRoot)
         {
-            currentMessage = eventQueue.Dequeue();
-            SendMessage();
+            if (eventQueue.Count > 0 && currentMessage == null)
+            {
+                currentMessage = eventQueue.Dequeue();
+                SendMessage();
+            }
         }
     }
 
@@ -151,12 +165,15 @@ public class WSClient
     {
        WebSocketProxy.LogSync("Socket Closed: " + e.Code + " " + e.Reason + eventQueue.Count);
 
+       lock (syncRoot)
+       {
        isConnecting = false;
 	   DisposeWS();
 
 		OnConnectionFailed();
 		currentMessage = null;
 		TryToSendMessage();
+       }
     }
 
     #endregion
@@ -169,8 +186,11 @@ public class WSClient
     /// </summary>
     void Enqueue(WSMessage wSMessage)
 	{
-		eventQueue.Enqueue(wSMessage);
-		TryToSendMessage();
+		lock (syncRoot)
+		{
+			eventQueue.Enqueue(wSMessage);
+			TryToSendMessage();
+		}
 	}
 
     public void Enqueue(Action<WSCallback> callback, byte[] header, params byte[][] messages)
