@@ -12,11 +12,18 @@ public class WebSocketBehaviour : MonoBehaviour
 			StartCoroutine(AsynToSyncEnumerator);
 		}
 	}
+	private int pauseCount;
 	IEnumerator OnApplicationPause(bool isPaused)
 	{
+		pauseCount++;
+		int thisPause = pauseCount;
 		if (isPaused)
 		{
 			yield return CoroutineHandler.WaitForSeconds(10, true);
+			if (thisPause != pauseCount)
+			{
+				yield break;
+			}
 			for (int i = 0; i < WebSocketProxy.ClientPool.Count; i++)
 			{
 				WebSocketProxy.ClientPool[i].DisposeWS();
