@@ -1,0 +1,5 @@
+public class AdTapsyProxySettings : ProxySettingsBase<AdTapsyProxySettings>
+{
+    public string AndroidAppId;
+    public string iOSAppId;
+}

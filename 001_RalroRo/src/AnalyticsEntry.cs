@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public class AnalyticsEntry
+{
+
+    public long RequestTime;
+    public string URL;
+
+}
