@@ -22,13 +22,13 @@ public class AntiRepeatRandom
 	public int Next()
 	{
 		int i = Random.Range(index, values.Length);
-		int num = values[i];
+		int value = values[i];
 		values.Swap(index, i);
 		index++;
 		if (index == values.Length)
 		{
 			index = 0;
 		}
-		return num;
+		return value;
 	}
 }

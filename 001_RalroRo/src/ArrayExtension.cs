@@ -389,13 +389,13 @@ public static class ArrayExtension
             swapcount = array.Length;
 
         var current = default(T);
-        var num = array.Length;
+        var length = array.Length;
         var r1 = 0;
         var r2 = 0;
         for (var i = 0; i < swapcount; ++i)
         {
-            r1 = UnityEngine.Random.Range(startIndex, num);
-            r2 = UnityEngine.Random.Range(startIndex, num);
+            r1 = UnityEngine.Random.Range(startIndex, length);
+            r2 = UnityEngine.Random.Range(startIndex, length);
             current = array[r1];
             array[r1] = array[r2];
             array[r2] = current;

@@ -69,29 +69,29 @@ public static class ArrayUtility
     public static void Remove<T>(ref T[] array, T element)
     {
         // Only the first equal element is removed.
-        int num = Array.IndexOf<T>(array, element);
-        if (num > -1)
+        int index = Array.IndexOf<T>(array, element);
+        if (index > -1)
         {
-            RemoveAt(ref array, num);
+            RemoveAt(ref array, index);
         }
     }
 
     public static void RemoveAll<T>(ref T[] array, Predicate<T> predicate)
     {
         int oldSize = array.Length;
-        int num2 = 0;
+        int keptCount = 0;
         for (int i = 0; i < array.Length; i++)
         {
             if (!predicate(array[i]))
             {
                 // Kept elements are compacted in order to the front, so removing evens from
                 // {1,2,3,4} leaves {1,3}.
-                array[num2] = array[i];
-                num2++;
+                array[keptCount] = array[i];
+                keptCount++;
             }
         }
-        Array.Clear(array, num2, oldSize - num2);
-        Array.Resize<T>(ref array, num2);
+        Array.Clear(array, keptCount, oldSize - keptCount);
+        Array.Resize<T>(ref array, keptCount);
     }
 
     public static void RemoveAt<T>(ref T[] array, int index)

@@ -24,17 +24,17 @@ namespace RalroRo.DataStructures
         public void Add(T item)
         {
             // Grows only when the array is full: a length of 0 becomes 4, then 4 becomes 8 and 8
-            // becomes 16. The num1 fallback applies only if doubling gave less than size + 1.
+            // becomes 16. The fallback to size + 1 applies only if doubling gave less.
             if (size == array.Length)
             {
-                var num1 = size + 1;
+                var required = size + 1;
                 var length = array.Length;
-                if (length < num1)
+                if (length < required)
                 {
-                    var num2 = length == 0 ? 4 : length * 2;
-                    if (num2 < num1)
-                        num2 = num1;
-                    Capacity = num2;
+                    var newCapacity = length == 0 ? 4 : length * 2;
+                    if (newCapacity < required)
+                        newCapacity = required;
+                    Capacity = newCapacity;
                 }
             }
 
