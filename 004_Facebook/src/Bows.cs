@@ -11,17 +11,17 @@ public class Bows : ScriptableObjectBase<Bows>
 	{
 		get
 		{
-			int num = TinyData.Instance.SelectedSetting * 5;
-			int num2 = (TinyData.Instance.SelectedSetting + 1) * 5;
-			int num3 = num;
-			for (int i = num; i < num2; i++)
+			int first = TinyData.Instance.SelectedSetting * 5;
+			int end = (TinyData.Instance.SelectedSetting + 1) * 5;
+			int equipped = first;
+			for (int i = first; i < end; i++)
 			{
 				if (TinyData.Instance.BowList[i].Equipped)
 				{
-					num3 = i;
+					equipped = i;
 				}
 			}
-			return num3;
+			return equipped;
 		}
 	}
 
@@ -37,31 +37,31 @@ public class Bows : ScriptableObjectBase<Bows>
 	{
 		get
 		{
-			int num = 0;
+			int best = 0;
 			for (int i = 0; i < ScriptableObjectBase<Bows>.Instance.BowInfos.Count; i++)
 			{
-				if (ScriptableObjectBase<Bows>.Instance.BowInfos[i].HasEnoughXP && ScriptableObjectBase<Bows>.Instance.BowInfos[num] < ScriptableObjectBase<Bows>.Instance.BowInfos[i])
+				if (ScriptableObjectBase<Bows>.Instance.BowInfos[i].HasEnoughXP && ScriptableObjectBase<Bows>.Instance.BowInfos[best] < ScriptableObjectBase<Bows>.Instance.BowInfos[i])
 				{
-					num = i;
+					best = i;
 				}
 			}
-			return ScriptableObjectBase<Bows>.Instance.BowInfos[num];
+			return ScriptableObjectBase<Bows>.Instance.BowInfos[best];
 		}
 	}
 
 	public static int BowIndexBySetting(int settingType)
 	{
-		int num = settingType * 5;
-		int num2 = (settingType + 1) * 5;
-		int num3 = num;
-		for (int i = num; i < num2; i++)
+		int first = settingType * 5;
+		int end = (settingType + 1) * 5;
+		int equipped = first;
+		for (int i = first; i < end; i++)
 		{
 			if (TinyData.Instance.BowList[i].Equipped)
 			{
-				num3 = i;
+				equipped = i;
 			}
 		}
-		return num3 - num;
+		return equipped - first;
 	}
 
 	public static List<BowInfo> GetBowsBySetting(int setting)

@@ -28,8 +28,8 @@ public class DailyMission
 				return false;
 			}
 			global::System.Int32 i = 0;
-			global::System.Int32 num = this.Missions.Length;
-			while (i < num)
+			global::System.Int32 count = this.Missions.Length;
+			while (i < count)
 			{
 				if (this.Missions[i] == null || this.Missions[i].Type == 0)
 				{
@@ -133,8 +133,8 @@ public static class DailyMissionManager
 			return;
 		}
 		global::System.Int32 i = 0;
-		global::System.Int32 num = TinyData.Instance.DailyMission.Missions.Length;
-		while (i < num)
+		global::System.Int32 count = TinyData.Instance.DailyMission.Missions.Length;
+		while (i < count)
 		{
 			TinyData.Instance.DailyMission.Missions[i].CurrentValue = TinyData.Instance.DailyMission.Missions[i].CompletitionValue - 1;
 			i++;
@@ -148,8 +148,8 @@ public static class DailyMissionManager
 			return;
 		}
 		global::System.Int32 i = 0;
-		global::System.Int32 num = TinyData.Instance.DailyMission.Missions.Length;
-		while (i < num)
+		global::System.Int32 count = TinyData.Instance.DailyMission.Missions.Length;
+		while (i < count)
 		{
 			TinyData.Instance.DailyMission.Missions[i].CurrentValue = TinyData.Instance.DailyMission.Missions[i].CompletitionValue;
 			i++;
@@ -164,12 +164,12 @@ public static class DailyMissionManager
 
 	public static void INTERNAL_Consume(ID4 type, global::System.Int32 value = 1)
 	{
-		Mission[] array = TinyData.Instance.DailyMission.Missions;
+		Mission[] missions = TinyData.Instance.DailyMission.Missions;
 		global::System.Int32 i = 0;
-		global::System.Int32 num2 = array.Length;
-		while (i < num2)
+		global::System.Int32 count = missions.Length;
+		while (i < count)
 		{
-			Mission mission = array[i];
+			Mission mission = missions[i];
 			if ((ID4)mission.Type == type && !mission.IsComplete)
 			{
 				mission.Increment();

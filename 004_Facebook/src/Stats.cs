@@ -100,18 +100,18 @@ public class LevelStat : BaseStat
 	{
 		get
 		{
-			global::System.Int32 num = 0;
+			global::System.Int32 refills = 0;
 			global::System.Int32 i = 0;
 			global::System.Int32 count = this.InGameArrowRefills.Count;
 			while (i < count)
 			{
 				if (this.InGameArrowRefills[i].ArrowType == 0)
 				{
-					num++;
+					refills++;
 				}
 				i++;
 			}
-			return num;
+			return refills;
 		}
 	}
 
@@ -119,18 +119,18 @@ public class LevelStat : BaseStat
 	{
 		get
 		{
-			global::System.Int32 num = 0;
+			global::System.Int32 refills = 0;
 			global::System.Int32 i = 0;
 			global::System.Int32 count = this.InGameArrowRefills.Count;
 			while (i < count)
 			{
 				if (this.InGameArrowRefills[i].ArrowType != 0)
 				{
-					num++;
+					refills++;
 				}
 				i++;
 			}
-			return num;
+			return refills;
 		}
 	}
 
@@ -138,18 +138,18 @@ public class LevelStat : BaseStat
 	{
 		get
 		{
-			global::System.Int32 num = 0;
+			global::System.Int32 uses = 0;
 			global::System.Int32 i = 0;
 			global::System.Int32 count = this.AbilitiesStats.Count;
 			while (i < count)
 			{
 				if (this.AbilitiesStats[i].AbilityType == 0)
 				{
-					num++;
+					uses++;
 				}
 				i++;
 			}
-			return num;
+			return uses;
 		}
 	}
 
@@ -157,18 +157,18 @@ public class LevelStat : BaseStat
 	{
 		get
 		{
-			global::System.Int32 num = 0;
+			global::System.Int32 uses = 0;
 			global::System.Int32 i = 0;
 			global::System.Int32 count = this.AbilitiesStats.Count;
 			while (i < count)
 			{
 				if (this.AbilitiesStats[i].AbilityType == 1)
 				{
-					num++;
+					uses++;
 				}
 				i++;
 			}
-			return num;
+			return uses;
 		}
 	}
 
@@ -176,18 +176,18 @@ public class LevelStat : BaseStat
 	{
 		get
 		{
-			global::System.Int32 num = 0;
+			global::System.Int32 refills = 0;
 			global::System.Int32 i = 0;
 			global::System.Int32 count = this.SpecialAbilityRefills.Count;
 			while (i < count)
 			{
 				if (this.SpecialAbilityRefills[i] == 0)
 				{
-					num++;
+					refills++;
 				}
 				i++;
 			}
-			return num;
+			return refills;
 		}
 	}
 
@@ -195,18 +195,18 @@ public class LevelStat : BaseStat
 	{
 		get
 		{
-			global::System.Int32 num = 0;
+			global::System.Int32 refills = 0;
 			global::System.Int32 i = 0;
 			global::System.Int32 count = this.SpecialAbilityRefills.Count;
 			while (i < count)
 			{
 				if (this.SpecialAbilityRefills[i] == 1)
 				{
-					num++;
+					refills++;
 				}
 				i++;
 			}
-			return num;
+			return refills;
 		}
 	}
 
