@@ -66,7 +66,7 @@ public class RalroRoSingleton<T> : RalroRoSingletonBehaviour where T : RalroRoSi
             var prefab = Resources.Load(settings.PrefabName ?? typeof(T).Name) as GameObject;
             if (prefab != null)
             {
-                var clone = (GameObject)Instantiate(prefab);
+                var clone = Instantiate(prefab);
                 T component = clone.GetComponent<T>();
                 return component != null ? component : clone.AddComponent<T>();
             }

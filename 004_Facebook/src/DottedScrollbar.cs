@@ -41,7 +41,7 @@ public class DottedScrollbar : UnityEngine.UI.Scrollbar
 
         for (int i = 0; i < count; i++)
         {
-            GameObject go = GameObject.Instantiate(Dot) as GameObject;
+            GameObject go = GameObject.Instantiate(Dot);
             go.SetActive(true);
             childs.Add(go);
             var r = go.GetComponent<RectTransform>();

@@ -6,7 +6,7 @@ public sealed class GoblinPhalanx : GoblinBase
 
     public override void ArmorHit ()
     {
-        Animation animation = ((Component)AnimationController).GetComponent<Animation>();
+        Animation animation = AnimationController.GetComponent<Animation>();
 		animation[phalanx_hit].layer = 1;
 		animation[phalanx_hit].blendMode = AnimationBlendMode.Additive;
 		animation[phalanx_hit].weight = 0;

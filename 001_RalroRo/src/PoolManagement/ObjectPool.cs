@@ -71,7 +71,7 @@ namespace PoolManagement
 
 		public static GameObject Instantiate( string gameObjectName, Vector3 position )
 		{
-			GameObject go = (GameObject) MonoBehaviour.Instantiate( GetGameObject( gameObjectName ), position, baseQuaternion );
+			GameObject go = MonoBehaviour.Instantiate( GetGameObject( gameObjectName ), position, baseQuaternion );
 			go.name = gameObjectName;
 			return go;
 		}
@@ -85,7 +85,7 @@ namespace PoolManagement
 
 		public static GameObject Instantiate( string gameObjectName, Vector3 position, Quaternion rotation )
 		{
-			GameObject go = (GameObject) MonoBehaviour.Instantiate( GetGameObject( gameObjectName ), position, rotation );
+			GameObject go = MonoBehaviour.Instantiate( GetGameObject( gameObjectName ), position, rotation );
 			go.name = gameObjectName;
 			return go;
 		}
@@ -99,7 +99,7 @@ namespace PoolManagement
 
 		public static GameObject Instantiate( GameObject gameObject, Vector3 position )
 		{
-			GameObject go = (GameObject) MonoBehaviour.Instantiate( gameObject, position, baseQuaternion );
+			GameObject go = MonoBehaviour.Instantiate( gameObject, position, baseQuaternion );
 			go.name = gameObject.name;
 			return go;
 		}
@@ -113,7 +113,7 @@ namespace PoolManagement
 
 		public static GameObject Instantiate( GameObject gameObject, Vector3 position, Quaternion rotation )
 		{
-			GameObject go = (GameObject) MonoBehaviour.Instantiate( gameObject, position, rotation );
+			GameObject go = MonoBehaviour.Instantiate( gameObject, position, rotation );
 			go.name = gameObject.name;
 			return go;
 		}
