@@ -1,4 +1,3 @@
-using System;
 using RalroRo.Helpers;
 using UnityEngine;
 
@@ -48,7 +47,7 @@ public class ArrowPhysic
 
 	public Vector3 CalculateLastPoint(Vector3 startPosition, float additionalY, Vector3 force, Quaternion currentRotation, Vector3 extentBottomRight, Vector3 extentTopRight, Vector3 colCenter)
 	{
-		InitialAngle = (180f - Vector2.Angle(force, Vector2Extension.left) * Mathf.Sign(force.y)) * ((float)Math.PI / 180f);
+		InitialAngle = (180f - Vector2.Angle(force, Vector2Extension.left) * Mathf.Sign(force.y)) * Mathf.Deg2Rad;
 		Vector3 launchPoint = startPosition;
 		launchPoint.y += additionalY;
 		float y = launchPoint.y;
@@ -59,7 +58,7 @@ public class ArrowPhysic
 
 	public void Setup(Vector3 startPosition, float additionalY, Vector3 force, Quaternion currentRotation, Vector3 extentBottomRight, Vector3 extentTopRight, Vector3 colCenter)
 	{
-		InitialAngle = (180f - Vector2.Angle(force, Vector2Extension.left) * Mathf.Sign(force.y)) * ((float)Math.PI / 180f);
+		InitialAngle = (180f - Vector2.Angle(force, Vector2Extension.left) * Mathf.Sign(force.y)) * Mathf.Deg2Rad;
 		float magnitude = force.magnitude;
 		Vector3 launchPoint = startPosition;
 		launchPoint.y += additionalY;
@@ -68,18 +67,18 @@ public class ArrowPhysic
 		TimeOfFlightDenominator = 1f / TimeOfFlight;
 		if (!isInitialized)
 		{
-			Times = new float[101];
-			Angles = new float[101];
-			Center = new Vector3[101];
-			AABBMin = new Vector3[101];
-			AABBMin2 = new Vector3[101];
-			AABBMax = new Vector3[101];
-			AABBMax2 = new Vector3[101];
+			Times = new float[Precision + 1];
+			Angles = new float[Precision + 1];
+			Center = new Vector3[Precision + 1];
+			AABBMin = new Vector3[Precision + 1];
+			AABBMin2 = new Vector3[Precision + 1];
+			AABBMax = new Vector3[Precision + 1];
+			AABBMax2 = new Vector3[Precision + 1];
 		}
-		Vector3[] path = new Vector3[101];
-		for (int i = 0; i <= 100; i++)
+		Vector3[] path = new Vector3[Precision + 1];
+		for (int i = 0; i <= Precision; i++)
 		{
-			float fraction = (float)i / 100f;
+			float fraction = (float)i / Precision;
 			Times[i] = TimeOfFlight * fraction;
 			magnitude.PositionAtTimeDelta3DNonAlloc(launchPoint, InitialAngle, Times[i], Gravity, ref tempVector);
 			path[i] = currentRotation * tempVector;
@@ -88,7 +87,7 @@ public class ArrowPhysic
 			Angles[i] = Mathf.Atan2(tempVector2d.y, tempVector2d.x) * 57.29578f;
 		}
 		Points = TerrainInfo.SplinePointGenerator(path);
-		for (int j = 0; j <= 100; j++)
+		for (int j = 0; j <= Precision; j++)
 		{
 			tempVector.x = 0f;
 			tempVector.y = currentRotation.eulerAngles.y;

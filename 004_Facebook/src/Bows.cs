@@ -11,8 +11,8 @@ public class Bows : ScriptableObjectBase<Bows>
 	{
 		get
 		{
-			int first = TinyData.Instance.SelectedSetting * 5;
-			int end = (TinyData.Instance.SelectedSetting + 1) * 5;
+			int first = TinyData.Instance.SelectedSetting * BowBySetting;
+			int end = (TinyData.Instance.SelectedSetting + 1) * BowBySetting;
 			int equipped = first;
 			for (int i = first; i < end; i++)
 			{
@@ -51,8 +51,8 @@ public class Bows : ScriptableObjectBase<Bows>
 
 	public static int BowIndexBySetting(int settingType)
 	{
-		int first = settingType * 5;
-		int end = (settingType + 1) * 5;
+		int first = settingType * BowBySetting;
+		int end = (settingType + 1) * BowBySetting;
 		int equipped = first;
 		for (int i = first; i < end; i++)
 		{
