@@ -93,8 +93,8 @@ public class DayFragmentGUI : RalroRoBehaviour
         rt.offsetMin = Vector2.zero;
         rt.offsetMax = Vector2.zero;
 
-        var animator2 = ButtonObject.AddComponent<TinyButtonAnimator>();
-        animator2.ReferenceTransform = this.cachedTransform;
+        var buttonAnimator = ButtonObject.AddComponent<TinyButtonAnimator>();
+        buttonAnimator.ReferenceTransform = this.cachedTransform;
 
         var raycast = ButtonObject.AddComponent<PointerRaycastReceiver>();
 

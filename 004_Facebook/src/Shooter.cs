@@ -282,17 +282,17 @@ public class Shooter : BaseSingleton<Shooter>
 		{
 			return;
 		}
-		AnimationState animationState = Anim["aim"];
-		animationState.layer = 1;
-		animationState.normalizedTime = MathfHelper.RoundToPrecision(MathfHelper.Percentage(animAngle, BaseSingleton<ArrowSpawner>.Instance.angleClamp.x, BaseSingleton<ArrowSpawner>.Instance.angleClamp.y), 3);
-		animationState.weight = 1f;
-		animationState.speed = 0f;
+		AnimationState aimState = Anim["aim"];
+		aimState.layer = 1;
+		aimState.normalizedTime = MathfHelper.RoundToPrecision(MathfHelper.Percentage(animAngle, BaseSingleton<ArrowSpawner>.Instance.angleClamp.x, BaseSingleton<ArrowSpawner>.Instance.angleClamp.y), 3);
+		aimState.weight = 1f;
+		aimState.speed = 0f;
 		Anim.Play("aim");
-		AnimationState animationState2 = Anim["pulling"];
-		animationState2.layer = 2;
-		animationState2.normalizedTime = MathfHelper.RoundToPrecision(MathfHelper.Percentage(force.x, BaseSingleton<ArrowSpawner>.Instance.xClamp.x, BaseSingleton<ArrowSpawner>.Instance.xClamp.y), 3);
-		animationState2.weight = 1f;
-		animationState2.speed = 0f;
+		AnimationState pullingState = Anim["pulling"];
+		pullingState.layer = 2;
+		pullingState.normalizedTime = MathfHelper.RoundToPrecision(MathfHelper.Percentage(force.x, BaseSingleton<ArrowSpawner>.Instance.xClamp.x, BaseSingleton<ArrowSpawner>.Instance.xClamp.y), 3);
+		pullingState.weight = 1f;
+		pullingState.speed = 0f;
 		Anim.Play("pulling");
 		Anim.Sample();
 	}
