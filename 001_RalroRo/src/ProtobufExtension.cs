@@ -11,8 +11,7 @@ public static class ProtobufExtension{
         using (MemoryStream dataStream = new MemoryStream())
         {
             if(serializer !=null) serializer.Serialize(dataStream, obj);
-            var bytes = dataStream.ToArray();
-            return bytes;
+            return dataStream.ToArray();
         }
     }
 

@@ -137,8 +137,7 @@ public class TutorialElement : UIBehaviour
             return new Vector2(target.position.x / Screen.width, target.position.y / Screen.height);
         }
 
-        var value = camera.WorldToViewportPoint(target.position);
-        return value;
+        return camera.WorldToViewportPoint(target.position);
     }
 
     private void LateUpdate()
