@@ -100,15 +100,15 @@ namespace UnityEngine.UI
         protected override void OnPopulateMesh(Mesh toFill)
         {
             Rect pixelAdjustedRect = GetPixelAdjustedRect();
-            Vector4 vector = new Vector4(pixelAdjustedRect.x, pixelAdjustedRect.y, pixelAdjustedRect.x + pixelAdjustedRect.width, pixelAdjustedRect.y + pixelAdjustedRect.height);
+            Vector4 bounds = new Vector4(pixelAdjustedRect.x, pixelAdjustedRect.y, pixelAdjustedRect.x + pixelAdjustedRect.width, pixelAdjustedRect.y + pixelAdjustedRect.height);
             Color32 c = color;
 
             using (VertexHelper vertexHelper = new VertexHelper())
             {
-                vertexHelper.AddVert(new Vector3(vector.x, vector.y), c, new Vector2(0f, 0f));
-                vertexHelper.AddVert(new Vector3(vector.x, vector.w), c, new Vector2(0f, 1f));
-                vertexHelper.AddVert(new Vector3(vector.z, vector.w), c, new Vector2(1f, 1f));
-                vertexHelper.AddVert(new Vector3(vector.z, vector.y), c, new Vector2(1f, 0f));
+                vertexHelper.AddVert(new Vector3(bounds.x, bounds.y), c, new Vector2(0f, 0f));
+                vertexHelper.AddVert(new Vector3(bounds.x, bounds.w), c, new Vector2(0f, 1f));
+                vertexHelper.AddVert(new Vector3(bounds.z, bounds.w), c, new Vector2(1f, 1f));
+                vertexHelper.AddVert(new Vector3(bounds.z, bounds.y), c, new Vector2(1f, 0f));
                 vertexHelper.AddTriangle(0, 1, 2);
                 vertexHelper.AddTriangle(2, 3, 0);
                 vertexHelper.FillMesh(toFill);
@@ -137,13 +137,13 @@ namespace UnityEngine.UI
             cachedTextGenerator.Populate(text, generationSettings);
             Rect rect = rectTransform.rect;
             Vector2 textAnchorPivot = GetTextAnchorPivot(alignment);
-            Vector2 vector2 = Vector2.zero;
-            vector2.x = ((textAnchorPivot.x != 1f) ? rect.xMin : rect.xMax);
-            vector2.y = ((textAnchorPivot.y != 0f) ? rect.yMax : rect.yMin);
-            Vector2 b = PixelAdjustPoint(vector2) - vector2;
+            Vector2 anchorCorner = Vector2.zero;
+            anchorCorner.x = ((textAnchorPivot.x != 1f) ? rect.xMin : rect.xMax);
+            anchorCorner.y = ((textAnchorPivot.y != 0f) ? rect.yMax : rect.yMin);
+            Vector2 snapOffset = PixelAdjustPoint(anchorCorner) - anchorCorner;
             IList<UIVertex> verts = cachedTextGenerator.verts;
-            bool flag = false;
-            int num = 0;
+            bool insideTag = false;
+            int vertexIndex = 0;
             int quadIndex = 0;
 
             // Drops the four vertices of every character from '<' up to the character before '>'.
@@ -151,74 +151,74 @@ namespace UnityEngine.UI
             // recorded at its '<' points at it.
             for (int i = 0; i < text.Length; i++)
             {
-                char c2 = text[i];
+                char character = text[i];
                 // True from a '<' up to the character before the next '>'.
-                flag = ((flag || c2 == '<') && c2 != '>');
+                insideTag = ((insideTag || character == '<') && character != '>');
 
-                if (c2 == '<' && quadIndex < quads.Count && string.CompareOrdinal(text, i, "<quad", 0, 5) == 0)
+                if (character == '<' && quadIndex < quads.Count && string.CompareOrdinal(text, i, "<quad", 0, 5) == 0)
                 {
                     // Each '<' is paired with the next quad in the order DrawQuad created them.
-                    quads[quadIndex].CharacterPosition = num;
+                    quads[quadIndex].CharacterPosition = vertexIndex;
                     quadIndex++;
                 }
 
-                if (flag)
+                if (insideTag)
                 {
-                    verts.RemoveAt(num);
-                    verts.RemoveAt(num);
-                    verts.RemoveAt(num);
-                    verts.RemoveAt(num);
+                    verts.RemoveAt(vertexIndex);
+                    verts.RemoveAt(vertexIndex);
+                    verts.RemoveAt(vertexIndex);
+                    verts.RemoveAt(vertexIndex);
                 }
                 else
                 {
-                    num += 4;
+                    vertexIndex += 4;
                 }
             }
 
             uiVertices = verts;
             // The generator works in pixels. For example, with 2 pixels per unit a vertex at x=100
             // ends up at x=50.
-            float num2 = 1f / pixelsPerUnit;
-            int num3 = verts.Count - 4;
+            float unitsPerPixel = 1f / pixelsPerUnit;
+            int drawnVertexCount = verts.Count - 4;
 
-            using (VertexHelper vertexHelper2 = new VertexHelper())
+            using (VertexHelper textHelper = new VertexHelper())
             {
-                if (b != Vector2.zero)
+                if (snapOffset != Vector2.zero)
                 {
                     // j & 3 groups consecutive vertices into quads of four, and each quad is
                     // emitted when its fourth vertex arrives.
-                    for (int j = 0; j < num3; j++)
+                    for (int j = 0; j < drawnVertexCount; j++)
                     {
-                        int num4 = j & 3;
-                        m_TempVerts[num4] = verts[j];
-                        m_TempVerts[num4].position *= num2;
+                        int corner = j & 3;
+                        m_TempVerts[corner] = verts[j];
+                        m_TempVerts[corner].position *= unitsPerPixel;
                         // Pixel-snapping offset of the anchor corner, applied only when snapping
                         // actually moved it.
-                        m_TempVerts[num4].position.x += b.x;
-                        m_TempVerts[num4].position.y += b.y;
+                        m_TempVerts[corner].position.x += snapOffset.x;
+                        m_TempVerts[corner].position.y += snapOffset.y;
 
-                        if (num4 == 3)
+                        if (corner == 3)
                         {
-                            vertexHelper2.AddUIVertexQuad(m_TempVerts);
+                            textHelper.AddUIVertexQuad(m_TempVerts);
                         }
                     }
                 }
                 else
                 {
-                    for (int k = 0; k < num3; k++)
+                    for (int k = 0; k < drawnVertexCount; k++)
                     {
-                        int num5 = k & 3;
-                        m_TempVerts[num5] = verts[k];
-                        m_TempVerts[num5].position *= num2;
+                        int corner = k & 3;
+                        m_TempVerts[corner] = verts[k];
+                        m_TempVerts[corner].position *= unitsPerPixel;
 
-                        if (num5 == 3)
+                        if (corner == 3)
                         {
-                            vertexHelper2.AddUIVertexQuad(m_TempVerts);
+                            textHelper.AddUIVertexQuad(m_TempVerts);
                         }
                     }
                 }
 
-                vertexHelper2.FillMesh(toFill);
+                textHelper.FillMesh(toFill);
             }
             m_DisableFontTextureRebuiltCallback = false;
         }
@@ -235,17 +235,17 @@ namespace UnityEngine.UI
             for (int i = 0; i < matchCollection.Count; i++)
             {
                 Match match = matchCollection[i];
-                string value = match.Groups[1].Value;
-                string value2 = match.Groups[2].Value;
-                SpriteQuadStyle spriteQuadStyle = LanguageManager.GetSpriteQuadStyle(value2);
-                float num = cachedTextGenerator.fontSizeUsedForBestFit * spriteQuadStyle.SizeScalar;
+                string spriteName = match.Groups[1].Value;
+                string styleName = match.Groups[2].Value;
+                SpriteQuadStyle spriteQuadStyle = LanguageManager.GetSpriteQuadStyle(styleName);
+                float size = cachedTextGenerator.fontSizeUsedForBestFit * spriteQuadStyle.SizeScalar;
 
                 if (canvas)
                 {
-                    num /= canvas.scaleFactor;
+                    size /= canvas.scaleFactor;
                 }
 
-                string replaceWith = string.Format("<quad sprite={0} style={1} size={2}>", value, value2, num);
+                string replaceWith = string.Format("<quad sprite={0} style={1} size={2}>", spriteName, styleName, size);
                 // Replace swaps every identical tag at once, so repeated tags all end up with the
                 // same size.
                 text = text.Replace(matchCollection[i].Value, replaceWith);
@@ -265,9 +265,9 @@ namespace UnityEngine.UI
             quads.Clear();
             quadRenderersPool.RemoveAll(quadRenderer => quadRenderer == null);
 
-            foreach (CanvasRenderer current in quadRenderersPool)
+            foreach (CanvasRenderer quadRenderer in quadRenderersPool)
             {
-                current.Clear();
+                quadRenderer.Clear();
             }
 
             if (supportRichText)
@@ -281,10 +281,10 @@ namespace UnityEngine.UI
                 for (int i = 0; i < matchCollection.Count; i++)
                 {
                     Match match = matchCollection[i];
-                    string value = match.Groups[1].Value;
-                    string value2 = match.Groups[2].Value;
+                    string spriteName = match.Groups[1].Value;
+                    string styleName = match.Groups[2].Value;
 
-                    DrawQuad(value, value2, match, i);
+                    DrawQuad(spriteName, styleName, match, i);
                 }
             }
 
@@ -297,13 +297,13 @@ namespace UnityEngine.UI
                     // Backs off 5 characters from the last visible one to leave room for the
                     // marker. For example, 40 visible characters start the space search at index
                     // 35.
-                    int num = Mathf.Max(cachedTextGenerator.characterCountVisible - 5, 0);
-                    int num2 = textGeneratorInput.LastIndexOf(" ", num, StringComparison.InvariantCultureIgnoreCase);
+                    int searchStart = Mathf.Max(cachedTextGenerator.characterCountVisible - 5, 0);
+                    int lastSpace = textGeneratorInput.LastIndexOf(" ", searchStart, StringComparison.InvariantCultureIgnoreCase);
 
                     // With no space after index 0 the text is left unclipped.
-                    if (num2 > 0)
+                    if (lastSpace > 0)
                     {
-                        textGeneratorInput = textGeneratorInput.Substring(0, num2) + " " + clipPattern;
+                        textGeneratorInput = textGeneratorInput.Substring(0, lastSpace) + " " + clipPattern;
                     }
                 }
             }
@@ -322,7 +322,7 @@ namespace UnityEngine.UI
 
             if (supportRichText && !IsPrefab)
             {
-                RectTransform rectTransform = null;
+                RectTransform quadRect = null;
 
                 if (sprite == null)
                 {
@@ -331,42 +331,42 @@ namespace UnityEngine.UI
                 }
 
                 // Index of the tag's closing '>' in the processed string.
-                int num = match.Index + match.Length - 1;
-                Quad item = new Quad(sprite, spriteQuadStyle, new IndexRange(num, num));
-                item.UsedFontSize = new TextGenerator().GetPreferredHeight("<quad>", currentSettings) * spriteQuadStyle.SizeScalar;
-                quads.Add(item);
+                int tagEnd = match.Index + match.Length - 1;
+                Quad quad = new Quad(sprite, spriteQuadStyle, new IndexRange(tagEnd, tagEnd));
+                quad.UsedFontSize = new TextGenerator().GetPreferredHeight("<quad>", currentSettings) * spriteQuadStyle.SizeScalar;
+                quads.Add(quad);
 
                 while (matchIndex >= quadRenderersPool.Count)
                 {
-                    GameObject gameObject = new GameObject("<quad>", new Type[]
+                    GameObject quadObject = new GameObject("<quad>", new Type[]
                     {
                         typeof(RectTransform),
                         typeof(CanvasRenderer)
                     });
-                    gameObject.transform.SetParent(transform);
-                    quadRenderersPool.Add(gameObject.GetComponent<CanvasRenderer>());
+                    quadObject.transform.SetParent(transform);
+                    quadRenderersPool.Add(quadObject.GetComponent<CanvasRenderer>());
                 }
 
                 // The child is stretched over the parent with the same pivot and an identity
                 // transform. This lets quad vertices, which are in the parent's local space, be
                 // used on it directly.
-                rectTransform = quadRenderersPool[matchIndex].transform as RectTransform;
-                rectTransform.anchorMax = Vector2.one;
-                rectTransform.anchorMin = Vector2.zero;
-                rectTransform.sizeDelta = Vector2.zero;
-                rectTransform.pivot = this.rectTransform.pivot;
-                rectTransform.localPosition = Vector3.zero;
-                rectTransform.localRotation = Quaternion.identity;
-                rectTransform.localScale = Vector3.one;
+                quadRect = quadRenderersPool[matchIndex].transform as RectTransform;
+                quadRect.anchorMax = Vector2.one;
+                quadRect.anchorMin = Vector2.zero;
+                quadRect.sizeDelta = Vector2.zero;
+                quadRect.pivot = this.rectTransform.pivot;
+                quadRect.localPosition = Vector3.zero;
+                quadRect.localRotation = Quaternion.identity;
+                quadRect.localScale = Vector3.one;
 
-                if (item.Renderer)
+                if (quad.Renderer)
                 {
-                    item.Renderer.Clear();
+                    quad.Renderer.Clear();
                 }
 
-                item.Renderer = quadRenderersPool[matchIndex];
-                item.Renderer.Clear();
-                item.Renderer.SetMaterial(QuadMaterial, item.Texture);
+                quad.Renderer = quadRenderersPool[matchIndex];
+                quad.Renderer.Clear();
+                quad.Renderer.SetMaterial(QuadMaterial, quad.Texture);
             }
         }
 
@@ -424,25 +424,25 @@ namespace UnityEngine.UI
             }
 
             UIVertex vertex;
-            float num = 1f;
+            float scale = 1f;
 
             if (canvas)
             {
-                num = 1f / canvas.scaleFactor;
+                scale = 1f / canvas.scaleFactor;
             }
 
             Vector2[] uvPositions = new Vector2[4];
 
             for (int i = 0; i < quads.Count; i++)
             {
-                Rect uVRect = quads[i].UVRect;
+                Rect uvRect = quads[i].UVRect;
 
                 // Corners in the generator's vertex order: top-left, top-right, bottom-right,
                 // bottom-left.
-                uvPositions[0] = new Vector2(uVRect.min.x, uVRect.max.y);
-                uvPositions[1] = new Vector2(uVRect.max.x, uVRect.max.y);
-                uvPositions[2] = new Vector2(uVRect.max.x, uVRect.min.y);
-                uvPositions[3] = new Vector2(uVRect.min.x, uVRect.min.y);
+                uvPositions[0] = new Vector2(uvRect.min.x, uvRect.max.y);
+                uvPositions[1] = new Vector2(uvRect.max.x, uvRect.max.y);
+                uvPositions[2] = new Vector2(uvRect.max.x, uvRect.min.y);
+                uvPositions[3] = new Vector2(uvRect.min.x, uvRect.min.y);
 
                 quads[i].Vertices.Clear();
 
@@ -451,7 +451,7 @@ namespace UnityEngine.UI
                     continue;
                 }
 
-                quads[i].RectTransform.localScale = new Vector3(num, num, 1f);
+                quads[i].RectTransform.localScale = new Vector3(scale, scale, 1f);
 
                 for (int j = 0; j < 4; j++)
                 {
@@ -481,17 +481,17 @@ namespace UnityEngine.UI
                     // uses white, keeping the text's alpha only if ColorizeAlpha is set.
                     c = ((!quads[k].Style.ShouldRespectColorization) ? ((!quads[k].Style.ColorizeAlpha) ? ((Color32)Color.white) : ColorExtension.SetAlpha32((Color32)Color.white, c.a)) : c);
 
-                    using (VertexHelper vertexHelper2 = new VertexHelper())
+                    using (VertexHelper quadHelper = new VertexHelper())
                     {
                         List<UIVertex> vertices = quads[k].Vertices;
-                        vertexHelper2.AddVert(vertices[0].position, c, vertices[0].uv0);
-                        vertexHelper2.AddVert(vertices[1].position, c, vertices[1].uv0);
-                        vertexHelper2.AddVert(vertices[2].position, c, vertices[2].uv0);
-                        vertexHelper2.AddVert(vertices[3].position, c, vertices[3].uv0);
-                        vertexHelper2.AddTriangle(0, 1, 2);
-                        vertexHelper2.AddTriangle(2, 3, 0);
+                        quadHelper.AddVert(vertices[0].position, c, vertices[0].uv0);
+                        quadHelper.AddVert(vertices[1].position, c, vertices[1].uv0);
+                        quadHelper.AddVert(vertices[2].position, c, vertices[2].uv0);
+                        quadHelper.AddVert(vertices[3].position, c, vertices[3].uv0);
+                        quadHelper.AddTriangle(0, 1, 2);
+                        quadHelper.AddTriangle(2, 3, 0);
                         Mesh mesh = workerMesh;
-                        vertexHelper2.FillMesh(mesh);
+                        quadHelper.FillMesh(mesh);
                         quads[k].Renderer.SetMesh(mesh);
                     }
                 }
