@@ -136,12 +136,12 @@ public class VictoryGUI : FadeableGUI<VictoryGUI>
 
 	protected override bool show(Action onHide = null)
 	{
-		bool flag = base.show(onHide);
-		if (flag)
+		bool shown = base.show(onHide);
+		if (shown)
 		{
 			this.ValidateGUI();
 		}
-		return flag;
+		return shown;
 	}
 
 	public override void OnDisable()
@@ -197,10 +197,10 @@ public class VictoryGUI : FadeableGUI<VictoryGUI>
 		}
 		this.BottomHerp.forceHide();
 		AudioManagerGenerated.Assets_Music_Taltelio_Draralor_Win_mp3.PlayOverLay(0.3f);
-		bool flag = (GameControl.CurrentLevel.PostTutorial != 2 || TinyData.IsTutorialCompleted(2)) && TinyData.HasNewContent;
+		bool hasNewSmithContent = (GameControl.CurrentLevel.PostTutorial != 2 || TinyData.IsTutorialCompleted(2)) && TinyData.HasNewContent;
 		for (int k = 0; k < this.SmithMessage.Length; k++)
 		{
-			this.SmithMessage[k].SetActive(flag);
+			this.SmithMessage[k].SetActive(hasNewSmithContent);
 		}
 		this.MenuGreenIcon.SetActive(TinyData.HasClaimableDailMission);
 		this.NextLevelButton.SetActive(TinyData.Instance.SelectedLevelBySetting != 23);
@@ -444,18 +444,18 @@ public class VictoryGUI : FadeableGUI<VictoryGUI>
 
 	private void RefreshStat(float f, LevelReward reward, bool allowGem, LevelReward additionalReward = null)
 	{
-		int num = Mathf.RoundToInt((float)reward.Gold * f);
-		RalroRoSingleton<MenuStatGUI>.Instance.FakeGold = -num - ((additionalReward == null) ? 0 : additionalReward.Gold);
-		this.GoldText.text = num.ToString();
+		int amount = Mathf.RoundToInt((float)reward.Gold * f);
+		RalroRoSingleton<MenuStatGUI>.Instance.FakeGold = -amount - ((additionalReward == null) ? 0 : additionalReward.Gold);
+		this.GoldText.text = amount.ToString();
 		if (allowGem)
 		{
-			num = Mathf.RoundToInt((float)reward.Premium * f);
-			RalroRoSingleton<MenuStatGUI>.Instance.FakePremium = -num - ((additionalReward == null) ? 0 : additionalReward.Premium);
-			this.GemText.text = num.ToString();
+			amount = Mathf.RoundToInt((float)reward.Premium * f);
+			RalroRoSingleton<MenuStatGUI>.Instance.FakePremium = -amount - ((additionalReward == null) ? 0 : additionalReward.Premium);
+			this.GemText.text = amount.ToString();
 		}
-		num = Mathf.RoundToInt((float)reward.XP * f);
-		RalroRoSingleton<MenuStatGUI>.Instance.FakeXP = -num - ((additionalReward == null) ? 0 : additionalReward.XP);
-		this.XPText.text = num.ToString();
+		amount = Mathf.RoundToInt((float)reward.XP * f);
+		RalroRoSingleton<MenuStatGUI>.Instance.FakeXP = -amount - ((additionalReward == null) ? 0 : additionalReward.XP);
+		this.XPText.text = amount.ToString();
 	}
 
 	private IEnumerator OnEnd(bool levelUpped = false)
