@@ -31,31 +31,31 @@ public class UIGrayscaleImage : Image
 	protected override void OnCanvasGroupChanged()
 	{
 		base.OnCanvasGroupChanged();
-		global::System.Single num = 1f;
-		global::UnityEngine.Transform transform = base.transform;
-		global::System.Collections.Generic.List<global::UnityEngine.Component> list = RalroRo.Helpers.ListPool<global::UnityEngine.Component>.Get();
-		while (transform != null)
+		global::System.Single alpha = 1f;
+		global::UnityEngine.Transform ancestor = base.transform;
+		global::System.Collections.Generic.List<global::UnityEngine.Component> canvasGroups = RalroRo.Helpers.ListPool<global::UnityEngine.Component>.Get();
+		while (ancestor != null)
 		{
-			transform.GetComponents(typeof(global::UnityEngine.CanvasGroup), list);
-			global::System.Boolean flag = false;
+			ancestor.GetComponents(typeof(global::UnityEngine.CanvasGroup), canvasGroups);
+			global::System.Boolean ignoresParentGroups = false;
 			global::System.Int32 i = 0;
-			global::System.Int32 count = list.Count;
+			global::System.Int32 count = canvasGroups.Count;
 			while (i < count)
 			{
-				num *= ((global::UnityEngine.CanvasGroup)list[i]).alpha;
-				if (((global::UnityEngine.CanvasGroup)list[i]).ignoreParentGroups)
+				alpha *= ((global::UnityEngine.CanvasGroup)canvasGroups[i]).alpha;
+				if (((global::UnityEngine.CanvasGroup)canvasGroups[i]).ignoreParentGroups)
 				{
-					flag = true;
+					ignoresParentGroups = true;
 				}
 				i++;
 			}
-			if (flag)
+			if (ignoresParentGroups)
 			{
 				break;
 			}
-			transform = transform.parent;
+			ancestor = ancestor.parent;
 		}
-		RalroRo.Helpers.ListPool<global::UnityEngine.Component>.Release(list);
+		RalroRo.Helpers.ListPool<global::UnityEngine.Component>.Release(canvasGroups);
 		if (this.isGray && this.material.name == "GrayscaleMaterial")
 		{
 			if (this.grayInstance == null)
@@ -67,7 +67,7 @@ public class UIGrayscaleImage : Image
 			{
 				this.material = this.grayInstance;
 			}
-			this.material.color = this.material.color.SetAlpha(global::UnityEngine.Mathf.Clamp01(num));
+			this.material.color = this.material.color.SetAlpha(global::UnityEngine.Mathf.Clamp01(alpha));
 		}
 	}
 
