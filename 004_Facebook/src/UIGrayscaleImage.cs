@@ -31,19 +31,19 @@ public class UIGrayscaleImage : Image
 	protected override void OnCanvasGroupChanged()
 	{
 		base.OnCanvasGroupChanged();
-		global::System.Single alpha = 1f;
-		global::UnityEngine.Transform ancestor = base.transform;
-		global::System.Collections.Generic.List<global::UnityEngine.Component> canvasGroups = RalroRo.Helpers.ListPool<global::UnityEngine.Component>.Get();
+		float alpha = 1f;
+		Transform ancestor = base.transform;
+		List<Component> canvasGroups = ListPool<Component>.Get();
 		while (ancestor != null)
 		{
-			ancestor.GetComponents(typeof(global::UnityEngine.CanvasGroup), canvasGroups);
-			global::System.Boolean ignoresParentGroups = false;
-			global::System.Int32 i = 0;
-			global::System.Int32 count = canvasGroups.Count;
+			ancestor.GetComponents(typeof(CanvasGroup), canvasGroups);
+			bool ignoresParentGroups = false;
+			int i = 0;
+			int count = canvasGroups.Count;
 			while (i < count)
 			{
-				alpha *= ((global::UnityEngine.CanvasGroup)canvasGroups[i]).alpha;
-				if (((global::UnityEngine.CanvasGroup)canvasGroups[i]).ignoreParentGroups)
+				alpha *= ((CanvasGroup)canvasGroups[i]).alpha;
+				if (((CanvasGroup)canvasGroups[i]).ignoreParentGroups)
 				{
 					ignoresParentGroups = true;
 				}
@@ -55,7 +55,7 @@ public class UIGrayscaleImage : Image
 			}
 			ancestor = ancestor.parent;
 		}
-		RalroRo.Helpers.ListPool<global::UnityEngine.Component>.Release(canvasGroups);
+		ListPool<Component>.Release(canvasGroups);
 		if (this.isGray && this.material.name == "GrayscaleMaterial")
 		{
 			if (this.grayInstance == null)
@@ -67,7 +67,7 @@ public class UIGrayscaleImage : Image
 			{
 				this.material = this.grayInstance;
 			}
-			this.material.color = this.material.color.SetAlpha(global::UnityEngine.Mathf.Clamp01(alpha));
+			this.material.color = this.material.color.SetAlpha(Mathf.Clamp01(alpha));
 		}
 	}
 
@@ -76,7 +76,7 @@ public class UIGrayscaleImage : Image
 		base.OnDestroy();
 		if (this.grayInstance != null)
 		{
-			global::UnityEngine.Object.Destroy(this.grayInstance);
+			UnityEngine.Object.Destroy(this.grayInstance);
 			this.grayInstance = null;
 		}
 	}
