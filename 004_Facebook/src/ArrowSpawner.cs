@@ -381,9 +381,9 @@ public class ArrowSpawner : BaseSingleton<ArrowSpawner> {
                         continue;
                     }
 
-                    Vector3 res;
-                    var validPos = enemy.PositionSampledAtTimeDelta(spawnedArrow.Physic.TimeOfFlight, HitTypeEnum.Head, out res);
-                    if (!validPos || spawnedArrow.Physic.LastPoint.x <= res.x) {
+                    Vector3 headAtLanding;
+                    var validPos = enemy.PositionSampledAtTimeDelta(spawnedArrow.Physic.TimeOfFlight, HitTypeEnum.Head, out headAtLanding);
+                    if (!validPos || spawnedArrow.Physic.LastPoint.x <= headAtLanding.x) {
 
                         EnemyPositionsSampled.Add(new List<PositionInfo>());
 
@@ -391,12 +391,12 @@ public class ArrowSpawner : BaseSingleton<ArrowSpawner> {
                         var willHit = false;
 
 
-                        Vector3[] res1;
-                        enemy.PositionsSampledAtTimeDelta(spawnedArrow.Physic.Times, HitTypeEnum.Head, out res1);
-                        float headCollierRadius = enemy.HeadCollider.radius;
+                        Vector3[] headPositions;
+                        enemy.PositionsSampledAtTimeDelta(spawnedArrow.Physic.Times, HitTypeEnum.Head, out headPositions);
+                        float headColliderRadius = enemy.HeadCollider.radius;
 
                         for (int i = 0; i <= 100; i++) {
-                            var enemyPosition = res1[i];
+                            var enemyPosition = headPositions[i];
                             var arrowPosition = spawnedArrow.Physic.Points[i];
 
                             if (Mathf.Abs(enemyPosition.x - arrowPosition.x) > 1.2f) {
@@ -407,13 +407,13 @@ public class ArrowSpawner : BaseSingleton<ArrowSpawner> {
                                 spawnedArrow.Physic.AABBMin[i],
                                 spawnedArrow.Physic.AABBMax[i],
                                 enemyPosition + headCenter,
-                                headCollierRadius);
+                                headColliderRadius);
 
                             willHit |= hit || BaseSingleton<GameControl>.Instance.AlwaysShowHeadshots;
 
                             EnemyPositionsSampled.LastOrDefault().Add(new PositionInfo {
                                 Position = enemyPosition + headCenter,
-                                Radius = headCollierRadius,
+                                Radius = headColliderRadius,
                                 Min = spawnedArrow.Physic.AABBMin[i],
                                 Max = spawnedArrow.Physic.AABBMax[i],
                                 WillHit = hit

@@ -99,9 +99,9 @@ public class TutorialGUI : RalroRoSingleton<TutorialGUI>
     {
         TargetIndicator.gameObject.SetActive(true);
 
-        Vector3 v3 = RalroRoSingleton<GameCamera>.Instance.Camera.WorldToViewportPoint(target);
-        TargetIndicator.anchorMin = v3;
-        TargetIndicator.anchorMax = v3;
+        Vector3 viewportPoint = RalroRoSingleton<GameCamera>.Instance.Camera.WorldToViewportPoint(target);
+        TargetIndicator.anchorMin = viewportPoint;
+        TargetIndicator.anchorMax = viewportPoint;
         TargetIndicator.anchoredPosition = Vector3.zero;
     }
 

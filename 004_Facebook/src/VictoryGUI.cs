@@ -535,18 +535,18 @@ public class VictoryGUI : FadeableGUI<VictoryGUI>
 		}
 		else if (TinyData.PlaySpecialArrowTutorial)
 		{
-			TutorialElement tutorialElement2 = this.SmithButton.AddComponent<TutorialElement>();
-			tutorialElement2.Step = 0;
-			tutorialElement2.SequenceID = 5;
-			TutorialManager.StartSequence(tutorialElement2.SequenceID, false);
+			TutorialElement tutorialElement = this.SmithButton.AddComponent<TutorialElement>();
+			tutorialElement.Step = 0;
+			tutorialElement.SequenceID = 5;
+			TutorialManager.StartSequence(tutorialElement.SequenceID, false);
 			TutorialManager.PauseAdvance();
 		}
 		else if (TinyData.NewArrowIndex > -1)
 		{
-			TutorialElement tutorialElement3 = this.SmithButton.AddComponent<TutorialElement>();
-			tutorialElement3.Step = 0;
-			tutorialElement3.SequenceID = 25;
-			TutorialManager.StartSequence(tutorialElement3.SequenceID, true);
+			TutorialElement tutorialElement = this.SmithButton.AddComponent<TutorialElement>();
+			tutorialElement.Step = 0;
+			tutorialElement.SequenceID = 25;
+			TutorialManager.StartSequence(tutorialElement.SequenceID, true);
 			TutorialManager.PauseAdvance();
 			Tutorials.GetCachedInfo(25).Messages[1].Text.Key = ScriptableObjectBase<Arrows>.Instance.ArrowInfos[TinyData.NewArrowIndex].TutorialMessage.Key;
 		}
