@@ -4,51 +4,51 @@ using UnityEngine;
 
 public class LuminanceEffect : BaseSingleton<LuminanceEffect>
 {
-	private static global::System.Action<global::System.Object, global::System.Single> LuminanceFadeUpAction = delegate(global::System.Object o, global::System.Single f)
+	private static Action<object, float> LuminanceFadeUpAction = delegate(object o, float f)
 	{
 		((LuminanceEffect)o).LuminanceFadeUp(f);
 	};
 
-	private static global::System.Action<global::System.Object, global::System.Single> LuminanceFadeDownAction = delegate(global::System.Object o, global::System.Single f)
+	private static Action<object, float> LuminanceFadeDownAction = delegate(object o, float f)
 	{
 		((LuminanceEffect)o).LuminanceFadeDown(f);
 	};
 
-	private ActionManagment.JobCancellationToken LuminanceFadeUpToken;
+	private JobCancellationToken LuminanceFadeUpToken;
 
-	private ActionManagment.JobCancellationToken LuminanceFadeDownToken;
+	private JobCancellationToken LuminanceFadeDownToken;
 
-	public global::UnityEngine.Camera GameCamera;
+	public Camera GameCamera;
 
-	public global::UnityEngine.Material PostprocessMaterial;
+	public Material PostprocessMaterial;
 
-	public global::UnityEngine.Material SimpleRender;
+	public Material SimpleRender;
 
-	public global::UnityEngine.RenderTexture CameraRenderTexture;
+	public RenderTexture CameraRenderTexture;
 
-	public global::UnityEngine.RenderTexture Buffer;
+	public RenderTexture Buffer;
 
-	public global::System.Single Duration;
+	public float Duration;
 
-	private global::System.Boolean IsActive;
+	private bool IsActive;
 
 	private void Start()
 	{
-		this.CameraRenderTexture = new global::UnityEngine.RenderTexture(global::UnityEngine.Screen.width, global::UnityEngine.Screen.height, 24);
-		this.Buffer = new global::UnityEngine.RenderTexture(global::UnityEngine.Screen.width, global::UnityEngine.Screen.height, 24);
+		this.CameraRenderTexture = new RenderTexture(Screen.width, Screen.height, 24);
+		this.Buffer = new RenderTexture(Screen.width, Screen.height, 24);
 	}
 
 	private void OnPostRender()
 	{
 		if (this.IsActive)
 		{
-			global::UnityEngine.Graphics.SetRenderTarget(this.Buffer);
-			global::UnityEngine.GL.Clear(true, true, global::UnityEngine.Color.black);
-			global::UnityEngine.Graphics.SetRenderTarget(this.Buffer.colorBuffer, this.CameraRenderTexture.depthBuffer);
-			global::UnityEngine.Graphics.Blit(this.CameraRenderTexture, this.SimpleRender);
-			global::UnityEngine.Graphics.Blit(this.CameraRenderTexture, this.PostprocessMaterial);
-			global::UnityEngine.RenderTexture.active = null;
-			global::UnityEngine.Graphics.Blit(this.Buffer, this.SimpleRender);
+			Graphics.SetRenderTarget(this.Buffer);
+			GL.Clear(true, true, Color.black);
+			Graphics.SetRenderTarget(this.Buffer.colorBuffer, this.CameraRenderTexture.depthBuffer);
+			Graphics.Blit(this.CameraRenderTexture, this.SimpleRender);
+			Graphics.Blit(this.CameraRenderTexture, this.PostprocessMaterial);
+			RenderTexture.active = null;
+			Graphics.Blit(this.Buffer, this.SimpleRender);
 		}
 	}
 
@@ -74,12 +74,12 @@ public class LuminanceEffect : BaseSingleton<LuminanceEffect>
 		this.LuminanceFadeDownToken = ActionManager.CancelableAction(LuminanceEffect.LuminanceFadeDownAction, this, this.Duration, true);
 	}
 
-	private void LuminanceFadeUp(global::System.Single f)
+	private void LuminanceFadeUp(float f)
 	{
 		this.PostprocessMaterial.SetFloat("_Parameter", f);
 	}
 
-	private void LuminanceFadeDown(global::System.Single f)
+	private void LuminanceFadeDown(float f)
 	{
 		this.PostprocessMaterial.SetFloat("_Parameter", 1f - f);
 	}
@@ -99,12 +99,12 @@ public class LuminanceEffect : BaseSingleton<LuminanceEffect>
 		if (this.CameraRenderTexture != null)
 		{
 			this.CameraRenderTexture.Release();
-			global::UnityEngine.Object.Destroy(this.CameraRenderTexture);
+			UnityEngine.Object.Destroy(this.CameraRenderTexture);
 		}
 		if (this.Buffer != null)
 		{
 			this.Buffer.Release();
-			global::UnityEngine.Object.Destroy(this.Buffer);
+			UnityEngine.Object.Destroy(this.Buffer);
 		}
 	}
 
