@@ -46,14 +46,14 @@ public class HPBarGUI : RalroRoBehaviour, IPoolEvents {
 	}
 	public static HPBarGUI Spawn(Transform hpTransform, float maxHP, Color color) {
 		HPCanvas = RalroRoSingleton<GameGUI>.Instance.DefaultCanvas;
-		var ret= ObjectPool.SpawnUI<HPBarGUI>("GUI/Menu/HPBar",HPCanvas.transform,hpTransform.position,Quaternion.identity);
-		ret.Follower.FollowTransform = hpTransform;
-		ret.MaxHP = maxHP;
-		ret.CurrentHP = maxHP;
-		ret.BarImageColor = color;
-		ret.RT.SetAsFirstSibling();
-		Instances.Add(ret);
-		return ret;
+		var hpBar= ObjectPool.SpawnUI<HPBarGUI>("GUI/Menu/HPBar",HPCanvas.transform,hpTransform.position,Quaternion.identity);
+		hpBar.Follower.FollowTransform = hpTransform;
+		hpBar.MaxHP = maxHP;
+		hpBar.CurrentHP = maxHP;
+		hpBar.BarImageColor = color;
+		hpBar.RT.SetAsFirstSibling();
+		Instances.Add(hpBar);
+		return hpBar;
 		
 	}
 	public static void Despawn(HPBarGUI instance) {

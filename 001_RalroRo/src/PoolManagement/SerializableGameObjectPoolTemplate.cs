@@ -65,29 +65,29 @@ namespace PoolManagement
 
 		public T Spawn( Vector3 position )
 		{
-			T gameObject = Get;
+			T pooledGameObject = Get;
 
-			gameObject.gameObject.transform.position = position;
+			pooledGameObject.gameObject.transform.position = position;
 
 			//Hookup interface
-			gameObject.PoolInterface.Reset( gameObject );
+			pooledGameObject.PoolInterface.Reset( pooledGameObject );
 
-			return gameObject;
+			return pooledGameObject;
 		}
 
 
 		public T Spawn( Vector3 position, Quaternion rotation )
 		{
-			T gameObject = Get;
+			T pooledGameObject = Get;
 
-			Transform trans = gameObject.gameObject.transform;
+			Transform trans = pooledGameObject.gameObject.transform;
 			trans.position = position;
 			trans.rotation = rotation;
 
 			//Hookup interface
-			gameObject.PoolInterface.Reset( gameObject );
+			pooledGameObject.PoolInterface.Reset( pooledGameObject );
 
-			return gameObject;
+			return pooledGameObject;
 		}
 
 
