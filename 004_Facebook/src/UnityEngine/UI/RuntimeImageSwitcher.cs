@@ -382,8 +382,8 @@ namespace UnityEngine.UI {
 			var r = GetPixelAdjustedRect();
 			if (preserveAspect && textureObj != null && textureObj.Manifest != null && textureObj.Manifest.Sprite!=null)
 			{
-				var sprite = textureObj.Manifest.Sprite.Rect.vector;
-				float spriteRatio = sprite.width / sprite.height;
+				var spriteRect = textureObj.Manifest.Sprite.Rect.vector;
+				float spriteRatio = spriteRect.width / spriteRect.height;
 				float drawingRatio = r.width / r.height;
 
 				// A relatively wider sprite keeps the full width and shrinks the height: a 200 ×
