@@ -112,7 +112,7 @@ public static class GameManager
     /// </summary>
     public static void AddTimeScaleModifier(int key, float value)
     {
-        TimeScaleModifiers.Add(key, (float)value);
+        TimeScaleModifiers.Add(key, value);
         UpdateTimeScale();
     }
     public static void RemoveTimeScaleModifier(int key)

@@ -68,7 +68,7 @@ public class HPBarGUI : RalroRoBehaviour, IPoolEvents {
 		}
 	}
 	void Recalculate() {
-		Bar.localScale = Bar.localScale.SetX((Percentage));
+		Bar.localScale = Bar.localScale.SetX(Percentage);
 	}
 
 	public void Hide () {

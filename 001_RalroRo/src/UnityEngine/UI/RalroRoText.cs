@@ -510,7 +510,6 @@ namespace UnityEngine.UI
             ModifyMesh(vertexHelper);
             vertexHelper.FillMesh(mesh);
             vertexHelper.Dispose();
-            vertexHelper = null;
         }
 
         private class Quad

@@ -420,8 +420,7 @@ namespace UnityEngine.UI {
 		public Vector2 RectTransformToScreenSpace(RectTransform transform)
 		{
 			var ps = gameObject.GetComponentInParents<Canvas>();
-			Vector2 screenP = RectTransformUtility.WorldToScreenPoint(ps.worldCamera, transform.TransformPoint(transform.rect.min));
-			return screenP;
+			return RectTransformUtility.WorldToScreenPoint(ps.worldCamera, transform.TransformPoint(transform.rect.min));
 		}
 		/// <summary>
 		/// Calls onfinish once the image can be shown; with no texture object or manifest there is
