@@ -135,7 +135,7 @@ public class SmithGUI : FadeableGUI<SmithGUI>
         }
         if (isShown)
         {
-            if (TinyData.IsTutorialCompleted(5))
+            if (TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Bow_ID))
             {
                 chestToShow = ChestTypeEnum.None;
                 if (RandomExtension.Percentage(ProtoLoader<TinySettings>.Instance.RewardedChestPercentage) && TinyAds.IsRewardVideoReadyToShow)
@@ -387,7 +387,7 @@ public class SmithGUI : FadeableGUI<SmithGUI>
         PurchaseGUI.Instance.SetPrice(Smith.StoreUpgradeItem.PriceInt);
         PurchaseGUI.Instance.SetPriceSprite(Smith.StoreUpgradeItem.PriceSprite);
         PurchaseGUI.Instance.SetDescription(LanguageManager.GetFormat("purchase_store_upgrade", Smith.MaxQuantityBasedOnLevel, Smith.MaxQuantityBasedOnNextLevel));
-        if (TutorialManager.ActiveTutorialID != 2)
+        if (TutorialManager.ActiveTutorialID != TutorialManager.Tutorial_Smith_ID)
         {
             PurchaseGUI.Instance.CancelAction = OnStoreUpgradeCancel;
             PurchaseGUI.Instance.BuyAction = OnStoreUpgradeBuy;
@@ -397,11 +397,11 @@ public class SmithGUI : FadeableGUI<SmithGUI>
             PurchaseGUI.Instance.CancelAction = OnStoreUpgradeCancel;
             PurchaseGUI.Instance.BuyAction = OnStoreUpgradeFree;
         }
-        if (TutorialManager.ActiveTutorialID == 2)
+        if (TutorialManager.ActiveTutorialID == TutorialManager.Tutorial_Smith_ID)
         {
             TutorialElement tutorialElement = PurchaseGUI.Instance.BuyButton.AddComponent<TutorialElement>();
-            tutorialElement.SequenceID = 2;
-            tutorialElement.Step = 11;
+            tutorialElement.SequenceID = TutorialManager.Tutorial_Smith_ID;
+            tutorialElement.Step = TutorialManager.Tutorial_Smith_Store_Upgrade_Purchase_ID;
         }
         PurchaseGUI.Instance.Draw();
     }

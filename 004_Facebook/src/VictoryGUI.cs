@@ -197,7 +197,7 @@ public class VictoryGUI : FadeableGUI<VictoryGUI>
 		}
 		this.BottomHerp.forceHide();
 		AudioManagerGenerated.Assets_Music_Taltelio_Draralor_Win_mp3.PlayOverLay(0.3f);
-		bool hasNewSmithContent = (GameControl.CurrentLevel.PostTutorial != 2 || TinyData.IsTutorialCompleted(2)) && TinyData.HasNewContent;
+		bool hasNewSmithContent = (GameControl.CurrentLevel.PostTutorial != TutorialManager.Tutorial_Smith_ID || TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Smith_ID)) && TinyData.HasNewContent;
 		for (int k = 0; k < this.SmithMessage.Length; k++)
 		{
 			this.SmithMessage[k].SetActive(hasNewSmithContent);
@@ -519,13 +519,13 @@ public class VictoryGUI : FadeableGUI<VictoryGUI>
 	{
 		get
 		{
-			return (GameControl.CurrentLevel.PostTutorial == 2 && !TinyData.IsTutorialCompleted(2)) || TinyData.PlaySpecialArrowTutorial || TinyData.NewArrowIndex > -1;
+			return (GameControl.CurrentLevel.PostTutorial == TutorialManager.Tutorial_Smith_ID && !TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Smith_ID)) || TinyData.PlaySpecialArrowTutorial || TinyData.NewArrowIndex > -1;
 		}
 	}
 
 	private void OnFinish()
 	{
-		if (GameControl.CurrentLevel.PostTutorial == 2 && !TinyData.IsTutorialCompleted(2))
+		if (GameControl.CurrentLevel.PostTutorial == TutorialManager.Tutorial_Smith_ID && !TinyData.IsTutorialCompleted(TutorialManager.Tutorial_Smith_ID))
 		{
 			TutorialElement tutorialElement = this.MenuButton.AddComponent<TutorialElement>();
 			tutorialElement.Step = 0;
@@ -537,7 +537,7 @@ public class VictoryGUI : FadeableGUI<VictoryGUI>
 		{
 			TutorialElement tutorialElement = this.SmithButton.AddComponent<TutorialElement>();
 			tutorialElement.Step = 0;
-			tutorialElement.SequenceID = 5;
+			tutorialElement.SequenceID = TutorialManager.Tutorial_Bow_ID;
 			TutorialManager.StartSequence(tutorialElement.SequenceID, false);
 			TutorialManager.PauseAdvance();
 		}
