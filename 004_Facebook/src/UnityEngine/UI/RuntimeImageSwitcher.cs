@@ -419,8 +419,8 @@ namespace UnityEngine.UI {
 		
 		public Vector2 RectTransformToScreenSpace(RectTransform transform)
 		{
-			var ps = gameObject.GetComponentInParents<Canvas>();
-			return RectTransformUtility.WorldToScreenPoint(ps.worldCamera, transform.TransformPoint(transform.rect.min));
+			var parentCanvas = gameObject.GetComponentInParents<Canvas>();
+			return RectTransformUtility.WorldToScreenPoint(parentCanvas.worldCamera, transform.TransformPoint(transform.rect.min));
 		}
 		/// <summary>
 		/// Calls onfinish once the image can be shown; with no texture object or manifest there is
