@@ -849,13 +849,13 @@ public class BaseEnemy : BaseBehaviour, IDespawn, IHit
 
                 for (int i = 0; i < currentCount; i++)
                 {
-                    var ec = EffectCheckBuffer[i].GetComponent<IEffect>();
-                    if (ec != null)
+                    var effect = EffectCheckBuffer[i].GetComponent<IEffect>();
+                    if (effect != null)
                     {
-                        ec.StartEffect(this);
-                        currentStatus |= ec.EffectType;
+                        effect.StartEffect(this);
+                        currentStatus |= effect.EffectType;
 
-                        currentEffects[i] = ec;
+                        currentEffects[i] = effect;
                     }
                 }
 

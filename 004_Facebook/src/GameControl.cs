@@ -697,8 +697,8 @@ public class GameControl : BaseSingleton<GameControl>
         {
             OpenPath(enemy.PathID);
         }
-        BaseEnemy be = ObjectPool.Instantiate<BaseEnemy>(Enemies.Instance.EnemyInfos[enemy.EnemyID].Object, PathList[enemy.PathID][0], Quaternion.AngleAxis((enemy.PathID - 2) * 30, Vector3.up));
-        be.Reset(enemy.PathID, enemy.EnemyID, true);
+        BaseEnemy spawnedEnemy = ObjectPool.Instantiate<BaseEnemy>(Enemies.Instance.EnemyInfos[enemy.EnemyID].Object, PathList[enemy.PathID][0], Quaternion.AngleAxis((enemy.PathID - 2) * 30, Vector3.up));
+        spawnedEnemy.Reset(enemy.PathID, enemy.EnemyID, true);
     }
 
     private IEnumerator TurnToPathEnumeratorCache;

@@ -12,20 +12,20 @@ public class PauseGUI : FadeableGUI<PauseGUI>
 
     protected override bool show(System.Action onHide = null)
     {
-        bool r = base.show(onHide);
-        if (r && defaultSpacing == null)
+        bool shown = base.show(onHide);
+        if (shown && defaultSpacing == null)
             defaultSpacing = Horizontal.spacing;
-        if (r && !TinyData.IsFirstTutorialCompleted)
+        if (shown && !TinyData.IsFirstTutorialCompleted)
         {
             Horizontal.spacing = 30;
             Smith.SetActive(false);
         }
-        else if (r)
+        else if (shown)
         {
             Horizontal.spacing = defaultSpacing.Value;
             Smith.SetActive(true);
         }
-        return r;
+        return shown;
     }
 
     public void OnMenuButton()
