@@ -141,12 +141,12 @@ namespace UnityEngine.UI
 			// After the item given by pool and index is found, this collects the following items
 			// until the next item of that same pool; it returns an empty list when there is no
 			// match.
-			bool finded = false;
+			bool found = false;
 
 			for (int i = 0; i < this.Container.Count; i++)
 			{
 				ScrollRectItem elem = this.Container[i];
-				if (finded)
+				if (found)
 				{
 					if (elem.poolIndex == poolIndex)
 						return result;
@@ -154,7 +154,7 @@ namespace UnityEngine.UI
 				}
 				else
 				{
-					finded = elem.poolIndex == poolIndex && elem.index == index;
+					found = elem.poolIndex == poolIndex && elem.index == index;
 				}
 			}
 			return result;
@@ -201,25 +201,25 @@ namespace UnityEngine.UI
 			{
 				if (Clipping && this.Container.Count > 0)
 				{
-					int ind = 0;
+					int closestIndex = 0;
 					float elemCenter = 0;
-					float min = 100000000f;
+					float closestDistance = 100000000f;
 					for (int i = 0; i < this.Container.Count; i++)
 					{
 						// Adds half of each width before and after the test, so elemCenter holds
 						// the centre of item i at the moment it is compared with the view's
 						// centre.
 						elemCenter += this.Container[i].width / 2;
-						float curr = Mathf.Abs(-this.content.offsetMin.x + ViewSize.x / 2 - elemCenter);
-						if (min > curr)
+						float distanceToCenter = Mathf.Abs(-this.content.offsetMin.x + ViewSize.x / 2 - elemCenter);
+						if (closestDistance > distanceToCenter)
 						{
-							ind = i;
-							min = curr;
+							closestIndex = i;
+							closestDistance = distanceToCenter;
 						}
 						elemCenter += this.Container[i].width / 2;
 					}
-					// The pool and index of item ind are passed, so ScrollToCenter finds that item.
-					ScrollToCenter(this.Container[ind].poolIndex, this.Container[ind].index);
+					// The pool and index of item closestIndex are passed, so ScrollToCenter finds that item.
+					ScrollToCenter(this.Container[closestIndex].poolIndex, this.Container[closestIndex].index);
 				}
 			}
 		}
