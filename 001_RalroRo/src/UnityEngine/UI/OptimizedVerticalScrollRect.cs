@@ -218,7 +218,7 @@ namespace UnityEngine.UI
 						}
 						elemCenter += this.Container[i].width / 2;
 					}
-					// The pool and index of item closestIndex are passed, so ScrollToCenter finds that item.
+					// The pool and index of the closest item are passed, so ScrollToCenter finds that item.
 					ScrollToCenter(this.Container[closestIndex].poolIndex, this.Container[closestIndex].index);
 				}
 			}
