@@ -636,9 +636,9 @@ public class GameControl : BaseSingleton<GameControl>
 
     public void OnEnemyKilled(int enemyId, Vector3 position)
     {
+        CurrentStat.EnemiesKilled.Add(enemyId);
         if (SpawnedEnemyIndex >= SpawnInfos.Count)
         {
-            CurrentStat.EnemiesKilled.Add(enemyId);
             return;
         }
 
@@ -685,7 +685,6 @@ public class GameControl : BaseSingleton<GameControl>
                 IngameGUI.Instance.SpawnChest(position);
             }
         }
-        CurrentStat.EnemiesKilled.Add(enemyId);
     }
 	#endregion
 
