@@ -11,7 +11,6 @@ public class UIBlur : RalroRoSingleton<UIBlur> {
     public RenderTexture renderTexture;
     public Camera Camera;
     private int IterationOffset;
-    private float fadeDuration;
     public Material blurMaterial;
     [Range(0, 10)]
     public float blurSize = 3.0f;
@@ -78,15 +77,13 @@ public class UIBlur : RalroRoSingleton<UIBlur> {
         IterationOffset++;
     }
     public Coroutine FadeIn(float s) {
-        fadeDuration = s;
-        return StartCoroutine(FadeInCoroutine());
+        return StartCoroutine(FadeInCoroutine(s));
     }
-    private IEnumerator FadeInCoroutine() {
-        float d = fadeDuration;
+    private IEnumerator FadeInCoroutine(float s) {
         BackGround.gameObject.SetActive(true);
         float i = 0.0f;
         while (i < 1.0f) {
-            i += Time.unscaledDeltaTime / d;
+            i += Time.unscaledDeltaTime / s;
             BackGround.alpha = i;
             yield return null;
         }
@@ -96,14 +93,12 @@ public class UIBlur : RalroRoSingleton<UIBlur> {
         renderTextureOriginal = null;
     }
     public Coroutine FadeOut(float s) {
-        fadeDuration = s;
-        return StartCoroutine(FadeOutCoroutine());
+        return StartCoroutine(FadeOutCoroutine(s));
     }
-    private IEnumerator FadeOutCoroutine() {
-        float d = fadeDuration;
+    private IEnumerator FadeOutCoroutine(float s) {
         float i = 1.0f;
         while (i > 0.0f) {
-            i -= Time.unscaledDeltaTime / d;
+            i -= Time.unscaledDeltaTime / s;
             BackGround.alpha = i;
             yield return null;
         }
