@@ -18,7 +18,6 @@ public class CrashLogDummyClient : ICrashLogFactory
 public static class CrashLogManager
 {
     static bool quitting;
-    static bool lastSendFailed;
     readonly static CrashLogDummyClient factory = new CrashLogDummyClient();
 
     [RuntimeInitializeOnLoadMethod]
@@ -77,11 +76,11 @@ public static class CrashLogManager
             headers.Add("Content-Type", "application/json");
             // The project id from the settings goes into the path of the crash endpoint.
             string url = $"https://a:b@perf-events.cloud.unity3d.com/api/projects/{ComponentSettings.Instance.CrashReportId}/crash_log";
-            CoroutineHandler.Instance.StartCoroutine(Sendcoroutine(url, message, headers, () =>
+            CoroutineHandler.Instance.StartCoroutine(Sendcoroutine(url, message, headers, (sent) =>
             {
                 // Once sending succeeds, the stored message is cleared so it is not sent a second
                 // time; if sending failed, it is stored so init can retry it on the next launch.
-                LogManagerData.Instance.PreviousMessage = lastSendFailed ? message : null;
+                LogManagerData.Instance.PreviousMessage = sent ? null : message;
                 LogManagerData.Save();
                 if (crashAfter)
                 {
@@ -120,14 +119,13 @@ public static class CrashLogManager
         onFinish(true);
     }
 
-    static System.Collections.IEnumerator Sendcoroutine(string url, byte[] body, Dictionary<string, string> headers, Action OnFinish)
+    static System.Collections.IEnumerator Sendcoroutine(string url, byte[] body, Dictionary<string, string> headers, Action<bool> OnFinish)
     {
 
         using (WWW www = new WWW(url, body, headers))
         {
             yield return www;
-            lastSendFailed = !string.IsNullOrEmpty(www.error);
-            OnFinish();
+            OnFinish(string.IsNullOrEmpty(www.error));
         }
     }
 
