@@ -16,6 +16,7 @@ namespace UnityEngine.UI
         protected string m_Text = string.Empty;
 
         private TextGenerator m_TextCache;
+        private TextGenerator m_TextCacheForLayout;
 
         protected bool m_DisableFontTextureRebuiltCallback = false;
 
@@ -34,6 +35,19 @@ namespace UnityEngine.UI
                 }
 
                 return m_TextCache;
+            }
+        }
+
+        public TextGenerator cachedTextGeneratorForLayout
+        {
+            get
+            {
+                if (m_TextCacheForLayout == null)
+                {
+                    m_TextCacheForLayout = new TextGenerator();
+                }
+
+                return m_TextCacheForLayout;
             }
         }
 

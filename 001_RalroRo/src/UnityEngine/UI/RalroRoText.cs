@@ -333,7 +333,7 @@ namespace UnityEngine.UI
                 // Index of the tag's closing '>' in the processed string.
                 int tagEnd = match.Index + match.Length - 1;
                 Quad quad = new Quad(sprite, spriteQuadStyle, new IndexRange(tagEnd, tagEnd));
-                quad.UsedFontSize = new TextGenerator().GetPreferredHeight("<quad>", currentSettings) * spriteQuadStyle.SizeScalar;
+                quad.UsedFontSize = cachedTextGeneratorForLayout.GetPreferredHeight("<quad>", currentSettings) * spriteQuadStyle.SizeScalar;
                 quads.Add(quad);
 
                 while (matchIndex >= quadRenderersPool.Count)
