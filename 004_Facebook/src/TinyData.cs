@@ -744,7 +744,7 @@ public class TinyData : ISyncableObject, IOnCreateNew, IOnReBuild
 
         for (int i = 0; i < 3; i++)
         {
-            currentLevel.StarRewards[i].Award((LevelRewardType)(completedLevel.StarCount < starCount ? 0 : 1), LevelRewardSourceType.Star);
+            currentLevel.StarRewards[i].Award((LevelRewardType)(i >= starCount ? 2 : completedLevel.StarCount <= i ? 0 : 1), LevelRewardSourceType.Star);
         }
 
         completedLevel.StarCount = System.Math.Max(completedLevel.StarCount, starCount);

@@ -79,22 +79,24 @@ public class ProgressTests
     }
 
     [Fact]
-    public void ReplayedWinPaysNoFirstCompletionHalvesStarsKeepsBestStarsAndAddsNoDay()
+    public void AWinPaysTheStarsEarnedAndAReplayPaysNoFirstCompletionHalvesStarsKeepsBestStarsAndAddsNoDay()
     {
         var td = NewGame();
-        TinyData.Win(NewLevel(), 3);
-        td = TinyData.Instance;
         int gold = td.Gold, premium = td.Premium, xp = td.XP;
+        TinyData.Win(NewLevel(), 2);
+        td = TinyData.Instance;
+        Assert.Equal(gold + 100 + 20, td.Gold);
+        gold = td.Gold; premium = td.Premium; xp = td.XP;
         GameControl.CurrentStat = LevelStat.GetNew;
 
         TinyData.Win(NewLevel(), 1);
 
         td = TinyData.Instance;
         Assert.Equal(2, td.CompletedLevels.Count);
-        Assert.Equal(3, td.CompletedLevels[0].StarCount);
-        Assert.Equal(gold + 15, td.Gold);
+        Assert.Equal(2, td.CompletedLevels[0].StarCount);
+        Assert.Equal(gold + 5, td.Gold);
         Assert.Equal(premium, td.Premium);
-        Assert.Equal(xp + 6, td.XP);
+        Assert.Equal(xp + 2, td.XP);
         Assert.All(GameControl.CurrentStat.RewardStats, r => Assert.Equal(LevelRewardType.Reduced, r.RewardType));
     }
 
