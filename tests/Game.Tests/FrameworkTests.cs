@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using PoolManagement;
 using UnityEngine;
 using Xunit;
 
@@ -77,5 +79,20 @@ public class FrameworkTests
             File.Delete(ProtoLoader<TinySettings>.SERIALIZED_PERSISTENT_FILENAME);
             ProtoLoader<TinySettings>.RecacheInstance();
         }
+    }
+
+    [Fact]
+    public void ForceDespawnAllFreesTheItemsInUseBesideOnesAlreadyFreeAndTheyAreReusedAfter()
+    {
+        GameHost.Boot();
+        var pool = new SerializeableGameObjectPool { ReferenceObject = new GameObject("Pooled", typeof(BaseBehaviourPoolable)) };
+        var items = new[] { pool.Spawn(Vector3.zero), pool.Spawn(Vector3.zero), pool.Spawn(Vector3.zero) };
+        items[0].Despawn();
+
+        pool.ForceDespawnAll();
+
+        Assert.All(items, item => Assert.False(item.gameObject.activeSelf));
+        var reused = Enumerable.Range(0, 3).Select(n => pool.Spawn(Vector3.zero).gameObject).ToList();
+        Assert.All(items, item => Assert.Contains(item.gameObject, reused));
     }
 }

@@ -166,6 +166,10 @@ namespace PoolManagement
 		/// </summary>
 		public void ForceDespawnAll( bool safe = false )
 		{
+			// With no free block each Sort leaves its item in place, so no item is swapped past the
+			// loop.
+			firstAvailableIndex = -1;
+
 			for( int i = size - 1; i >= 0; i-- )
 			{
 				array[i].Despawn();
