@@ -47,14 +47,14 @@ public struct LoopingIndex
     }
 
     /// <summary>
-    /// A positive i steps forward. Otherwise PreviousIndex is called with i unchanged, so a
-    /// negative i moves forward as well. Only the resulting int is returned; li is not changed.
+    /// A positive i steps forward, a negative one backward. Only the resulting int is returned; li
+    /// is not changed.
     /// </summary>
     public static int operator +(LoopingIndex li, int i)
     {
         if (i > 0)
             return li.NextIndex(i);
-        return li.PreviousIndex(i);
+        return li.PreviousIndex(-i);
     }
 
     public static int operator -(LoopingIndex li, int i)

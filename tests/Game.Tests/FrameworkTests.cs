@@ -95,4 +95,14 @@ public class FrameworkTests
         var reused = Enumerable.Range(0, 3).Select(n => pool.Spawn(Vector3.zero).gameObject).ToList();
         Assert.All(items, item => Assert.Contains(item.gameObject, reused));
     }
+
+    [Fact]
+    public void LoopingIndexPlusANegativeStepMovesBackAndWraps()
+    {
+        var index = new LoopingIndex(5);
+        index.Set(1);
+
+        Assert.Equal(4, index + -2);
+        Assert.Equal(3, index + 2);
+    }
 }
