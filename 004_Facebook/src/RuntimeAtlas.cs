@@ -115,8 +115,8 @@ public static class RuntimeAtlas
 				}
 			}
 			NodeDictionary.Add (bundleObj.GUID, node);
-			node.BundleObject = bundleObj;
 			if (node != null) {
+				node.BundleObject = bundleObj;
 				node.RecalculateUvRect ();
 				node.bundleObj = bundleObj;
 				// In async mode, onfinish is attached to the node and fires through AsyncFinished

@@ -87,7 +87,7 @@ namespace UnityEngine.UI {
 				{
 					Debug.Log(rectTransform.sizeDelta);
 					var node = RuntimeAtlas.GetTexture(m_TextureObj, false, OnImageLoadedToAtlas);
-					if (!node.imageLoaded)
+					if (node != null && !node.imageLoaded)
 					{
 						// A zero alpha multiplier makes UpdateGeometry skip the mesh until the
 						// image is in the atlas, and marks the image for a fade-in once it is.
